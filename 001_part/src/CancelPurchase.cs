@@ -1,0 +1,53 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class CancelPurchase : MonoBehaviour
+{
+	private GameObject OK_Cancel;
+
+	private GlobalSettings globalSettings;
+
+	public float tweenTime;
+
+	public CancelPurchase()
+	{
+		tweenTime = 0.3f;
+	}
+
+	public virtual void Awake()
+	{
+		OK_Cancel = GameObject.Find("OK_Cancel");
+		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
+		{
+			globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));
+		}
+	}
+
+	public virtual void OnPress(object isDown)
+	{
+		if (Convert.ToBoolean(isDown))
+		{
+			((UIButtonSound) this.transform.GetComponent(typeof(UIButtonSound))).volume = GlobalSettings.SFX;
+		}
+		// The press plays the sound; the fade and close happen only on release.
+		if (!Convert.ToBoolean(isDown))
+		{
+			((UIButtonSound) this.transform.GetComponent(typeof(UIButtonSound))).volume = GlobalSettings.SFX;
+			global::GlobalFunctions.AlphaZero(globalSettings.OkCancelComponents, tweenTime, 0);
+			StartCoroutine("KillScreen");
+		}
+	}
+
+	public virtual IEnumerator KillScreen()
+	{
+		yield return new WaitForSeconds(tweenTime);
+		OK_Cancel.SetActive(false);
+	}
+
+	public virtual void Main()
+	{
+		
+	}
+}

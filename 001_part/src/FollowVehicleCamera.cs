@@ -1,0 +1,206 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class FollowVehicleCamera : MonoBehaviour
+{
+
+    private InGameVehicleArray inGameVehicleArray;
+
+    private AI_RecordSpeed ai_RecordSpeed;
+
+    [HideInInspector]
+    public VehicleController vehicleController;
+
+    public LayerMask TargetLayers = 0;
+
+    public float CheckDistance = 1.5f;
+
+    private Transform target;
+
+    public float distance = 2f;
+
+    public float TargetY = 1f;
+
+    private float[] CarCamH = new float[] { 2.4f, 2.8f, 2.8f, 2f, 2f, 2f };
+
+    private float height;
+
+    private float JumpOffset;
+
+    private Camera skyCam;
+
+    private Camera PlayerFollow;
+
+    private GameObject PlayerFollowObj;
+
+    public float heightDamping = 2f;
+
+    public float rotationDamping = 3f;
+
+    private GameObject Player_0;
+
+    private GameObject CamRaceStart;
+
+    private Vector3[] CamRaceStartVec;
+
+    private int ChildCount;
+
+    private bool once;
+
+    private Vector3 startPoint;
+
+    private Vector3 endPoint;
+
+    private float startTime;
+
+    private int targetwaypoint;
+
+    private Vector3 CamPosDefault;
+
+    public bool Lock;
+
+    public virtual void Start()
+    {
+        if (UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray)) != null)
+        {
+            inGameVehicleArray = ((InGameVehicleArray)UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray)));
+            object obj = inGameVehicleArray.ix[0];
+            if (!(obj is GameObject))
+            {
+                obj = RuntimeServices.Coerce(obj, typeof(GameObject));
+            }
+            Player_0 = (GameObject)obj;
+            target = Player_0.transform;
+            vehicleController = ((VehicleController)Player_0.GetComponent(typeof(VehicleController)));
+        }
+        PlayerFollowObj = GameObject.Find("PlayerFollow");
+        PlayerFollow = GameObject.Find("PlayerFollow").camera;
+        CamRaceStart = GameObject.Find("CamRaceStart");
+        // GlobalSettings.VehicleChoice indexes CarCamH, so it must stay below the six entries
+        // listed.
+        height = CarCamH[GlobalSettings.VehicleChoice];
+        ChildCount = CamRaceStart.transform.childCount;
+        CamRaceStartVec = new Vector3[ChildCount + 1];
+        GameObject[] array = new GameObject[ChildCount];
+        for (int i = 0; i < ChildCount; i++)
+        {
+            array[i] = CamRaceStart.transform.GetChild(i).gameObject;
+        }
+        // The intro waypoints are ordered by GlobalFunctions.sortArray rather than by child order
+        // in the hierarchy.
+        array = (GameObject[])GlobalFunctions.sortArray((UnityScript.Lang.Array)array, true).ToBuiltin(typeof(GameObject));
+        for (int j = 0; j < ChildCount + 1; j++)
+        {
+            // Only the first ChildCount-1 sorted waypoints are used. The last two slots both hold
+            // the trailing position behind the car, so the pan ends exactly where LateUpdate takes
+            // over.
+            if (j < ChildCount - 1)
+            {
+                CamRaceStartVec[j] = array[j].transform.position;
+            }
+            else
+            {
+                CamRaceStartVec[j] = target.position;
+                // Places the final point distance units behind the car along its yaw only, which
+                // matches the offset LateUpdate applies once the race starts.
+                CamRaceStartVec[j] -= Quaternion.Euler(0f, target.eulerAngles.y, 0f) * Vector3.forward * distance;
+                CamRaceStartVec[j].y = target.position.y + height;
+            }
+        }
+        CamRaceStart.SetActive(false);
+        if (GlobalSettings.CameraChoice != 0)
+        {
+            GlobalSettings.CameraCurrent.enabled = false;
+            PlayerFollow.enabled = true;
+        }
+    }
+
+    /// <summary>
+    /// Moves ObjTransform along spline one segment at a time. Each segment lasts (t + 1) /
+    /// (spline.Length - 1) seconds; for example, t = 2.7 with 6 points gives 3.7 / 5 = 0.74 s per
+    /// segment.
+    /// </summary>
+    public virtual void PathFollow(Vector3[] spline, GameObject ObjTransform, float t)
+    {
+        int num = spline.Length - 1;
+        float num2 = (t + 1f) / (float)num;
+        float num3 = (Time.time - startTime) / num2;
+        // On the first call, targetwaypoint is still 0, so the first segment is set up here. Its
+        // timer runs from startTime, which starts at 0, so that segment may already be partly or
+        // fully elapsed.
+        if (targetwaypoint == 0)
+        {
+            startPoint = spline[0];
+            endPoint = spline[1];
+            targetwaypoint++;
+        }
+        ObjTransform.transform.position = Vector3.Lerp(startPoint, endPoint, num3);
+        // The segment only advances once the lerp fraction reaches 1. After the last point, the
+        // camera stays on it because Lerp clamps the fraction.
+        if (!(num3 < 1f) && targetwaypoint < spline.Length - 1)
+        {
+            startTime = Time.time;
+            targetwaypoint++;
+            startPoint = endPoint;
+            endPoint = spline[targetwaypoint];
+        }
+        transform.LookAt(new Vector3(target.position.x, target.position.y + TargetY, target.position.z), Vector3.up);
+    }
+
+    public virtual void Update()
+    {
+        if (!GlobalSettings.StartRace && !once)
+        {
+            once = true;
+        }
+    }
+
+    public virtual void LateUpdate()
+    {
+        if (!GlobalSettings.FirstStart)
+        {
+            // The 0.3 subtracted from PreCountDown makes the pan slightly shorter than the
+            // countdown value.
+            PathFollow(CamRaceStartVec, transform.gameObject, GlobalSettings.PreCountDown - 0.3f);
+            return;
+        }
+        // Small track-height readings reset the jump lift to zero at once. Larger ones are eased
+        // in and capped at 2 units, so the camera rises smoothly over jumps.
+        if (vehicleController.carTrackZO > 0.07f)
+        {
+            JumpOffset = Mathf.Lerp(JumpOffset, Mathf.Clamp(vehicleController.carTrackZO, 0f, 2f), Time.deltaTime * 3f);
+        }
+        else
+        {
+            JumpOffset = 0f;
+        }
+        float y = target.eulerAngles.y;
+        float num = target.position.y + height + JumpOffset;
+        float y2 = transform.eulerAngles.y;
+        float num2 = transform.position.y;
+        // CameraLock snaps yaw and height directly to the car's, which skips the damping below.
+        if (vehicleController.CameraLock)
+        {
+            num2 = num;
+            y2 = y;
+        }
+        else
+        {
+            y2 = Mathf.LerpAngle(y2, y, 5f * Time.deltaTime);
+            num2 = Mathf.Lerp(num2, num, 7f * Time.deltaTime);
+        }
+        Quaternion quaternion = Quaternion.Euler(0f, y2, 0f);
+        // Position is rebuilt from the car every frame. Only yaw and height carry over between
+        // frames, so distance behind the car stays fixed.
+        transform.position = target.position;
+        transform.position -= quaternion * Vector3.forward * distance;
+        float num3 = num2;
+        Vector3 position = transform.position;
+        position.y = num3;
+        transform.position = position;
+        transform.LookAt(new Vector3(target.position.x, target.position.y + TargetY, target.position.z), Vector3.up);
+    }
+}

@@ -1,0 +1,162 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Pause : MonoBehaviour
+{
+    private GlobalFunctions GlobalFunctions;
+    private UISprite uiPause;
+    private UISlider SliderSFX;
+    private UISlider SliderMVol;
+    private GameObject PauseSprite;
+    private GameObject PauseScreen;
+    private GameObject Nitro;
+    private GameObject ResetButton;
+    private GlobalSettings globalSettings;
+    private vehicleHUD VehicleHUD;
+    private UICheckbox uiCheckbox;
+    private GameObject Left;
+    private GameObject Right;
+
+    public virtual void Awake()
+    {
+        // These lookups run in Awake so the sliders exist before Save is called from other
+        // buttons.
+        Nitro = GameObject.Find("Nitro");
+        PauseSprite = GameObject.Find("PauseButton");
+        PauseScreen = GameObject.Find("PauseScreen");
+        SliderSFX = (UISlider)GameObject.Find("SliderSFX").GetComponent(typeof(UISlider));
+        SliderMVol = (UISlider)GameObject.Find("SliderMVol").GetComponent(typeof(UISlider));
+        Left = GameObject.Find("SteerLeft");
+        Right = GameObject.Find("SteerRight");
+    }
+
+    public virtual void Start()
+    {
+        // During a replay the pause object disables itself, and globalSettings, VehicleHUD and
+        // uiPause stay unset.
+        if (GlobalSettings.Replay == true)
+            transform.gameObject.SetActive(false);
+        else
+        {
+            if (GlobalSettings.FindObjectOfType(typeof(GlobalSettings)))
+                globalSettings = (GlobalSettings)GlobalSettings.FindObjectOfType(typeof(GlobalSettings));
+            VehicleHUD = (vehicleHUD)vehicleHUD.FindObjectOfType(typeof(vehicleHUD));
+
+            uiPause = (UISprite)PauseSprite.GetComponent(typeof(UISprite));
+            ResetButton = GameObject.Find("Reset_Vehicle");
+        }
+    }
+
+    public virtual void OnPress(System.Object isDown)
+    {
+        if (System.Convert.ToBoolean(isDown))
+        {
+	        int i;
+			GameObject component;
+			int i3;
+            if (GlobalSettings.isPaused == false)
+            {
+                // On pausing, the sliders are loaded from the stored raw slider values.
+                GlobalSettings.isPaused = true;
+                SliderMVol.sliderValue = GlobalSettings.MvolumeVal;
+                SliderSFX.sliderValue = GlobalSettings.SFXVal;
+            }
+            else
+            {
+                GlobalSettings.isPaused = false;
+            }
+
+            if (GlobalSettings.isPaused)
+            {
+                PauseScreen.SetActive(true);
+                // timeScale 0 freezes physics and any scaled-time waits until play resumes.
+                Time.timeScale = 0;
+
+                uiPause.spriteName = "Play";
+
+                VehicleHUD.InGameFade(0.3f, 0.2f);
+
+                for (i = 0; i < globalSettings.PauseComponents.length; i++)
+                {
+					component = (GameObject)globalSettings.PauseComponents[i];
+					// The "Steer" checkbox is recorded so its Checkmark child fades in only when
+					// it is checked. This needs Steer to come before any component that has a
+					// Checkmark child.
+					if (component.name == "Steer")
+						uiCheckbox = (UICheckbox)component.GetComponent(typeof(UICheckbox));
+					
+					
+					if (component.transform.childCount > 0) {
+						for (i3 = 0; i3 < component.transform.childCount; i3++) {
+						var subComponent = component.transform.GetChild(i3).gameObject;
+						
+						if (subComponent.name != "Checkmark")
+							TweenAlpha.Begin(subComponent, 0.3f, 1);
+						else
+							if (uiCheckbox.isChecked)
+								TweenAlpha.Begin(subComponent, 0.3f, 1);
+						}
+					}
+					
+                    TweenAlpha.Begin((GameObject)globalSettings.PauseComponents[i], 0.3f, 1);
+                }
+
+                // While paused, the reset button's children are dimmed to 0.2 alpha, and they are
+                // restored to 1 on resume.
+                if (ResetButton.activeSelf)
+                {
+                    for (i3 = 0; i3 < ResetButton.transform.childCount; i3++)
+                        TweenAlpha.Begin(ResetButton.transform.GetChild(i3).gameObject, 0.3f, 0.2f);
+                }
+            }
+            else
+            {
+                Time.timeScale = 1;
+
+                uiPause.spriteName = "Pause";
+                // When TouchSteer is 1, the on-screen steer buttons are hidden.
+                if (GlobalSettings.TouchSteer == 1)
+                {
+                    Left.gameObject.SetActive(false);
+                    Right.gameObject.SetActive(false);
+                }
+                else
+                {
+                    Left.gameObject.SetActive(true);
+                    Right.gameObject.SetActive(true);
+                }
+                // Slider changes made while paused are applied and saved on resume.
+                Save();
+				
+                VehicleHUD.InGameFade(0.3f, 1);
+
+                GlobalFunctions.AlphaZero(globalSettings.PauseComponents, 0, 0);
+
+                if (ResetButton.activeSelf)
+                {
+                    for (i3 = 0; i3 < ResetButton.transform.childCount; i3++)
+                        TweenAlpha.Begin(ResetButton.transform.GetChild(i3).gameObject, 0.3f, 1);
+                }
+
+                PauseScreen.SetActive(false);
+            }
+            ((UIButtonSound)transform.GetComponent(typeof(UIButtonSound))).volume = GlobalSettings.SFX;
+        }
+    }
+
+    /// <summary>
+    /// Slider values from 0 to 1 are mapped through the SoundEval curve to get the playing volumes.
+    /// The raw values are also kept so the sliders can be restored.
+    /// </summary>
+    public virtual void Save()
+    {
+        GlobalSettings.Mvolume = globalSettings.SoundEval.Evaluate(SliderMVol.sliderValue);
+        GlobalSettings.SFX = globalSettings.SoundEval.Evaluate(SliderSFX.sliderValue);
+        GlobalSettings.SFXVal = SliderSFX.sliderValue;
+        GlobalSettings.MvolumeVal = SliderMVol.sliderValue;
+
+        PlayerPrefs.SetFloat("Mvoleval", SliderMVol.sliderValue);
+        PlayerPrefs.SetFloat("SFXeval", SliderSFX.sliderValue);
+        PlayerPrefs.SetInt("TouchSteer", GlobalSettings.TouchSteer);
+    }
+}
