@@ -343,43 +343,47 @@ public class BuildSplineData : MonoBehaviour
             {
                 wayPointData = (WayPointData) tempArray[num1].transform.GetComponent(typeof(WayPointData));
                 float num2 = 0.0f;
-                if (wayPointData.TrackSurfaceID == TrackSurface.Asphalt)
+                if (wayPointData.TrackSurfaceID == TrackSurface.Tarmak)
                     num2 = 0.0f;
-                if (wayPointData.TrackSurfaceID == TrackSurface.Tarmac)
+                if (wayPointData.TrackSurfaceID == TrackSurface.SlowRoadSide)
                     num2 = 1f;
-                if (wayPointData.TrackSurfaceID == TrackSurface.Fine_Gravel)
+                if (wayPointData.TrackSurfaceID == TrackSurface.SlidyMudRoad)
                     num2 = 2f;
-                if (wayPointData.TrackSurfaceID == TrackSurface.Course_Gravel)
+                if (wayPointData.TrackSurfaceID == TrackSurface.MudRoad)
                     num2 = 3f;
+                if (wayPointData.TrackSurfaceID == TrackSurface.IcyRoad)
+                    num2 = 4f;
                 float num3 = 0.0f;
-                if (wayPointData.OffTrackSurfaceID == OffTrackSurface.Grass)
+                if (wayPointData.OffTrackSurfaceID == OffTrackSurface.Tarmak)
                     num3 = 0.0f;
-                if (wayPointData.OffTrackSurfaceID == OffTrackSurface.Gravel)
+                if (wayPointData.OffTrackSurfaceID == OffTrackSurface.SlowRoadSide)
                     num3 = 1f;
-                if (wayPointData.OffTrackSurfaceID == OffTrackSurface.Around_Walls)
+                if (wayPointData.OffTrackSurfaceID == OffTrackSurface.SlidyMudRoad)
                     num3 = 2f;
-                if (wayPointData.OffTrackSurfaceID == OffTrackSurface.Snow)
+                if (wayPointData.OffTrackSurfaceID == OffTrackSurface.MudRoad)
                     num3 = 3f;
+                if (wayPointData.OffTrackSurfaceID == OffTrackSurface.IcyRoad)
+                    num3 = 4f;
                 float num4 = 0.0f;
-                // None maps to -1 so that Camera_1 to Camera_4 can use 0 to 3.
-                if (wayPointData.ReplayCameraID == ReplayCamera.None)
+                // DontChange maps to -1 so that the four cameras can use 0 to 3 (CameraChoice order).
+                if (wayPointData.ReplayCameraID == ReplayCamera.DontChange)
                     num4 = -1f;
-                if (wayPointData.ReplayCameraID == ReplayCamera.Camera_1)
+                if (wayPointData.ReplayCameraID == ReplayCamera.FollowPlayerCamera)
                     num4 = 0.0f;
-                if (wayPointData.ReplayCameraID == ReplayCamera.Camera_2)
+                if (wayPointData.ReplayCameraID == ReplayCamera.BonnetCamera)
                     num4 = 1f;
-                if (wayPointData.ReplayCameraID == ReplayCamera.Camera_3)
+                if (wayPointData.ReplayCameraID == ReplayCamera.WheelLeftCamera)
                     num4 = 2f;
-                if (wayPointData.ReplayCameraID == ReplayCamera.Camera_4)
+                if (wayPointData.ReplayCameraID == ReplayCamera.OverHeadCamera)
                     num4 = 3f;
                 // Only columns 0 to 3 are filled, one per vehicle. Columns 4 to 7 stay false.
                 NitroDataAI[num1, 0] = wayPointData.RidgeRanger;
                 NitroDataAI[num1, 1] = wayPointData.TrailTruck;
                 NitroDataAI[num1, 2] = wayPointData.Grizzly;
                 NitroDataAI[num1, 3] = wayPointData.RockRascal;
-                // Column layout: 0 SwapEqual, 1 NitroDuration, 2 track surface (0 Asphalt, 1
-                // Tarmac, 2 Fine_Gravel, 3 Course_Gravel), 3 RecordAirTime, 4 off-track surface (0
-                // Grass, 1 Gravel, 2 Around_Walls, 3 Snow), 5 RecordBendData, 6 PowerSlide, 7
+                // Column layout: 0 SwapEqual, 1 NitroDuration, 2 track surface (0 Tarmak, 1
+                // SlowRoadSide, 2 SlidyMudRoad, 3 MudRoad, 4 IcyRoad), 3 RecordAirTime, 4 off-track
+                // surface (same codes), 5 RecordBendData, 6 PowerSlide, 7
                 // replay camera, 8 and 9 off-track reset left and right.
                 numArray[num1, 0] = wayPointData.SwapEqual;
                 numArray[num1, 1] = wayPointData.NitroDuration;

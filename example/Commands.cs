@@ -1,0 +1,91 @@
+// The start's typed commands: what a player's touches, keys and tilt are, plus the physics' part (move).
+using System;
+using System.Globalization;
+using UnityEngine;
+
+public static class Commands
+{
+	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+
+	/// <summary>Runs one command line. Returns false on quit; wait is the real time to let frames run first.</summary>
+	public static bool Execute(string line, out float wait)
+	{
+		wait = 0;
+		string[] w = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0 || w[0].StartsWith("#")) return true;
+		GameObject go = w.Length > 1 ? Host.Find(w[1]) : null;
+		switch (w[0])
+		{
+			case "quit": return false;
+			case "wait": wait = float.Parse(w[1], Inv); return true;
+			case "key": Key(w[1]); return true;
+			case "axis": Host.SetAxis(w[1], float.Parse(w[2], Inv)); return true;
+			case "tilt": Host.Acceleration = new Vector3(float.Parse(w[1], Inv), 0, 0); return true;
+		}
+		if (go == null) { Host.Output("no object: " + (w.Length > 1 ? w[1] : "")); return true; }
+		switch (w[0])
+		{
+			case "press": Say(go, Host.Press(go, true)); break;
+			case "release": Say(go, Host.Press(go, false)); break;
+			case "tap": Say(go, Host.Press(go, true) & Host.Press(go, false)); break;
+			case "show": Host.Output(Show(go)); break;
+			case "type": Type(go, w.Length > 2 ? w[2] : ""); break;
+			case "slide": Slide(go, float.Parse(w[2], Inv)); break;
+			case "move":
+				string[] p = w[2].Split(' ');
+				go.transform.position = new Vector3(float.Parse(p[0], Inv), float.Parse(p[1], Inv), float.Parse(p[2], Inv));
+				break;
+			default: Host.Output("unknown command: " + w[0]); break;
+		}
+		return true;
+	}
+
+	static void Say(GameObject go, bool taken)
+	{
+		if (!taken) Host.Output(go.name + " does not take touches now");
+	}
+
+	/// <summary>A key goes down for one frame, then up (Escape is the Android back key).</summary>
+	public static void Key(string name)
+	{
+		KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+		Host.SetKey(key, true);
+		Host.Step(0);
+		Host.SetKey(key, false);
+	}
+
+	/// <summary>What the input box does on submit: UIInput.current is set and the callback wired to it runs.</summary>
+	public static void Type(GameObject go, string text)
+	{
+		UIInput input = go.GetComponent<UIInput>();
+		UIInput.current = input;
+		input.text = text;
+		Scenes.Callback(go);
+		UIInput.current = null;
+	}
+
+	/// <summary>What dragging a slider does: the value changes and the callback wired to it runs.</summary>
+	public static void Slide(GameObject go, float value)
+	{
+		go.GetComponent<UISlider>().sliderValue = value;
+		Scenes.Callback(go);
+	}
+
+	public static string Show(GameObject go)
+	{
+		string s = go.name + (go.activeInHierarchy ? " active" : " inactive");
+		UILabel label = go.GetComponent<UILabel>();
+		if (label) s += " label=\"" + label.text + "\"";
+		UISprite sprite = go.GetComponent<UISprite>();
+		if (sprite) s += " sprite=" + sprite.spriteName;
+		UIWidget widget = go.GetComponent<UIWidget>();
+		if (widget) s += " alpha=" + widget.color.a.ToString("0.##", Inv);
+		UISlider slider = go.GetComponent<UISlider>();
+		if (slider) s += " slider=" + slider.sliderValue.ToString("0.##", Inv);
+		UICheckbox box = go.GetComponent<UICheckbox>();
+		if (box) s += " checked=" + box.isChecked;
+		Collider col = go.GetComponent<Collider>();
+		if (col && !col.enabled) s += " collider=off";
+		return s;
+	}
+}

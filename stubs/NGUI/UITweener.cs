@@ -1,0 +1,46 @@
+// Stands in for NGUI's UITweener: the base of the tweens. A tween moves a value linearly from `from` to
+// `to` over `duration` seconds of scaled game time (Time.deltaTime), one step per Update, and disables
+// itself when it arrives. It only runs while its object is active and it is enabled, as in NGUI.
+using UnityEngine;
+
+public abstract class UITweener : MonoBehaviour
+{
+	public float duration;
+	float mElapsed;
+
+	/// <summary>0 at the start, 1 when done.</summary>
+	public float factor { get; private set; }
+
+	/// <summary>Starts over with the given duration; 0 or less applies the end value at once.</summary>
+	protected void Play(float seconds)
+	{
+		duration = seconds;
+		mElapsed = 0f;
+		factor = 0f;
+		if (duration <= 0f)
+		{
+			factor = 1f;
+			Apply(1f);
+			enabled = false;
+		}
+		else
+		{
+			Apply(0f);
+			enabled = true;
+		}
+	}
+
+	public virtual void Update()
+	{
+		mElapsed += Time.deltaTime;
+		float f = duration > 0f ? mElapsed / duration : 1f;
+		if (f > 1f) f = 1f;
+		if (f < 0f) f = 0f;
+		factor = f;
+		Apply(f);
+		if (f >= 1f) enabled = false;
+	}
+
+	/// <summary>Sets the tweened value for a factor between 0 and 1.</summary>
+	protected abstract void Apply(float f);
+}

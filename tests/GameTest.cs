@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the game as the example does, on its own saves file, and drives it frame by frame.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly List<string> output = new List<string>();
+	readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+
+	protected GameTest()
+	{
+		Environment.SetEnvironmentVariable("PLAYERPREFS", prefs);
+		Environment.SetEnvironmentVariable("GAME_SERVER", null);
+		Host.Reset();
+		Host.Output = output.Add;
+	}
+
+	public void Dispose()
+	{
+		Host.Reset();
+		File.Delete(prefs);
+	}
+
+	/// <summary>Starts the game at the menu scene, as `dotnet run --project example` does.</summary>
+	protected void StartGame(float seconds = 0.1f)
+	{
+		Scenes.Start();
+		Run(seconds);
+	}
+
+	protected static void Run(float seconds) { Host.Run(seconds); }
+
+	protected static GameObject Find(string path)
+	{
+		GameObject go = Host.Find(path);
+		Assert.True(go != null, "no object " + path);
+		return go;
+	}
+
+	/// <summary>A touch on the object: press and release, as NGUI sends them.</summary>
+	protected static void Tap(string path)
+	{
+		GameObject go = Find(path);
+		Assert.True(Host.Press(go, true), path + " does not take touches");
+		Host.Press(go, false);
+	}
+
+	protected static T Get<T>(string path) where T : Component { return Find(path).GetComponent<T>(); }
+
+	protected static string Text(string path) { return Get<UILabel>(path).text; }
+}
