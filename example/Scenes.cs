@@ -42,7 +42,7 @@ public static partial class Scenes
 		if (name == "GUI")
 		{
 			Obj("IsGui", null, typeof(IsGui));
-			GameObject ui = Obj("UI Root");
+			GameObject ui = Obj("UIRoot");
 			GuiCore(ui);
 			GuiRaces(ui);
 			GuiGarage(ui);
