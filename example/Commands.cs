@@ -13,7 +13,7 @@ public static class Commands
 		wait = 0;
 		string[] w = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0 || w[0].StartsWith("#")) return true;
-		GameObject go = w.Length > 1 ? Host.Find(w[1]) : null;
+		GameObject go = w.Length > 1 ? Find(w[1]) : null;
 		switch (w[0])
 		{
 			case "quit": return false;
@@ -38,6 +38,28 @@ public static class Commands
 			default: Host.Output("unknown command: " + w[0]); break;
 		}
 		return true;
+	}
+
+	/// <summary>An object by path; "Name#2" picks the second of several siblings with the same name.</summary>
+	public static GameObject Find(string path)
+	{
+		if (!path.Contains('#')) return Host.Find(path);
+		Transform at = null;
+		foreach (string part in path.Trim('/').Split('/'))
+		{
+			string[] p = part.Split('#');
+			int n = p.Length > 1 ? int.Parse(p[1]) : 1;
+			int count = at ? at.childCount : Host.Roots.Count;
+			Transform next = null;
+			for (int i = 0; i < count && n > 0; i++)
+			{
+				Transform t = at ? at.GetChild(i) : Host.Roots[i].transform;
+				if (t.name == p[0] && --n == 0) next = t;
+			}
+			if (!next) return null;
+			at = next;
+		}
+		return at.gameObject;
 	}
 
 	static void Say(GameObject go, bool taken)

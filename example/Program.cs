@@ -30,12 +30,14 @@ public static class Program
 				if (lines.TryTake(out line))
 				{
 					float wait;
-					if (!Commands.Execute(line, out wait)) return 0;
+					if (!Commands.Execute(line, out wait)) break;
 					waitUntil = now + wait;
 				}
-				else if (lines.IsCompleted) return 0;
+				else if (lines.IsCompleted) break;
 			}
 			Thread.Sleep(15);
 		}
+		PlayerPrefs.Save();   // the engine writes the saves when the player quits
+		return 0;
 	}
 }

@@ -35,9 +35,16 @@ public static partial class Scenes
 		Host.Output("level loaded: GUI");
 	}
 
+	/// <summary>Runs after the whole scene is built: a screen script that hides its screen in Start is added
+	/// here, so that its Start comes after the Starts of the scripts that find that screen by name.</summary>
+	public static void Late(Action add) { late.Add(add); }
+
+	static readonly List<Action> late = new List<Action>();
+
 	public static void Load(string name)
 	{
 		callbacks.Clear();
+		late.Clear();
 		Obj("GlobalSettings", null, typeof(GlobalSettings));
 		if (name == "GUI")
 		{
@@ -55,6 +62,7 @@ public static partial class Scenes
 			RacePickups(level);
 			RacePause(level);
 		}
+		foreach (Action add in late) add();
 	}
 
 	// Menu scene: splash, main screen, name box, blocker, OK/Cancel, music (start-up issue).

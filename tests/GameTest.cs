@@ -20,6 +20,9 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("GAME_SERVER", null);
 		Host.Reset();
 		Host.Output = output.Add;
+		// A new process for each test: the game's statics start as they do at launch.
+		typeof(GlobalSettings).TypeInitializer.Invoke(null, null);
+		typeof(LevelInfo).TypeInitializer.Invoke(null, null);
 	}
 
 	public void Dispose()

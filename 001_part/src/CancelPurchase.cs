@@ -36,6 +36,9 @@ public class CancelPurchase : MonoBehaviour
 		{
 			((UIButtonSound) this.transform.GetComponent(typeof(UIButtonSound))).volume = GlobalSettings.SFX;
 			global::GlobalFunctions.AlphaZero(globalSettings.OkCancelComponents, tweenTime, 0);
+			// Cancel drops what the opener registered, so a later OK runs only its own opener's action.
+			OKPurchase okPurchase = (OKPurchase) UnityEngine.Object.FindObjectOfType(typeof(OKPurchase));
+			okPurchase.selectSkin = null; okPurchase.selectVehicle = null; okPurchase.selectUpgrade = null; okPurchase.resetINI = null; okPurchase.resetBank = null;
 			StartCoroutine("KillScreen");
 		}
 	}

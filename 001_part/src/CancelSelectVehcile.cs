@@ -36,10 +36,7 @@ public class CancelSelectVehcile : MonoBehaviour
 	public virtual void Awake()
 	{
 		Disable = GameObject.Find("Disable");
-	}
-
-	public virtual void Start()
-	{
+		// Found here while every screen is still on: Start runs only when this screen first opens.
 		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
 		{
 			globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));

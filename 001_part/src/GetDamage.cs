@@ -55,7 +55,7 @@ public class GetDamage : MonoBehaviour
         }
         else
         {
-            UnityEngine.Object.Destroy(this);
+            UnityEngine.Object.DestroyImmediate(this);
         }
     }
 

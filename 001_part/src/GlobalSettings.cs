@@ -199,7 +199,9 @@ public class GlobalSettings : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		// Flags that only mean something while leaving the previous scene.
+		// Flags that only mean something while leaving the previous scene, and the time scale a replay
+		// camera may have slowed (nothing else restores it when a replay ends or is left).
+		Time.timeScale = 1;
 		StopSound = false;
 		ToGUI = false;
 		ToNext = false;

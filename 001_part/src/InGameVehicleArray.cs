@@ -1,13 +1,41 @@
-// Behaviour (building the grid of cars, setting vehicleID/PlayerID/PlayerCar) comes with the race scene issue.
 using System;
 using UnityEngine;
 
 /// <summary>
-/// The race cars of the scene. ix[0] is the player car (root object "0"); it must be filled by
-/// Awake, because every consumer reads it in Start.
+/// The race cars of the scene: the root objects "0" (the player) to "3" (rivals), in ix by that
+/// number; a rival whose RaceManager.Competitors entry is off is taken out. Each car gets its
+/// PlayerID (its place in ix), vehicleID (the player's VehicleChoice, a rival's
+/// RaceManager.VehicleType), PlayerCar, its route (RaceManager.DefaultRoute), and its AI driver
+/// switched off on the player car. Filled in Awake, because every consumer reads it in Start; the
+/// camera of the player's CameraChoice becomes GlobalSettings.CameraCurrent.
 /// </summary>
 [Serializable]
 public class InGameVehicleArray : MonoBehaviour
 {
 	public UnityScript.Lang.Array ix = new UnityScript.Lang.Array();
+	private static readonly string[] CameraPaths = { "PlayerFollow", "/0/CamBonnet", "/0/CamwheelLeft", "/ManagePlayer/OverHeadCamera" };
+
+	public virtual void Awake()
+	{
+		RaceManager raceManager = (RaceManager)FindObjectOfType(typeof(RaceManager));
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject car = GameObject.Find("/" + i);
+			if (!car)
+				continue;
+			if (i > 0 && !raceManager.Competitors[i - 1])
+			{
+				DestroyImmediate(car);
+				continue;
+			}
+			VehicleController vehicleController = (VehicleController)car.GetComponent(typeof(VehicleController));
+			vehicleController.PlayerID = ix.length;
+			vehicleController.PlayerCar = i == 0;
+			vehicleController.vehicleID = i == 0 ? GlobalSettings.VehicleChoice : raceManager.VehicleType[i - 1];
+			((ProcessWayPoint)car.GetComponent(typeof(ProcessWayPoint))).Route = raceManager.DefaultRoute[i];
+			((AI_Driver)car.GetComponent(typeof(AI_Driver))).enabled = i > 0;
+			ix.Add(car);
+		}
+		GlobalSettings.CameraCurrent = (Camera)GameObject.Find(CameraPaths[GlobalSettings.CameraChoice]).GetComponent(typeof(Camera));
+	}
 }

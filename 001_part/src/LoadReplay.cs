@@ -70,8 +70,8 @@ public LoadReplay()
 			this.LevelTxt.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Loading: ",GlobalSettings.RaceTitles[this.ReplayID]), " Replay....");
 		}
 
-		// Upgrade states come from the saved array named "<Loadtype>RepUGStatus_<ReplayID>".
-		GlobalSettings.UpgradeReplayStatus=(float[])(GlobalFunctions.SetArray(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Loadtype,"RepUGStatus_"),this.ReplayID.ToString()),GlobalSettings.UpgradeReplayStatus,false).ToBuiltin(typeof(float)));
+		// Upgrade states come from the saved array named "<type>RepUGStatus_<ReplayID>", as ManageReplay saves it.
+		GlobalSettings.UpgradeReplayStatus=(float[])(GlobalFunctions.SetArray(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.type,"RepUGStatus_"),this.ReplayID.ToString()),GlobalSettings.UpgradeReplayStatus,false).ToBuiltin(typeof(float)));
 
 		GlobalFunctions.AlphaZero(this.globalSettings.LoadingComponets,1,1);
 

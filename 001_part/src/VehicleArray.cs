@@ -1,7 +1,9 @@
-// Behaviour (the showroom's vehicle prefabs) comes with the garage issue.
 using System;
 using UnityEngine;
 
+/// <summary>
+/// The showroom's vehicle prefabs: SetSelectVehicle puts js[VehicleChoice] on the turning stand.
+/// </summary>
 [Serializable]
 public class VehicleArray : MonoBehaviour
 {

@@ -7,8 +7,8 @@
 //   <path> <fields as key=value&key=value...>
 // to LOGFILE (the posted form fields, then the URL's query fields) and is answered "ok".
 //
-// TABLEFILE format (what GoToTop10.parseTop10 reads): one line, no line break at the end (it would become
-// part of the last skin name):
+// TABLEFILE format (what GoToTop10.parseTop10 reads): one line (line breaks at its end are not sent: they
+// would become part of the last skin name):
 //   track|track|track|track          4 tracks split by '|' (fewer than 2 tracks: the table stays empty)
 //   track = row+row+...               up to 10 rows per track split by '+', best first
 //   row   = name~time~skin            driver name, race time in seconds (e.g. 83.45 is shown 01'23"45),
@@ -61,7 +61,7 @@ static class Program
 		string answer;
 		if (path.EndsWith("top10.php", StringComparison.OrdinalIgnoreCase))
 		{
-			answer = File.ReadAllText(tableFile);
+			answer = File.ReadAllText(tableFile).TrimEnd('\r', '\n');
 		}
 		else
 		{

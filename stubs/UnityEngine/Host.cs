@@ -156,7 +156,7 @@ namespace UnityEngine
             }
         }
 
-        // An object by name or path ("a/b" or "/a/b" from a root), inactive ones included.
+        // An object by name or path ("a/b" from any object named a, "/a/b" from a root), inactive ones included.
         public static GameObject Find(string path)
         {
             return FindObject(path, true);
@@ -215,9 +215,12 @@ namespace UnityEngine
             if (name.Contains("/"))
             {
                 string[] parts = name.TrimStart('/').Split('/');
-                foreach (GameObject root in roots)
+                // "/a/b" starts at a root named a, "a/b" at any object named a.
+                List<GameObject> starts = new List<GameObject>(roots);
+                if (!name.StartsWith("/")) foreach (GameObject root in roots) Below(root.transform, starts);
+                foreach (GameObject root in starts)
                 {
-                    if (root.name != parts[0] || !(inactiveToo || root.activeSelf)) continue;
+                    if (root.name != parts[0] || !(inactiveToo || root.activeInHierarchy)) continue;
                     Transform t = root.transform;
                     for (int i = 1; i < parts.Length && t != null; i++)
                     {
@@ -239,6 +242,11 @@ namespace UnityEngine
                 if (found != null) return found;
             }
             return null;
+        }
+
+        static void Below(Transform t, List<GameObject> all)
+        {
+            foreach (Transform child in t.children) { all.Add(child.gameObject); Below(child, all); }
         }
 
         static GameObject FindBelow(Transform t, string name, bool inactiveToo)
