@@ -32,7 +32,7 @@ public static partial class Scenes
 		Button("GoToRace", sv, typeof(SelectVehicleGoToLevel));
 		Button("CancelSelectVehcile", sv, typeof(CancelSelectVehcile)).GetComponent<CancelSelectVehcile>().SelectVehicleScreen = sv;
 
-		GameObject up = Obj("Upgrades", ui, typeof(SetUpgradeScreen));
+		GameObject up = Obj("Upgrades", ui);
 		Sprite("CarIcon", up);
 		for (int i = 0; i < 6; i++)
 		{
@@ -52,15 +52,21 @@ public static partial class Scenes
 		go.Upgrades = up;
 		go.SelectVehicle = sv;
 
-		// Added after the screen's buttons, so that their Start runs first, while the menu is still in view.
-		SetSelectVehicle set = sv.AddComponent<SetSelectVehicle>();
-		set.Slider = slider;
-		set.VehicleParent = Obj("VehicleParent", null, typeof(UpgradeVisual), typeof(SkinManager));
-		set.vehicleArrayInst = Obj("ShowroomPrefabs", null, typeof(VehicleArray));
+		GameObject stand = Obj("VehicleParent", null, typeof(UpgradeVisual), typeof(SkinManager));
+		GameObject prefabs = Obj("ShowroomPrefabs", null, typeof(VehicleArray));
 		GameObject[] cars = new GameObject[4];
-		for (int i = 0; i < 4; i++) cars[i] = ShowroomCar(GarageVehicles[i], set.vehicleArrayInst);
-		set.vehicleArrayInst.GetComponent<VehicleArray>().js = cars;
-		set.vehicleArrayInst.SetActive(false);
+		for (int i = 0; i < 4; i++) cars[i] = ShowroomCar(GarageVehicles[i], prefabs);
+		prefabs.GetComponent<VehicleArray>().js = cars;
+		prefabs.SetActive(false);
+		// The screens hide themselves in Start: their scripts start after the others (Scenes.Late).
+		Late(() =>
+		{
+			SetSelectVehicle set = sv.AddComponent<SetSelectVehicle>();
+			set.Slider = slider;
+			set.VehicleParent = stand;
+			set.vehicleArrayInst = prefabs;
+			up.AddComponent<SetUpgradeScreen>();
+		});
 	}
 
 	// A vehicle or skin button: child 0 the icon, 1 the label, 2 the padlock, then the star price and the star.

@@ -7,7 +7,8 @@ public static partial class Scenes
 	static partial void GuiRaces(GameObject ui)
 	{
 		GameObject main = GameObject.Find("MainScreen");
-		GameObject list = Obj("SelectRace", ui, typeof(SetSelectRace));
+		GameObject list = Obj("SelectRace", ui);
+		Late(() => list.AddComponent<SetSelectRace>());
 		Button("GoToSelectRace", main, typeof(GoToSelectRace)).GetComponent<GoToSelectRace>().SelectRace = list;
 		Label("RaceStatus", Obj("StatusBar", list));
 		for (int i = 0; i < GlobalSettings.NoOfRaces; i++)

@@ -36,7 +36,10 @@ public class CancelSelectVehcile : MonoBehaviour
 	public virtual void Awake()
 	{
 		Disable = GameObject.Find("Disable");
-		// Found here while every screen is still on: Start runs only when this screen first opens.
+	}
+
+	public virtual void Start()
+	{
 		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
 		{
 			globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));

@@ -55,7 +55,7 @@ public class GetDamage : MonoBehaviour
         }
         else
         {
-            UnityEngine.Object.DestroyImmediate(this);
+            UnityEngine.Object.Destroy(this);
         }
     }
 

@@ -155,7 +155,8 @@ namespace UnityEngine
         internal bool started;  // Start sent
 
         // Active in hierarchy and enabled, awake: what gets Start, Update and LateUpdate.
-        internal bool IsLive { get { return live && !destroyed && go != null && go.activeInHierarchy; } }
+        // A behaviour that Destroy was called on gets no more Update or LateUpdate (it goes at the end of the frame).
+        internal bool IsLive { get { return live && !destroyed && go != null && go.activeInHierarchy && !Host.pendingDestroy.Contains(this); } }
 
         // Brings the messages in line with the object's state: Awake, OnEnable or OnDisable as needed.
         internal void Sync()
