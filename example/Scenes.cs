@@ -36,7 +36,8 @@ public static partial class Scenes
 	}
 
 	/// <summary>Runs after the whole scene is built: a screen script that hides its screen in Start is added
-	/// here, so that its Start comes after the Starts of the scripts that find that screen by name.</summary>
+	/// here, so that its Start comes after the Starts of the scripts that find that screen by name. They run
+	/// last first: the main screen, which the other screens' scripts look for, hides after them.</summary>
 	public static void Late(Action add) { late.Add(add); }
 
 	static readonly List<Action> late = new List<Action>();
@@ -62,7 +63,7 @@ public static partial class Scenes
 			RacePickups(level);
 			RacePause(level);
 		}
-		foreach (Action add in late) add();
+		for (int i = late.Count - 1; i >= 0; i--) late[i]();
 	}
 
 	// Menu scene: splash, main screen, name box, blocker, OK/Cancel, music (start-up issue).
