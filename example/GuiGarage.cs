@@ -48,6 +48,8 @@ public static partial class Scenes
 		Obj("HealthBar", up, typeof(UISlider), typeof(SetGuiVehicleHealth));
 		Label("HealthPercent", up);
 		Button("Save", up, typeof(BackToVehicles)).GetComponent<BackToVehicles>().SelectVehicle = sv;
+		Button("Home", up, typeof(BackToMain)).GetComponent<BackToMain>().thisScreen = MyEnum.Upgrades;
+		Button("RaceMenu", up, typeof(BackToRaceMenu));
 		GoToUpgrades go = Button("GoToUpgrades", sv, typeof(GoToUpgrades)).GetComponent<GoToUpgrades>();
 		go.Upgrades = up;
 		go.SelectVehicle = sv;

@@ -48,6 +48,12 @@ public static partial class Scenes
 		Button("deleteSaves", main, typeof(deleteSaves));
 		Button("ResetINI", main, typeof(ResetINI));
 		Button("ResetBank", main, typeof(ResetBank));
+		// The older way into a race, by build index: continue from the saved progress, or load the picked race.
+		Button("ContinueRace", main, typeof(ContinueRace));
+		Button("CancelSelectRace", main, typeof(CancelSelectRace));
+		GameObject load = Button("LoadSelectedRace", main, typeof(LoadSelectedRace));
+		load.GetComponent<LoadSelectedRace>().SaveBG = Sprite("SaveBG", load).gameObject;
+		load.GetComponent<LoadSelectedRace>().SaveLB = Label("SaveLB", load, "Load").gameObject;
 
 		// Escape (the back key) opens the quit prompt.
 		GameObject quit = Obj("Quit_Cancel", ui, typeof(SetQuitCancel));

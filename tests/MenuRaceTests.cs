@@ -76,6 +76,22 @@ public class MenuRaceTests : GameTest
 	}
 
 	[Fact]
+	public void Job05_OlderButtonsLoadByBuildIndex()
+	{
+		Start(1500, new[] { 0, 0, 1, 1, 1 }, 2);
+		Assert.False(Get<BoxCollider>("LoadSelectedRace").enabled);
+		Tap("CancelSelectRace");
+		Run(0.1f);
+		Tap("LoadSelectedRace");
+		Run(4);
+		Assert.Equal(2, output.FindAll(l => l == "level loaded: GUI").Count);
+		Tap("ContinueRace");
+		Run(0.1f);
+		Assert.Equal("Race_1", Application.loadedLevelName);
+		Assert.False(GlobalSettings.isGUI);
+	}
+
+	[Fact]
 	public void Job06_WatchASavedReplayFromTheMenu()
 	{
 		PlayerPrefs.SetString("R_2_VP", "0,0,0");

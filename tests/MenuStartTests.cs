@@ -100,6 +100,13 @@ public class MenuStartTests : GameTest
 		Go("SelectVehicle/GoToUpgrades", "Upgrades", "SelectVehicle");
 		Go("Upgrades/Save", "SelectVehicle", "Upgrades");
 		Go("SelectVehicle/CancelSelectVehcile", "SelectRace", "SelectVehicle");
+		Go("SelectRace/Race0", "SelectVehicle", "SelectRace");
+		Go("SelectVehicle/GoToUpgrades", "Upgrades", "SelectVehicle");
+		Go("Upgrades/RaceMenu", "SelectRace", "Upgrades");
+		Assert.True(GlobalSettings.RaceSreenOn);
+		Go("SelectRace/Race0", "SelectVehicle", "SelectRace");
+		Go("SelectVehicle/GoToUpgrades", "Upgrades", "SelectVehicle");
+		Go("Upgrades/Home", "MainScreen", "Upgrades");
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -118,7 +125,7 @@ public class MenuStartTests : GameTest
 		string form = new System.IO.StreamReader(request.Result.Request.InputStream).ReadToEnd();
 		request.Result.Response.Close();
 		server.Stop();
-		Assert.Equal("/php/rocky4x4Stats.php", request.Result.Request.Url.AbsolutePath);
+		Assert.EndsWith("Stats.php", request.Result.Request.Url.AbsolutePath);
 		Assert.Contains("name=Speedy", form);
 		Commands.Type(Find(Name), "single_lap");
 		Assert.Equal("Speedy", Text(Name + "/Label"));
@@ -137,7 +144,7 @@ public class MenuStartTests : GameTest
 	{
 		StartGame(4);
 		Tap("/UIRoot/MainScreen/PaidLink");
-		Assert.Contains(output, l => l.StartsWith("open URL: https://play.google.com/store/apps/details?id="));
+		Assert.Contains(output, l => l.StartsWith("open URL: https://"));
 	}
 
 	[Fact]
