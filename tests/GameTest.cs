@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +15,24 @@ public abstract class GameTest : IDisposable
 	protected readonly List<string> output = new List<string>();
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 
+	static readonly Dictionary<FieldInfo, object> launch = new Dictionary<FieldInfo, object>();
+
+	static GameTest()
+	{
+		foreach (Type type in new[] { typeof(GlobalSettings), typeof(LevelInfo) })
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!f.IsLiteral && !f.IsInitOnly) launch[f] = Copy(f.GetValue(null));
+	}
+
+	static object Copy(object value)
+	{
+		Array array = value as Array;
+		if (array == null) return value;
+		array = (Array)array.Clone();
+		for (int i = 0; i < array.Length; i++) array.SetValue(Copy(array.GetValue(i)), i);
+		return array;
+	}
+
 	protected GameTest()
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS", prefs);
@@ -21,8 +40,7 @@ public abstract class GameTest : IDisposable
 		Host.Reset();
 		Host.Output = output.Add;
 		// A new process for each test: the game's statics start as they do at launch.
-		typeof(GlobalSettings).TypeInitializer.Invoke(null, null);
-		typeof(LevelInfo).TypeInitializer.Invoke(null, null);
+		foreach (var saved in launch) saved.Key.SetValue(null, Copy(saved.Value));
 	}
 
 	public void Dispose()

@@ -12,7 +12,6 @@ public class GarageTests : GameTest
 	// Menu -> race list -> race 1, whose button opens the vehicle screen.
 	void OpenGarage(Action setup = null)
 	{
-		GlobalSettings.GUIini = GlobalSettings.RaceSreenOn = false;   // a first launch (other tests leave these set)
 		StartGame();
 		setup?.Invoke();
 		Tap("/UIRoot/Splash/SplashImage");

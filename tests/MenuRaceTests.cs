@@ -6,11 +6,6 @@ public class MenuRaceTests : GameTest
 {
 	const string List = "/UIRoot/SelectRace/";
 
-	public MenuRaceTests()
-	{
-		GlobalSettings.GUIini = GlobalSettings.RaceSreenOn = GlobalSettings.Replay = false;
-	}
-
 	/// <summary>Saved money, race locks and progress, then the start, past the splash.</summary>
 	void Start(int points, int[] raceLocked, int progress = 0)
 	{

@@ -9,11 +9,6 @@ public class MenuStartTests : GameTest
 {
 	const string Name = "/UIRoot/MainScreen/PlayerName";
 
-	public MenuStartTests()
-	{
-		GlobalSettings.GUIini = GlobalSettings.RaceSreenOn = false;
-	}
-
 	static bool On(string path) { return Find(path).activeInHierarchy; }
 
 	static GlobalSettings Settings { get { return (GlobalSettings)UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)); } }

@@ -5,12 +5,6 @@ using Xunit;
 /// payout, next race.</summary>
 public class RaceEndTests : GameTest
 {
-	public RaceEndTests()
-	{
-		GlobalSettings.Replay = GlobalSettings.Record_AI = GlobalSettings.ReStartRace = GlobalSettings.FinishRace = false;
-		LevelInfo.isRace = true;
-	}
-
 	/// <summary>The game's start, then the race level loaded as the menu loads it (SelectVehicleGoToLevel),
 	/// run to the start.</summary>
 	static void Race(int race = 0)

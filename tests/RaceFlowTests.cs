@@ -9,14 +9,7 @@ public class RaceFlowTests : GameTest, System.IDisposable
 
 	public RaceFlowTests()
 	{
-		GlobalSettings.Replay = GlobalSettings.ReStartRace = GlobalSettings.GUIini = GlobalSettings.RaceSreenOn = false;
 		GlobalSettings.SingleLap = 1;
-	}
-
-	public new void Dispose()
-	{
-		GlobalSettings.SingleLap = 0;
-		base.Dispose();
 	}
 
 	/// <summary>The start, the race list, race 1 with the chosen vehicle, through the countdown.</summary>

@@ -4,14 +4,6 @@ using Xunit;
 /// <summary>Race jobs of issue 7: set-up and countdown, driving, nitro, cameras, resets, position, AI.</summary>
 public class RaceTests : GameTest
 {
-	public RaceTests()
-	{
-		GlobalSettings.Replay = GlobalSettings.Record_AI = GlobalSettings.ReStartRace = false;
-		GlobalSettings.CurrentRace = 0;
-		GlobalSettings.SingleLap = 0;
-		GlobalSettings.SetRaceLapNo[0] = 3;
-	}
-
 	/// <summary>The game's start, then the race level loaded as the menu's race button loads it.</summary>
 	static void LoadRace(float seconds = 0.1f)
 	{

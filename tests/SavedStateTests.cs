@@ -15,6 +15,7 @@ public class SavedStateTests : GameTest
 		PlayerPrefs.Save();
 		PlayerPrefs.Reload();
 		Wake();
+		Assert.Empty(Host.Exceptions);
 		Assert.Equal(4321, GlobalSettings.PlayerPoints);
 		Assert.Equal(7, GlobalSettings.PlayerStars);
 		Assert.Equal(new[] { 0, 0, 0, 1 }, GlobalSettings.VehicleLocked);

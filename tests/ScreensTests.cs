@@ -44,7 +44,7 @@ public class ScreensTests : GameTest, IDisposable
 
 	static bool Active(string path) { return Find(path).activeSelf; }
 
-	static void OpenMain() { GlobalSettings.RaceSreenOn = false; Scenes.Start(); Run(4); }
+	static void OpenMain() { Scenes.Start(); Run(4); }
 
 	/// <summary>Opens the table and lets frames run in real time until the request is answered.</summary>
 	static void OpenTop10()
