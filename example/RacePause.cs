@@ -6,9 +6,7 @@ public static partial class Scenes
 {
 	static partial void RacePause(int level)
 	{
-		GameObject pause = GameObject.Find("Pause") ?? Button("Pause", null, typeof(Pause));
-		if (!GameObject.Find("PauseButton")) Sprite("PauseButton", pause, "Pause");
-		GameObject screen = Obj("PauseScreen", pause);
+		GameObject screen = Obj("PauseScreen", Button("Pause", null, typeof(Pause)));
 		GameObject steer = Button("Steer", screen, typeof(UICheckbox), typeof(SelectSteer));
 		steer.GetComponent<SelectSteer>().state = 1;
 		Sprite("Checkmark", steer);
@@ -17,8 +15,7 @@ public static partial class Scenes
 		Button("ReStartRace", screen, typeof(ReStartRace));
 		QuitButton(screen);
 
-		GameObject splash = GameObject.Find("SplashScreen") ?? Obj("SplashScreen");
-		if (!GameObject.Find("SplashStatus")) Label("SplashStatus", splash);
+		Label("SplashStatus", Obj("SplashScreen"));
 		GameObject replay = Obj("ReplayScreen");
 		Label("ReplayTxt", replay, "Replay");
 		Button("ExitReplay", replay, typeof(ExitReplay));
@@ -42,7 +39,6 @@ public static partial class Scenes
 		GameObject quit = Obj("Quit_Cancel", null, typeof(SetQuitCancel));
 		Label("QuitText", quit, "Quit the game?");
 		Button("CancelQuit", quit, typeof(CancelQuit));
-		if (!GameObject.Find("QuitBG")) Button("QuitBG", null);
 		Obj("QuitCatch", null, typeof(QuitCatch));
 
 		// The death screen restarts or quits, the results board quits (saving the replay).

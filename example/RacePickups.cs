@@ -58,7 +58,7 @@ public static partial class Scenes
 		GameObject next = Button("GoToNextShell", end, typeof(NextRaceButton));
 		Label("GoToNext", next);
 		Sprite("GoToNextIcon", next, "Next");
-		if (!GameObject.Find("QuitBG")) Button("QuitBG", null).GetComponent<Collider>().enabled = false;
+		Button("QuitBG", null).GetComponent<Collider>().enabled = false;
 
 		GameObject player = GameObject.Find("ManagePlayer");
 		player.AddComponent<ManageRaceEnd>();

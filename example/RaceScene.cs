@@ -40,7 +40,7 @@ public static partial class Scenes
 		Button("SteerLeft", hud, typeof(UIImageButton), typeof(SteerLeft));
 		Button("SteerRight", hud, typeof(UIImageButton), typeof(SteerRight));
 		UISprite count = Sprite("CountDown", hud, "c3"), countBG = Sprite("CountDownBG", hud, "countBG");
-		foreach (string l in new[] { "HUD_RacePos", "HUD_RacePosT", "HUD_AirTime", "HUD_PowerSlide", "HUD_Collect", "HUD_Points", "HUD_Lap", "HUD_Gear", "HUD_Speed" })
+		foreach (string l in new[] { "HUD_RacePos", "HUD_RacePosT", "HUD_AirTime", "HUD_PowerSlide", "HUD_Collect", "HUD_Points", "HUD_Lap", "HUD_Gear" })
 			Label(l, hud);
 		foreach (string s in new[] { "HUD_AirTimeIcon", "HUD_PowerSideIcon", "HUD_CollectIcon" })
 			Sprite(s, hud, s);

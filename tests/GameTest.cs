@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -54,6 +56,26 @@ public abstract class GameTest : IDisposable
 	{
 		Scenes.Start();
 		Run(seconds);
+	}
+
+	/// <summary>Points the game at a free local port (GAME_SERVER) and returns it.</summary>
+	protected static int ServerPort()
+	{
+		var free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
+		return port;
+	}
+
+	/// <summary>A web server on that port, to see what the game posts.</summary>
+	protected static HttpListener Server()
+	{
+		var server = new HttpListener();
+		server.Prefixes.Add("http://127.0.0.1:" + ServerPort() + "/");
+		server.Start();
+		return server;
 	}
 
 	protected static void Run(float seconds) { Host.Run(seconds); }

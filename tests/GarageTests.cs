@@ -1,6 +1,4 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -48,14 +46,7 @@ public class GarageTests : GameTest
 	[Fact]
 	public void Job07_ChooseOrBuyVehicle()
 	{
-		var tcp = new TcpListener(IPAddress.Loopback, 0);
-		tcp.Start();
-		int port = ((IPEndPoint)tcp.LocalEndpoint).Port;
-		tcp.Stop();
-		var stats = new HttpListener();
-		stats.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		stats.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
+		var stats = Server();
 		OpenGarage();
 		Assert.Equal("RidgeRanger(Clone)", Car().name);
 		Assert.Null(Car().GetComponent<VehicleController>());

@@ -108,11 +108,7 @@ public class MenuStartTests : GameTest
 	[Fact]
 	public async Task Job03_DriverNameIsSanitisedSavedPostedAndReadBack()
 	{
-		var server = new HttpListener();
-		int port = 18000 + new System.Random().Next(1000);
-		server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		server.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
+		var server = Server();
 		Task<HttpListenerContext> request = server.GetContextAsync();
 		StartGame(4);
 		Commands.Type(Find(Name), "Speedy!!");

@@ -30,14 +30,10 @@ public class ScreensTests : GameTest, IDisposable
 	void StartServer(string text)
 	{
 		File.WriteAllText(table, text);
-		var free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
+		int port = ServerPort();
 		string dll = Directory.GetFiles(Path.Combine(root, "stubs/ScoresServer/bin"), "ScoresServer.dll", SearchOption.AllDirectories)[0];
 		server = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" {port} \"{table}\" \"{table}.log\"") { RedirectStandardOutput = true });
 		server.StandardOutput.ReadLine();
-		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
 	}
 
 	static void Tap(GameObject go) { Assert.True(Host.Tap(go)); }

@@ -23,20 +23,18 @@ public class AntiRollF : MonoBehaviour
 		isGrounded = Axle(vehicleController, 0, vehicleController.steerAngle, ref RotationL);
 	}
 
-	/// <summary>Turns the wheel meshes first (left) and first+1 (right) by their colliders' rpm and
-	/// the steer angle; true while both wheels touch the ground.</summary>
+	/// <summary>Spins the axle by its left wheel collider's rpm (rotation, as replays store it) and turns the
+	/// wheel meshes first (left) and first+1 (right) to it and the steer angle; true while both wheels touch the ground.</summary>
 	public static bool Axle(VehicleController car, int first, float steer, ref float rotation)
 	{
 		WheelHit hit;
 		bool grounded = true;
+		rotation = (rotation + car.wheelCOLLIDERS[first].rpm * 6 * Time.deltaTime) % 360;
 		for (int i = first; i < first + 2; i++)
 		{
-			WheelCollider wheel = car.wheelCOLLIDERS[i];
-			if (!wheel.GetGroundHit(out hit))
-				grounded = false;
-			Transform mesh = car.wheelOBJ[i].transform;
-			float spin = i == first ? rotation = (rotation + wheel.rpm * 6 * Time.deltaTime) % 360 : mesh.localEulerAngles.x + wheel.rpm * 6 * Time.deltaTime;
-			mesh.localRotation = Quaternion.Euler(spin, steer, 0);
+			grounded &= car.wheelCOLLIDERS[i].GetGroundHit(out hit);
+			if (!GlobalSettings.Replay)   // a replay turns the meshes itself (ManageReplay)
+				car.wheelOBJ[i].transform.localRotation = Quaternion.Euler(rotation, steer, 0);
 		}
 		return grounded;
 	}

@@ -1,4 +1,4 @@
-// Settings of one death zone (on "WayPointsD_L" / "WayPointsD_R"); the editor tools issue gives its tooling.
+// Settings of one death zone (on "WayPointsD_L" / "WayPointsD_R" under a centre waypoint), read by BuildSplineData.
 using System;
 using UnityEngine;
 

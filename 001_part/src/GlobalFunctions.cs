@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 
@@ -15,7 +17,7 @@ public class GlobalFunctions : MonoBehaviour
 	// A "secure" value is stored as "<Base64 of the text>.<checksum>". The checksum covers the
 	// key, the text and this salt, so a value edited by hand, or copied to another key, no
 	// longer matches and is read as missing (the caller's default is used).
-	private const string SecureSalt = "4x4-offroad-prefs";
+	private const string SecureSalt = "offroad-prefs";
 
 	// ---------- screen component lists ----------
 
@@ -47,48 +49,22 @@ public class GlobalFunctions : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Collects the radio buttons of one group: the direct children of parent whose name is kind,
-	/// or kind followed by anything but a letter ("Vehicle0", "Skin_2", "UGToggle 3"; not
-	/// "VehicleParent"). Names ending in an index come first, in index order, so list entry i is
-	/// button i of the group; the others follow in hierarchy order.
+	/// Collects the radio buttons of one group: the direct children of parent named kind followed by
+	/// a number ("Vehicle0", "Skin2"; not "VehicleParent"), in number order, so list entry i is button
+	/// i of the group.
 	/// </summary>
 	public static void BuildRadioArray(UnityScript.Lang.Array components, Transform parent, string kind)
 	{
-		ArrayList numbered = new ArrayList();
-		ArrayList others = new ArrayList();
+		List<KeyValuePair<int, GameObject>> found = new List<KeyValuePair<int, GameObject>>();
+		int index;
 		for (int i = 0; i < parent.childCount; i++)
 		{
 			GameObject go = parent.GetChild(i).gameObject;
-			string name = go.name;
-			if (name == null || !name.StartsWith(kind, StringComparison.Ordinal))
-				continue;
-			string rest = name.Substring(kind.Length);
-			if (rest.Length > 0 && char.IsLetter(rest[0]))
-				continue;
-			if (rest.StartsWith("_") || rest.StartsWith(" "))
-				rest = rest.Substring(1);
-			int index;
-			if (rest.Length > 0 && int.TryParse(rest, NumberStyles.None, CultureInfo.InvariantCulture, out index))
-				numbered.Add(new object[] { index, go });
-			else
-				others.Add(go);
+			if (go.name.StartsWith(kind, StringComparison.Ordinal) && int.TryParse(go.name.Substring(kind.Length), NumberStyles.None, CultureInfo.InvariantCulture, out index))
+				found.Add(new KeyValuePair<int, GameObject>(index, go));
 		}
-		// A stable insertion sort keeps hierarchy order for equal indices.
-		for (int i = 1; i < numbered.Count; i++)
-		{
-			object[] item = (object[])numbered[i];
-			int j = i - 1;
-			while (j >= 0 && (int)((object[])numbered[j])[0] > (int)item[0])
-			{
-				numbered[j + 1] = numbered[j];
-				j--;
-			}
-			numbered[j + 1] = item;
-		}
-		for (int i = 0; i < numbered.Count; i++)
-			components.Add(((object[])numbered[i])[1]);
-		for (int i = 0; i < others.Count; i++)
-			components.Add(others[i]);
+		foreach (KeyValuePair<int, GameObject> button in found.OrderBy(f => f.Key))
+			components.Add(button.Value);
 	}
 
 	/// <summary>
@@ -99,36 +75,7 @@ public class GlobalFunctions : MonoBehaviour
 	/// </summary>
 	public static UnityScript.Lang.Array sortArray(UnityScript.Lang.Array array, bool flag)
 	{
-		UnityScript.Lang.Array sorted = new UnityScript.Lang.Array();
-		if (array == null)
-			return sorted;
-		int count = array.length;
-		object[] items = new object[count];
-		for (int i = 0; i < count; i++)
-			items[i] = array[i];
-		// Stable insertion sort with the name order above.
-		for (int i = 1; i < count; i++)
-		{
-			object item = items[i];
-			int j = i - 1;
-			while (j >= 0 && CompareNames(NameOf(items[j]), NameOf(item)) > 0)
-			{
-				items[j + 1] = items[j];
-				j--;
-			}
-			items[j + 1] = item;
-		}
-		for (int i = 0; i < count; i++)
-			sorted.Add(items[i]);
-		return sorted;
-	}
-
-	private static string NameOf(object item)
-	{
-		UnityEngine.Object obj = item as UnityEngine.Object;
-		if (obj != null)
-			return obj.name;
-		return item == null ? string.Empty : item.ToString();
+		return new UnityScript.Lang.Array(array.Cast<UnityEngine.Object>().OrderBy(o => o.name, Comparer<string>.Create(CompareNames)).ToArray());
 	}
 
 	private static int CompareNames(string a, string b)
@@ -333,12 +280,7 @@ public class GlobalFunctions : MonoBehaviour
 	/// </summary>
 	public static int RepairCost()
 	{
-		if (GlobalSettings.DamageData == null || GlobalSettings.VehicleChoice < 0 || GlobalSettings.VehicleChoice >= GlobalSettings.DamageData.Length)
-			return 0;
-		float missing = 100 - GlobalSettings.DamageData[GlobalSettings.VehicleChoice];
-		if (missing <= 0)
-			return 0;
-		return (int)Math.Ceiling(missing * 10);
+		return (int)Math.Ceiling(Math.Max(0, 100 - GlobalSettings.DamageData[GlobalSettings.VehicleChoice]) * 10);
 	}
 
 	/// <summary>

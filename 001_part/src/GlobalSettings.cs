@@ -118,7 +118,7 @@ public class GlobalSettings : MonoBehaviour
 	public static int PlayerStars = StartStars;
 	public static string InstallID = string.Empty;
 	// [0] is the player; [1..3] the rivals.
-	public static string[] DriverNames = new string[] { "Driver 1", "Mud Max", "Gravel Gus", "Rocky Rita" };
+	public static string[] DriverNames = new string[] { "Driver 1", "Mud Max", "Gravel Gus", "Dusty Rita" };
 
 	// ---------- difficulty ----------
 	// 0 easy, 1 medium, 2 difficult.
@@ -358,11 +358,8 @@ public class GlobalSettings : MonoBehaviour
 		WWWForm form = new WWWForm();
 		form.AddField("pass", "YOUR_STATS_PASSWORD");
 		form.AddField("name", name);
-		WWW www = new WWW(url, form);
-		yield return www;
-		// Errors are ignored; the update is best effort.
-		if (!string.IsNullOrEmpty(www.error))
-			yield break;
+		// Best effort: the answer and any error are ignored.
+		yield return new WWW(url, form);
 	}
 
 	// ---------- loading helpers ----------

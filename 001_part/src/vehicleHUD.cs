@@ -8,7 +8,7 @@ using Array = UnityScript.Lang.Array;
 /// gets the screen's children, faded out, and the screens that are opened later are hidden (the
 /// reset prompt and the dollar-shop button stay active, only faded). It fades the HUD ("InGame")
 /// and the pause button, fades them back in when GlobalSettings.InFade is set (after a restart),
-/// and shows the lap, gear and speed.
+/// and shows the lap and gear.
 /// </summary>
 [Serializable]
 public class vehicleHUD : MonoBehaviour
@@ -21,7 +21,6 @@ public class vehicleHUD : MonoBehaviour
 	private RaceManager raceManager;
 	private UILabel uiLap;
 	private UILabel uiGear;
-	private UILabel uiSpeed;
 
 	public virtual void Start()
 	{
@@ -51,7 +50,6 @@ public class vehicleHUD : MonoBehaviour
 		raceManager = (RaceManager)GetComponent(typeof(RaceManager));
 		uiLap = Label("HUD_Lap");
 		uiGear = Label("HUD_Gear");
-		uiSpeed = Label("HUD_Speed");
 	}
 
 	private static UILabel Label(string name)
@@ -84,8 +82,6 @@ public class vehicleHUD : MonoBehaviour
 			uiLap.text = Mathf.Clamp(lapManager.CurrentLap, 1, raceManager.LapAmount) + "/" + raceManager.LapAmount;
 		if (uiGear)
 			uiGear.text = vehicleController.GearDisplay;
-		if (uiSpeed)
-			uiSpeed.text = Mathf.Round(Mathf.Abs(vehicleController.MPH)) + " MPH";
 	}
 
 	/// <summary>Fades the HUD (the children of "InGame") to alpha over time seconds.</summary>

@@ -25,9 +25,6 @@ public class TweenAlpha : UITweener
 		}
 	}
 
-	/// <summary>The current alpha.</summary>
-	public float value { get { return alpha; } }
-
 	UIWidget Widget()
 	{
 		return (UIWidget)GetComponent(typeof(UIWidget));

@@ -6,9 +6,6 @@ public class TweenScale : UITweener
 	public Vector3 from = new Vector3(1f, 1f, 1f);
 	public Vector3 to = new Vector3(1f, 1f, 1f);
 
-	/// <summary>The current scale.</summary>
-	public Vector3 value { get { return transform.localScale; } }
-
 	protected override void Apply(float f)
 	{
 		transform.localScale = f >= 1f ? to : new Vector3(from.x + (to.x - from.x) * f, from.y + (to.y - from.y) * f, from.z + (to.z - from.z) * f);

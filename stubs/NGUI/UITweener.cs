@@ -8,18 +8,13 @@ public abstract class UITweener : MonoBehaviour
 	public float duration;
 	float mElapsed;
 
-	/// <summary>0 at the start, 1 when done.</summary>
-	public float factor { get; private set; }
-
 	/// <summary>Starts over with the given duration; 0 or less applies the end value at once.</summary>
 	protected void Play(float seconds)
 	{
 		duration = seconds;
 		mElapsed = 0f;
-		factor = 0f;
 		if (duration <= 0f)
 		{
-			factor = 1f;
 			Apply(1f);
 			enabled = false;
 		}
@@ -36,7 +31,6 @@ public abstract class UITweener : MonoBehaviour
 		float f = duration > 0f ? mElapsed / duration : 1f;
 		if (f > 1f) f = 1f;
 		if (f < 0f) f = 0f;
-		factor = f;
 		Apply(f);
 		if (f >= 1f) enabled = false;
 	}

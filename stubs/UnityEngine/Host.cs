@@ -24,8 +24,6 @@ namespace UnityEngine
         public static bool IsEditor;
         public static bool IsPlaying = true;
         public static Vector3 Acceleration;
-        // Unscaled seconds the host has run.
-        public static float RealTime { get; private set; }
         // Lines and spheres drawn by Gizmos and Debug.DrawRay.
         public static readonly List<DrawnShape> Drawn = new List<DrawnShape>();
         // Exceptions thrown by scripts (the engine logs them and goes on).
@@ -82,7 +80,6 @@ namespace UnityEngine
         public static void Step(float dt)
         {
             frame++;
-            RealTime += dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             Component[] now = components.ToArray();
@@ -173,7 +170,6 @@ namespace UnityEngine
             deferring = 0;
             frame = 0;
             Coroutines.running.Clear();
-            RealTime = 0f;
             Time.time = 0f;
             Time.deltaTime = 0f;
             Time.timeScale = 1f;

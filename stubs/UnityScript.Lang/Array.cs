@@ -24,17 +24,7 @@ namespace UnityScript.Lang
 			return result;
 		}
 
-		/// <summary>Number of elements; setting it cuts the list or pads it with null.</summary>
-		public int length
-		{
-			get { return InnerList.Count; }
-			set
-			{
-				if (value < 0) value = 0;
-				if (value < InnerList.Count) InnerList.RemoveRange(value, InnerList.Count - value);
-				while (InnerList.Count < value) InnerList.Add(null);
-			}
-		}
+		public int length { get { return InnerList.Count; } }
 
 		public object this[int index]
 		{
@@ -54,13 +44,12 @@ namespace UnityScript.Lang
 			return InnerList.Count;
 		}
 
-		/// <summary>A new Array: this one's elements, then those of value, then the items.</summary>
-		public Array Concat(ICollection value, params object[] items)
+		/// <summary>A new Array: this one's elements, then those of value.</summary>
+		public Array Concat(ICollection value)
 		{
 			Array result = new Array();
 			result.InnerList.AddRange(InnerList);
-			if (value != null) foreach (object item in value) result.InnerList.Add(item);
-			if (items != null) foreach (object item in items) result.InnerList.Add(item);
+			result.InnerList.AddRange(value);
 			return result;
 		}
 
