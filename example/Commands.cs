@@ -31,10 +31,7 @@ public static class Commands
 			case "show": Host.Output(Show(go)); break;
 			case "type": Type(go, w.Length > 2 ? w[2] : ""); break;
 			case "slide": Slide(go, float.Parse(w[2], Inv)); break;
-			case "move":
-				string[] p = w[2].Split(' ');
-				go.transform.position = new Vector3(float.Parse(p[0], Inv), float.Parse(p[1], Inv), float.Parse(p[2], Inv));
-				break;
+			case "move": Move(go, Array.ConvertAll(w[2].Split(' ', StringSplitOptions.RemoveEmptyEntries), v => float.Parse(v, Inv))); break;
 			default: Host.Output("unknown command: " + w[0]); break;
 		}
 		return true;
@@ -60,6 +57,15 @@ public static class Commands
 			at = next;
 		}
 		return at.gameObject;
+	}
+
+	/// <summary>Puts an object at x y z (and rotation rx ry rz): a car is set down at rest there.</summary>
+	public static void Move(GameObject go, float[] p)
+	{
+		go.transform.position = new Vector3(p[0], p[1], p[2]);
+		if (p.Length > 5) go.transform.rotation = Quaternion.Euler(p[3], p[4], p[5]);
+		Rigidbody body = go.GetComponent<Rigidbody>();
+		if (body) body.velocity = Vector3.zero;
 	}
 
 	static void Say(GameObject go, bool taken)
@@ -106,6 +112,13 @@ public static class Commands
 		if (slider) s += " slider=" + slider.sliderValue.ToString("0.##", Inv);
 		UICheckbox box = go.GetComponent<UICheckbox>();
 		if (box) s += " checked=" + box.isChecked;
+		VehicleController car = go.GetComponent<VehicleController>();
+		if (car) s += " position=" + go.transform.position.ToString() + " MPH=" + car.MPH.ToString("0", Inv);
+		foreach (Component c in go.GetComponents(typeof(AudioSource)))
+		{
+			AudioSource a = (AudioSource)c;
+			s += " audio=" + (a.clip ? a.clip.name : "none") + " volume=" + a.volume.ToString("0.##", Inv) + (a.isPlaying ? " playing" : " stopped");
+		}
 		Collider col = go.GetComponent<Collider>();
 		if (col && !col.enabled) s += " collider=off";
 		return s;

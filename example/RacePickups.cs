@@ -18,7 +18,8 @@ public static partial class Scenes
 		kit.ActiveOn = levelOn.Medium;
 		kit.RepairValue = 25;
 		Pickup("Points_0", Obj("Cash", routes, typeof(SetCollectablePoints)), 3, typeof(CollectPoints));
-		Obj("Collector", null, typeof(BoxCollider), typeof(AudioSource), typeof(GetCollectabels));
+		GameObject collector = Obj("Collector", null, typeof(Rigidbody), typeof(BoxCollider), typeof(AudioSource), typeof(GetCollectabels));
+		collector.GetComponent<Rigidbody>().isKinematic = collector.GetComponent<Collider>().isTrigger = true;
 		// A scored bend: power slides and the race line pay on waypoints 2 to 5 (CenterData columns 6, 5).
 		for (int i = 2; i < 6; i++)
 		{
@@ -68,6 +69,7 @@ public static partial class Scenes
 	static GameObject Pickup(string name, GameObject parent, float waypoint, System.Type kind)
 	{
 		GameObject p = Obj(name, parent, typeof(BoxCollider), kind);
+		p.GetComponent<Collider>().isTrigger = true;
 		p.transform.position = OnRoute(waypoint, 0, 1);
 		return p;
 	}

@@ -35,7 +35,6 @@ public static partial class Scenes
 		Route("Route_1", routes, 1.5f);
 
 		GameObject hud = Obj("InGame");
-		Button("Nitro", hud, typeof(Renderer), typeof(Accelerator));
 		Button("Brake", hud, typeof(PlayerBrake));
 		Button("SteerLeft", hud, typeof(UIImageButton), typeof(SteerLeft));
 		Button("SteerRight", hud, typeof(UIImageButton), typeof(SteerRight));
@@ -66,6 +65,8 @@ public static partial class Scenes
 		Obj("OverHeadCamera", player, typeof(Camera), typeof(OverHeadCamera)).GetComponent<Camera>().enabled = false;
 		Obj("Penumbra", player, typeof(Camera));
 		Obj("Track", player, typeof(Camera));
+		// The nitro button after ManagePlayer: SetUpGrades starts before it reads the player's torque.
+		Button("Nitro", hud, typeof(Renderer), typeof(Accelerator));
 
 		// The grid: the player in front on the left, the rivals staggered behind.
 		for (int i = 0; i < 4; i++)
@@ -109,10 +110,11 @@ public static partial class Scenes
 	/// brake light, supercharger, nitro flames and the driving scripts.</summary>
 	static GameObject Car(string name)
 	{
-		GameObject car = Obj(name, null, typeof(Rigidbody), typeof(AudioSource), typeof(AudioSource), typeof(AudioSource),
+		GameObject car = Obj(name, null, typeof(Rigidbody), typeof(BoxCollider), typeof(AudioSource), typeof(AudioSource), typeof(AudioSource),
 			typeof(VehicleController), typeof(ProcessWayPoint), typeof(LapManager), typeof(SurfaceManger), typeof(AntiRollF),
 			typeof(AntiRollR), typeof(AI_Driver), typeof(AI_Upgrades), typeof(ManageNitroEffects), typeof(GetDamage));
 		VehicleController vc = car.GetComponent<VehicleController>();
+		car.GetComponent<BoxCollider>().size = new Vector3(2, 1, 4);
 		Obj("CheckDir", car);
 		Obj("CamBonnet", car, typeof(Camera)).GetComponent<Camera>().enabled = false;
 		Obj("CamwheelLeft", car, typeof(Camera)).GetComponent<Camera>().enabled = false;

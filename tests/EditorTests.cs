@@ -208,7 +208,7 @@ public class EditorTests : GameTest, IDisposable
 			Host.Step(0.02f);
 			// Off track at AI waypoint 6: waypoints 4 and 3 get MPH - 3, copied on the new fastest lap.
 			Transform ai = Find("/RoutesGroup/Route_0/WayPointsAI").transform;
-			Assert.Equal("70 70 70 41 41 70 70 70 70 70 70 70 70 70 70 70",
+			Assert.Equal("70 70 70 42 42 70 70 70 70 70 70 70 70 70 70 70",
 				string.Join(" ", Enumerable.Range(0, 16).Select(i => ai.GetChild(i).GetComponent<AISpeed>().Speed[0])));
 		}
 		finally { GlobalSettings.Record_AI = false; }

@@ -192,6 +192,8 @@ public class MenuRaceTests : GameTest
 		Assert.True(Find("Quit_Cancel").activeSelf);
 		Assert.True(GlobalSettings.StopSound);
 		Assert.Equal(0f, Time.timeScale);
+		Run(0.4f);
+		Assert.Equal(1f, Get<UILabel>("QuitText").alpha);
 
 		Tap("CancelQuit");
 		Assert.False(GlobalSettings.StopSound);

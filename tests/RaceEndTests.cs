@@ -19,14 +19,13 @@ public class RaceEndTests : GameTest
 
 	static VehicleController Player { get { return Get<VehicleController>("/0"); } }
 
-	/// <summary>The physics' part: the player car at a waypoint, moving at speed (m/s) forward and slide sideways.</summary>
-	static void Place(float waypoint, float side = 0, float y = 0.3f, float speed = 0, float slide = 0)
+	/// <summary>The start's `move` for the player's car: set down at rest at a waypoint (side metres right of the
+	/// centre, back metres before it), facing along the route.</summary>
+	static void Place(float waypoint, float side = 0, float y = 0.3f, float back = 0)
 	{
-		VehicleController car = Player;
-		Scenes.PlaceCar(car.gameObject, waypoint, side);
-		car.transform.position = Scenes.OnRoute(waypoint, side, y);
-		car.rigidbody.velocity = car.transform.forward * speed + car.transform.right * slide;
-		foreach (WheelCollider w in car.wheelCOLLIDERS) w.rpm = speed * 60 / (2 * Mathf.PI * w.radius);
+		float heading = Scenes.RouteHeading(waypoint);
+		Vector3 at = Scenes.OnRoute(waypoint, side, y) - Quaternion.Euler(0, heading, 0) * Vector3.forward * back;
+		Commands.Move(Player.gameObject, new[] { at.x, at.y, at.z, 0, heading, 0 });
 	}
 
 	/// <summary>Once round the route to the finish (a one-lap race).</summary>
@@ -48,10 +47,12 @@ public class RaceEndTests : GameTest
 		Race();
 		Assert.True(Find("Star_0").activeSelf && Find("Star_2").activeSelf && Find("Repair_0").activeSelf);
 		Assert.False(Find("Star_1").activeSelf || Find("Star_3").activeSelf);
-		Player.Damage = 50;
-		Host.Trigger(Find("Collector"), Get<Collider>("Star_0"));
-		Host.Trigger(Find("Collector"), Get<Collider>("Repair_0"));
+		// Straight through the star at waypoint 1 and the repair kit at waypoint 2.
+		Vector3 star = Scenes.OnRoute(1), start = star - (Scenes.OnRoute(2) - star).normalized * 10;
+		Commands.Move(Player.gameObject, new[] { start.x, 0.3f, start.z, 0, Scenes.RouteHeading(1.5f), 0 });
 		Run(0.1f);
+		Player.Damage = 50;
+		Run(3);
 		Assert.Equal("16", Text("HUD_Collect"));
 		Assert.Equal(75f, Player.Damage);
 		Assert.False(Find("Star_0").activeSelf || Find("Repair_0").activeSelf);
@@ -68,11 +69,14 @@ public class RaceEndTests : GameTest
 	public void Job27_BonusMoney()
 	{
 		Race();
-		Place(3, 0, 0.3f, 12, 4);
-		Run(1);
+		Place(1.5f, 4);
+		Run(2.2f);
+		GlobalSettings.TouchSteer = 1;
+		Host.Acceleration = new Vector3(1, 0, 0);
+		Run(0.6f);
+		Assert.NotEqual("$0", Text("HUD_PowerSlide"));
 		Place(3.5f, 0, 3);
 		Run(0.5f);
-		Assert.NotEqual("$0", Text("HUD_PowerSlide"));
 		Assert.NotEqual("$0", Text("HUD_AirTime"));
 		Assert.True(Get<ExtraPoints>("ManagePlayer").RaceLinePoints > 0);
 		Assert.Empty(Host.Exceptions);
@@ -82,10 +86,11 @@ public class RaceEndTests : GameTest
 	public void Job28_CrashDamage()
 	{
 		Race();
-		Place(2.5f, 0, 0.3f, 20);
-		Run(0.1f);
-		Place(2.5f);
-		Run(0.1f);
+		Run(2.5f);
+		Transform me = Player.transform;
+		Vector3 ahead = me.position + me.forward * 12;
+		Commands.Move(Find("/1"), new[] { ahead.x, 0.3f, ahead.z, 0, me.eulerAngles.y + 90, 0 });
+		Run(1);
 		Assert.True(Player.Damage < 100);
 		Assert.True(Player.CollisonAudio.isPlaying);
 	}
@@ -94,9 +99,10 @@ public class RaceEndTests : GameTest
 	public void Job29_BackOnTrack()
 	{
 		Race();
-		Get<Rigidbody>("/1").velocity = new Vector3(5, 0, 0);
+		Run(3);
 		Place(8.5f, -10, -3);
 		Run(0.1f);
+		float speed = Get<Rigidbody>("/1").velocity.magnitude;
 		Assert.True(GlobalSettings.PlayerDead && Player.isDead);
 		Assert.True(Find("DeathScreen").activeSelf && Find("BackOnTrack").activeSelf);
 		Assert.False(Find("RepairVehicle").activeSelf);
@@ -108,7 +114,7 @@ public class RaceEndTests : GameTest
 		Assert.False(Find("DeathScreen").activeSelf);
 		Assert.Equal("12", Text("HUD_Collect"));
 		Assert.True(Player.transform.position.y >= 0);
-		Assert.Equal(new Vector3(5, 0, 0), Get<Rigidbody>("/1").velocity);
+		Assert.InRange(Get<Rigidbody>("/1").velocity.magnitude, speed * 0.9f, speed * 1.2f);
 		Assert.Empty(Host.Exceptions);
 	}
 

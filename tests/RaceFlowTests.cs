@@ -54,6 +54,8 @@ public class RaceFlowTests : GameTest, System.IDisposable
 		float time = Time.time;
 		Run(1);
 		Assert.Equal(time, Time.time);
+		Assert.Equal(1f, Get<UISprite>("ReStartRace").alpha);
+		Assert.Equal(0.2f, Get<UILabel>("HUD_Lap").alpha, 3);
 		Get<UISlider>("SliderMVol").sliderValue = 0.3f;
 		Tap("Steer");
 		Tap("Pause");
@@ -71,8 +73,11 @@ public class RaceFlowTests : GameTest, System.IDisposable
 	public void Job35_RestartFromPauseAndFromDeath()
 	{
 		VehicleController car = RaceFromMenu();
-		Vector3 grid = car.transform.position;
+		Vector3 grid = Scenes.OnRoute(-0.1f, -2, 0.3f);
 		int ads = GoogleMobileAdsScript.Interstitials;
+		// Stopped first: a restart at speed counts as a crash (GetDamage reads the drop to 0 MPH).
+		Host.Press(Find("Brake"), true);
+		Run(5);
 		Scenes.PlaceCar(car.gameObject, 3);
 		car.Damage = 40;
 		Tap("Pause");

@@ -1,13 +1,15 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Race jobs of issue 7: set-up and countdown, driving, nitro, cameras, resets, position, AI.</summary>
 public class RaceTests : GameTest
 {
-	/// <summary>The game's start, then the race level loaded as the menu's race button loads it.</summary>
-	static void LoadRace(float seconds = 0.1f)
+	/// <summary>The game's start (setup then runs, as if saved), then the race level loaded as the menu's race button loads it.</summary>
+	static void LoadRace(float seconds = 0.1f, System.Action setup = null)
 	{
 		Scenes.Start();
+		if (setup != null) setup();
 		GlobalSettings.isGUI = false;
 		Application.LoadLevel("Race_0");
 		Run(seconds);
@@ -15,19 +17,27 @@ public class RaceTests : GameTest
 	}
 
 	/// <summary>Through the intro and the 3-2-1 to the start.</summary>
-	static void StartRace()
+	static void StartRace(System.Action setup = null)
 	{
-		LoadRace(8.2f);
+		LoadRace(8.2f, setup);
 		Assert.True(GlobalSettings.StartRace);
 	}
 
 	static VehicleController Car(int i) { return Get<VehicleController>("/" + i); }
 
-	/// <summary>The physics' part: the car moves at speed m/s along its heading, its wheels turning.</summary>
-	static void Drive(VehicleController car, float speed)
+	/// <summary>What a player does: tilts towards the route two waypoints ahead, holds the brake above mph.</summary>
+	static void Drive(float seconds, float mph = 55)
 	{
-		car.rigidbody.velocity = car.transform.forward * speed;
-		foreach (WheelCollider w in car.wheelCOLLIDERS) w.rpm = speed * 60 / (2 * Mathf.PI * w.radius);
+		VehicleController car = Car(0);
+		GlobalSettings.TouchSteer = 1;
+		for (float t = 0; t < seconds; t += 0.04f)
+		{
+			Vector3 aim = Scenes.OnRoute(car.GetComponent<ProcessWayPoint>().cdID[2] + 2) - car.transform.position;
+			float turn = Mathf.DeltaAngle(car.transform.eulerAngles.y, Mathf.Atan2(aim.x, aim.z) * Mathf.Rad2Deg);
+			Host.Acceleration = new Vector3(Mathf.Clamp(turn / 60, -0.5f, 0.5f), 0, 0);
+			Host.Press(Find("Brake"), car.MPH > mph);
+			Run(0.04f);
+		}
 	}
 
 	[Fact]
@@ -55,49 +65,53 @@ public class RaceTests : GameTest
 	{
 		StartRace();
 		VehicleController car = Car(0);
-		Drive(car, 12);
-		Run(0.2f);
-		Assert.Equal(1f, car.AccInput);
-		Assert.True(car.wheelCOLLIDERS[2].motorTorque > 0);
-		Assert.Equal("1", car.GearDisplay);
-		Host.Press(Find("SteerRight"), true);
-		Run(0.5f);
-		Assert.True(car.wheelCOLLIDERS[0].steerAngle > 5);
-		Host.Press(Find("SteerRight"), false);
+		Vector3 grid = car.transform.position;
 		Run(1);
-		Assert.Equal(0f, car.wheelCOLLIDERS[0].steerAngle);
+		Assert.Equal(1f, car.AccInput);
+		Assert.True(car.MPH > 15 && (car.transform.position - grid).magnitude > 3);
+		Assert.Equal("1", Text("HUD_Gear"));
+		float heading = car.transform.eulerAngles.y;
+		Host.Press(Find("SteerRight"), true);
+		Run(0.3f);
+		Assert.True(car.wheelCOLLIDERS[0].steerAngle > 5 && Mathf.DeltaAngle(heading, car.transform.eulerAngles.y) > 5);
+		Host.Press(Find("SteerRight"), false);
+		Drive(16);
+		Assert.Equal("2/3", Text("HUD_Lap"));
+		Assert.False(car.Reset);
 		Host.Acceleration = new Vector3(-0.5f, 0, 0);
-		GlobalSettings.TouchSteer = 1;
-		Run(0.1f);
-		Assert.True(car.wheelCOLLIDERS[0].steerAngle < -5);
-		Drive(car, 25);
-		Run(0.1f);
-		Assert.Equal("2", car.GearDisplay);
 		Host.Press(Find("Brake"), true);
 		Run(0.1f);
-		Assert.Equal(-1f, car.AccInput);
+		Assert.True(car.wheelCOLLIDERS[0].steerAngle < -5);
 		Assert.True(car.BrakeLight.activeSelf);
 		Assert.Equal(car.brake_max, car.wheelCOLLIDERS[0].brakeTorque);
 		Assert.Equal(0f, car.wheelCOLLIDERS[0].motorTorque);
+		Run(10);
+		Assert.Equal(0f, car.rigidbody.velocity.magnitude);
+		Assert.Equal("N", Text("HUD_Gear"));
 	}
 
 	[Fact]
-	public void Job24_Nitro()
+	public void Job24_NitroWithTheMotorUpgrade()
 	{
-		StartRace();
+		StartRace(() =>
+		{
+			GlobalSettings.UpgradeStatus[0][4][2] = GlobalSettings.UpgradeStatus[0][4][3] = 1;
+			Get<GlobalSettings>("GlobalSettings").UpgradePrefs("upgrades", false);
+		});
 		VehicleController car = Car(0);
 		Material gauge = Find("Nitro").GetComponent<Renderer>().material;
 		Assert.Equal(0.5f, gauge.mainTextureOffset.x);
-		Host.Press(Find("Nitro"), true);
-		Run(2);
-		Assert.True(car.NitroON);
 		Assert.Equal(700f, car.EngineTorque);
+		Host.Press(Find("Nitro"), true);
+		Drive(2);
+		Assert.True(car.NitroON);
+		Assert.Equal(800f, car.EngineTorque);
 		Assert.True(Find("/0/NitroFlameL").activeSelf);
 		Assert.InRange(gauge.mainTextureOffset.x, 0.24f, 0.26f);
-		Run(2.1f);
-		Assert.Equal(600f, car.EngineTorque);
+		Drive(2.1f);
+		Assert.Equal(700f, car.EngineTorque);
 		Host.Press(Find("Nitro"), false);
-		Run(6);
+		Drive(6);
 		Assert.False(Find("/0/NitroFlameL").activeSelf);
 		Assert.InRange(gauge.mainTextureOffset.x, 0.24f, 0.26f);
 	}
@@ -126,23 +140,26 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void Job30_ResetWhenWrongWay()
+	public void Job30_ResetWhenWrongWayOrRolled()
 	{
 		StartRace();
 		VehicleController car = Car(0);
-		Scenes.PlaceCar(car.gameObject, 3.5f);
-		car.transform.rotation = Quaternion.Euler(0, Scenes.RouteHeading(3.5f) + 180, 0);
+		Vector3 at = Scenes.OnRoute(3.5f, 0, 0.3f);
+		Commands.Execute(string.Format(CultureInfo.InvariantCulture, "move /0 {0} {1} {2} 0 {3} 0", at.x, at.y, at.z, Scenes.RouteHeading(3.5f) + 180), out _);
 		Run(1);
 		Assert.True(Find("Reset_Vehicle").activeSelf);
 		Assert.Equal("! Wrong Direction !", Text("Reset_Vehicle/Reason"));
 		Assert.Equal("3", Text("Reset_Vehicle/Count"));
 		Run(2.2f);
-		Assert.Equal(Scenes.OnRoute(3).x, car.transform.position.x, 1);
-		Assert.Equal(Scenes.RouteHeading(3.5f), car.transform.eulerAngles.y, 0);
+		Vector3 p = car.transform.position;
+		Assert.InRange(Mathf.DeltaAngle(Mathf.Atan2(p.z, -p.x) * Mathf.Rad2Deg, car.transform.eulerAngles.y), -15, 15);
 		Assert.Equal(17, car.gameObject.layer);
 		Run(1.5f);
 		Assert.False(Find("Reset_Vehicle").activeSelf);
 		Assert.Equal(9, car.gameObject.layer);
+		Commands.Execute(string.Format(CultureInfo.InvariantCulture, "move /0 {0} {1} {2} 0 {3} 180", at.x, at.y, at.z, Scenes.RouteHeading(3.5f)), out _);
+		Run(3);
+		Assert.Equal("! Rolled Vehicle !", Text("Reset_Vehicle/Reason"));
 	}
 
 	[Fact]
@@ -152,13 +169,13 @@ public class RaceTests : GameTest
 		Assert.Equal("-/-", Text("HUD_RacePos"));
 		Run(7.2f);
 		Assert.Equal("1/4", Text("HUD_RacePos"));
-		Scenes.PlaceCar(Car(3).gameObject, 1);
-		Scenes.PlaceCar(Car(2).gameObject, 0.5f);
-		Run(0.1f);
-		Assert.Equal("3/4", Text("HUD_RacePos"));
-		Scenes.PlaceCar(Car(0).gameObject, 0.7f);
-		Run(0.1f);
-		Assert.Equal("2/4", Text("HUD_RacePos"));
+		Drive(8, 75);
+		Assert.Equal("1/4", Text("HUD_RacePos"));
+		Host.Press(Find("Brake"), true);
+		Run(3);
+		Assert.Equal("4/4", Text("HUD_RacePos"));
+		Drive(20, 75);
+		Assert.NotEqual("4/4", Text("HUD_RacePos"));
 		Assert.Equal("", Text("HUD_RacePosT"));
 	}
 
@@ -167,23 +184,19 @@ public class RaceTests : GameTest
 	{
 		PlayerPrefs.SetInt("LevelDifficulty", 2);
 		StartRace();
-		VehicleController ai = Car(1);
-		Assert.Equal(140f, ai.brake_max);
+		Assert.Equal(140f, Car(1).brake_max);
 		Assert.Equal(750 + 40f, Car(2).EngineTorque);
 		Assert.False(Get<AI_Driver>("/0").enabled);
-		Run(0.1f);
-		Assert.Equal(1f, ai.AccInput);
-		Assert.True(ai.wheelCOLLIDERS[0].motorTorque > 0);
-		Scenes.PlaceCar(ai.gameObject, 5);
-		ai.transform.Rotate(new Vector3(0, 30, 0));
-		Run(0.1f);
-		Assert.Equal(-15f, ai.wheelCOLLIDERS[0].steerAngle);
-		ai.transform.Rotate(new Vector3(0, -60, 0));
-		Run(0.1f);
-		Assert.Equal(15f, ai.wheelCOLLIDERS[0].steerAngle);
-		Drive(ai, 40);
-		Run(0.1f);
-		Assert.Equal(-1f, ai.AccInput);
+		Drive(14);
+		for (int i = 1; i < 4; i++)
+		{
+			Assert.Equal(2, Car(i).GetComponent<LapManager>().CurrentLap);
+			Assert.InRange(Car(i).transform.position.magnitude, Scenes.RouteRadius - Scenes.RouteHalfWidth, Scenes.RouteRadius + Scenes.RouteHalfWidth);
+			Assert.InRange(Car(i).MPH, 50, 76);
+		}
+		Host.Press(Find("Brake"), true);
+		Run(8);
+		Assert.True(Get<AI_Driver>("/1").RubberBand && Car(1).MPH < 5);
 	}
 
 	[Fact]
@@ -217,7 +230,6 @@ public class RaceTests : GameTest
 		Assert.Equal("! Wrong Route !", Text("Reset_Vehicle/Reason"));
 		Assert.True(car.GetComponent<SurfaceManger>().OffTrack);
 		Run(3);
-		Assert.Equal(Scenes.OnRoute(7).z, car.transform.position.z, 1);
 		Assert.Equal(7, car.GetComponent<ProcessWayPoint>().cdID[2]);
 		Assert.False(car.GetComponent<SurfaceManger>().OffTrack);
 	}

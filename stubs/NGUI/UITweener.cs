@@ -1,6 +1,6 @@
 // Stands in for NGUI's UITweener: the base of the tweens. A tween moves a value linearly from `from` to
-// `to` over `duration` seconds of scaled game time (Time.deltaTime), one step per Update, and disables
-// itself when it arrives. It only runs while its object is active and it is enabled, as in NGUI.
+// `to` over `duration` seconds of real frame time (it ignores the time scale, as NGUI's do), one step per
+// Update, and disables itself when it arrives. It only runs while its object is active and it is enabled, as in NGUI.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -27,7 +27,7 @@ public abstract class UITweener : MonoBehaviour
 
 	public virtual void Update()
 	{
-		mElapsed += Time.deltaTime;
+		mElapsed += Time.realDelta;
 		float f = duration > 0f ? mElapsed / duration : 1f;
 		if (f > 1f) f = 1f;
 		if (f < 0f) f = 0f;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the engine's own part, the frame loop. Host is not an engine API: it is how
-// a host program (the example start, the tests) builds scenes, runs frames and delivers touches, keys and hits.
+// a host program (the example start, the tests) builds scenes, runs frames and delivers touches and keys.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -80,6 +80,7 @@ namespace UnityEngine
         public static void Step(float dt)
         {
             frame++;
+            Time.realDelta = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             Component[] now = components.ToArray();
@@ -91,6 +92,7 @@ namespace UnityEngine
                     if (Messages.Call(mb, "Start") is IEnumerator routine) Coroutines.Start(mb, routine, "Start");
                 }
             }
+            Physics.Step(Time.deltaTime);
             foreach (Component c in now)
             {
                 if (c is MonoBehaviour mb && mb.started && mb.IsLive) Messages.Call(mb, "Update");
@@ -134,16 +136,6 @@ namespace UnityEngine
             return true;
         }
 
-        public static void Trigger(GameObject target, Collider other)
-        {
-            target.SendMessage("OnTriggerEnter", other);
-        }
-
-        public static void Collide(GameObject target, Collision collision)
-        {
-            target.SendMessage("OnCollisionEnter", collision);
-        }
-
         // OnDrawGizmos to every active behaviour (the editor tools draw there).
         public static void DrawGizmos()
         {
@@ -170,6 +162,7 @@ namespace UnityEngine
             deferring = 0;
             frame = 0;
             Coroutines.running.Clear();
+            Physics.Reset();
             Time.time = 0f;
             Time.deltaTime = 0f;
             Time.timeScale = 1f;

@@ -10,6 +10,8 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float timeScale { get; set; } = 1f;
+        // The frame's real time, whatever the time scale (what NGUI's tweens run on).
+        internal static float realDelta;
     }
 
     public sealed class Application
