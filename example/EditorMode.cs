@@ -20,8 +20,7 @@ public static partial class EditorMode
 	public static int Run(string[] args)
 	{
 		Open(args.Length > 1 ? args[1] : "0");
-		string line;
-		while ((line = Console.ReadLine()) != null && Execute(line)) { }
+		while (Execute(Console.ReadLine() ?? "quit")) { }
 		return 0;
 	}
 
@@ -88,12 +87,13 @@ public static partial class EditorMode
 		for (int i = 0; i < 3; i++) Scenes.Obj("PointDeath", zone).transform.position = At(radius, from + i);
 	}
 
-	/// <summary>Runs one command line, then a frame, and prints what changed. Returns false on quit.</summary>
+	/// <summary>Runs one command line, then a frame, and prints what changed. Returns false on quit (after the
+	/// engine's OnApplicationQuit).</summary>
 	public static bool Execute(string line)
 	{
 		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0 || w[0].StartsWith("#")) return true;
-		if (w[0] == "quit") return false;
+		if (w[0] == "quit") { Execute(w[0], Host.Quit); return false; }
 		GameObject go = w.Length > 1 ? Host.Find(w[1]) : null;
 		Set_AI_Data ai = Host.Find("RoutesGroup").GetComponent<Set_AI_Data>();
 		Execute(w[0], () =>
@@ -121,8 +121,8 @@ public static partial class EditorMode
 		return true;
 	}
 
-	/// <summary>Runs the action and an editor frame (Update, then OnDrawGizmos); prints the points renamed, added
-	/// and removed, the gizmos drawn and the files written.</summary>
+	/// <summary>Runs the action and an editor frame (Update, none after quit, then OnDrawGizmos); prints the points
+	/// renamed, added and removed, the gizmos drawn and the files written.</summary>
 	static void Execute(string command, Action action)
 	{
 		var before = new Dictionary<GameObject, string>();
@@ -131,7 +131,7 @@ public static partial class EditorMode
 		try { action(); }
 		catch (Exception e) { Host.Output("error: " + e.Message); }
 		if (command == "show" || command == "gizmos") return;
-		Host.Step(0.02f);
+		if (command != "quit") Host.Step(0.02f);
 		Host.Drawn.Clear();
 		Host.DrawGizmos();
 		var after = new Dictionary<GameObject, string>();
@@ -164,8 +164,9 @@ public static partial class EditorMode
 
 	static string Rgb(Color c) { return string.Format(Inv, "rgb({0:0.##},{1:0.##},{2:0.##})", c.r, c.g, c.b); }
 
-	/// <summary>Play mode and back: Set_AI_Data saves the speeds, each route's BuildSplineData reads its tables (the
-	/// death zones are printed), then leaving play mode reloads the saved speeds. Returns the route tables.</summary>
+	/// <summary>Play mode and back: Set_AI_Data saves the speeds, each route's BuildSplineData reads its tables (each
+	/// waypoint's CenterData row and NitroDataAI, and the death zones are printed), then leaving play mode reloads the
+	/// saved speeds. Returns the route tables.</summary>
 	public static List<BuildSplineData> Play()
 	{
 		Set_AI_Data ai = Host.Find("RoutesGroup").GetComponent<Set_AI_Data>();
@@ -176,10 +177,14 @@ public static partial class EditorMode
 		foreach (BuildSplineData b in routes)
 		{
 			for (int i = 0; i < b.WayPointCount; i++)
+			{
+				Host.Output(b.name + " waypoint " + i + " CenterData " + string.Join(",", Enumerable.Range(0, 10).Select(k => b.CenterData[i, k].ToString(Inv)))
+					+ " NitroDataAI " + string.Join(",", Enumerable.Range(0, 8).Select(k => b.NitroDataAI[i, k] ? 1 : 0)));
 				for (int s = 0; s < 2; s++)
 					if (b.DeathSplinesData[i, s, 5] >= 0)
 						Host.Output(b.name + " waypoint " + i + (s == 0 ? " left" : " right") + " death point " + b.DeathSplines[i, s] + " data "
 							+ string.Join(",", Enumerable.Range(0, 8).Select(k => b.DeathSplinesData[i, s, k].ToString(Inv))));
+			}
 			UnityEngine.Object.DestroyImmediate(b);
 		}
 		Host.IsPlaying = false;

@@ -1,7 +1,8 @@
 // Menu scene, garage part (JOBS #7-#12): the vehicle screen "SelectVehicle" (radio buttons Vehicle<i>, Skin<i>,
-// UGToggle<i>, the steering slider, the openers of the upgrades and of the race), the "Upgrades" screen (upgrades,
-// repair, "$" points, health) and the showroom: the turning stand "VehicleParent" (UpgradeVisual, SkinManager) and
-// the vehicle prefabs (VehicleArray) under the inactive holder "ShowroomPrefabs" (prefabs are outside the scene).
+// UGToggle<i>, the steering slider, the openers of the upgrades and of the race, the help button), the "Upgrades"
+// screen (upgrades, repair, "$" points, health) and the showroom: the turning stand "VehicleParent" (UpgradeVisual,
+// SkinManager) and the vehicle prefabs (VehicleArray) under the inactive holder "ShowroomPrefabs" (prefabs are
+// outside the scene).
 using UnityEngine;
 
 public static partial class Scenes
@@ -23,6 +24,7 @@ public static partial class Scenes
 		{
 			GameObject t = Button("UGToggle" + i, sv, typeof(UpgradeToggle));
 			t.GetComponent<UpgradeToggle>().UpgradeID = i;
+			t.collider.enabled = false;   // as GoToUGToggle.SetToggle leaves a toggle not bought, until it runs
 			Sprite("Icon", t, "UG_" + i + "_0");
 			Sprite("OnOff", t, "clear");
 		}
@@ -31,6 +33,7 @@ public static partial class Scenes
 		Button("GoToUGToggle", sv, typeof(GoToUGToggle));
 		Button("GoToRace", sv, typeof(SelectVehicleGoToLevel));
 		Button("CancelSelectVehcile", sv, typeof(CancelSelectVehcile)).GetComponent<CancelSelectVehcile>().SelectVehicleScreen = sv;
+		HelpButton(sv, helpType.Vehicle);
 
 		GameObject up = Obj("Upgrades", ui);
 		Sprite("CarIcon", up);

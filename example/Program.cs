@@ -37,6 +37,7 @@ public static class Program
 			}
 			Thread.Sleep(15);
 		}
+		Host.Quit();
 		PlayerPrefs.Save();   // the engine writes the saves when the player quits
 		return 0;
 	}

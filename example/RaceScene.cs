@@ -1,6 +1,6 @@
 // Race scene, core part (issue 7): the looped route (Route_0/Route_1 with their waypoint groups and a
 // death zone), the cars ("0" = player, "1".."3" = rivals) with their parts, "ManagePlayer" with its
-// managers and cameras, the intro camera path and the HUD.
+// managers and cameras, the intro camera path, the HUD and the music (JOBS #41).
 using System;
 using UnityEngine;
 
@@ -30,6 +30,7 @@ public static partial class Scenes
 
 	static partial void RaceCore(int level)
 	{
+		Obj("SoundTracks", null, typeof(ManageSoundTracks));
 		GameObject routes = Obj("RoutesGroup", null, typeof(Routes));
 		Route("Route_0", routes, 0);
 		Route("Route_1", routes, 1.5f);

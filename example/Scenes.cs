@@ -74,7 +74,7 @@ public static partial class Scenes
 	static partial void GuiGarage(GameObject ui);
 	// Menu scene: settings, difficulty, help, top-10.
 	static partial void GuiScreens(GameObject ui);
-	// Race scene: route, cars, managers, cameras, HUD.
+	// Race scene: route, cars, managers, cameras, HUD, music.
 	static partial void RaceCore(int level);
 	// Race scene: pickups, death and back-on-track screens, race end.
 	static partial void RacePickups(int level);

@@ -104,15 +104,14 @@ public class EditorTests : GameTest, IDisposable
 		wp.ReplayCameraID = ReplayCamera.OverHeadCamera;
 		wp.RecordBendData = 0.5f;
 		wp.NitroDuration = 2;
-		wp.RidgeRanger = true;
 		wp.OffTrackResetLeft = 3;
 		wp.OffTrackResetRight = 4;
+		Do("set " + R0 + "WayPointsCntr/5 WayPointData RidgeRanger true");
 		Do("set " + R0 + "WayPointsCntr OffTrack DefaultLeft 6");
 		Do("offtrack " + R0 + "WayPointsCntr 0");
 		BuildSplineData b = EditorMode.Play()[0];
-		Assert.Equal(new float[] { 1, 2, 4, 0, 3, 0.5f, -1, 3, 6, 4 }, Enumerable.Range(0, 10).Select(k => b.CenterData[5, k]));
+		Assert.Contains("Route_0 waypoint 5 CenterData 1,2,4,0,3,0.5,-1,3,6,4 NitroDataAI 1,0,0,0,0,0,0,0", output);
 		Assert.Equal(new float[] { 6, 8 }, new[] { b.CenterData[0, 8], b.CenterData[0, 9] });
-		Assert.True(b.NitroDataAI[5, 0]);
 	}
 
 	[Fact]
@@ -159,6 +158,9 @@ public class EditorTests : GameTest, IDisposable
 		Get<AISpeed>(R0 + "WayPointsAI/4").Speed[1] = 10;
 		Do("load");
 		Assert.Equal(55, Get<AISpeed>(R0 + "WayPointsAI/4").Speed[1]);
+		Get<AISpeed>(R1 + "WayPointsAI/2").Speed[0] = 30;
+		Assert.False(EditorMode.Execute("quit"));   // the engine's OnApplicationQuit: Set_AI_Data saves both routes
+		Assert.StartsWith("30~", Speeds(1, 2));
 	}
 
 	[Fact]

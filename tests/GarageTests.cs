@@ -132,7 +132,9 @@ public class GarageTests : GameTest
 	public void Job11_SwitchOwnedUpgrades()
 	{
 		OpenGarage(() => GlobalSettings.UpgradeStatus[0][2][1] = GlobalSettings.UpgradeStatus[0][2][2] = 1);
+		Assert.False(Host.Press(Find(SV + "UGToggle0"), true));   // not bought: no touches, before SetToggle too
 		Tap(SV + "GoToUGToggle");
+		Assert.False(Host.Press(Find(SV + "UGToggle0"), true));
 		Assert.Equal("on", Get<UISprite>(SV + "UGToggle2/OnOff").spriteName);
 		Assert.True(Shown("Tyres_1"));
 

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The menu's start-up, its screen changes, the driver name, the paid link and the sounds (JOBS #1-3, 21, 41).</summary>
+/// <summary>The menu's start-up, its screen changes, the driver name, the paid link and the sounds, in the menu and a race (JOBS #1-3, 21, 41).</summary>
 public class MenuStartTests : GameTest
 {
 	const string Name = "/UIRoot/MainScreen/PlayerName";
@@ -161,5 +161,22 @@ public class MenuStartTests : GameTest
 		GlobalSettings.SFX = 0.25f;
 		Host.Press(Find(Name), true);
 		Assert.Equal(0.25f, Get<UIButtonSound>(Name).volume);
+
+		// A race has its own: the music pauses with the game, and on death it fades while the wind comes in.
+		GlobalSettings.isGUI = false;
+		Application.LoadLevel("Race_0");
+		Run(8.3f);
+		Component[] race = Find("SoundTracks").GetComponents(typeof(AudioSource));
+		music = (AudioSource)race[1];
+		Assert.True(music.isPlaying);
+		Tap("Pause");
+		Run(0.1f);
+		Assert.False(music.isPlaying);
+		Tap("Pause");
+		Run(0.1f);
+		Assert.True(music.isPlaying);
+		Get<VehicleController>("/0").Damage = 0;
+		Run(2);
+		Assert.True(music.volume < 0.05f && ((AudioSource)race[4]).isPlaying && ((AudioSource)race[4]).volume > 0.9f * GlobalSettings.SFX);
 	}
 }

@@ -143,18 +143,47 @@ public class RaceEndTests : GameTest
 	{
 		GlobalFunctions.SaveArray("RLock", new int[] { 0, 0, 1, 1, 1 }, true);
 		GlobalFunctions.SetSecureInt("PlayerP", 5000);
-		Race(1);
+		Race();
+		Finish();
+		Next("Race_1");
+		string race0 = PlayerPrefs.GetString("R_0_VP");
+		Assert.NotEqual("", race0);
+		// Race_1 is played as race 1: its prize table, progress and the race after it.
+		Run(8.3f);
 		Finish();
 		Run(3);
+		Assert.Equal("$1500", Text("RaceEnd/0/Points"));
+		Assert.Equal(1, GlobalFunctions.GetSecureInt("RaceProgress", 0));
 		Assert.Equal("Well Done Driver 1 you have enough $ to race Race 3", Text("RaceEndInfo"));
+		int points = GlobalSettings.PlayerPoints;
 		Tap("GoToNextShell");
-		Assert.Equal(2500, GlobalSettings.PlayerPoints);
+		Assert.Equal(points - 4000, GlobalSettings.PlayerPoints);
 		Assert.Equal("Saving Replay & Loading: Race 3.....", Text("SplashStatus"));
 		Run(1.2f);
 		Assert.Contains("level loaded: Race_2", output);
 		Assert.Equal(0, GlobalSettings.RaceLocked[2]);
 		Assert.NotEqual("", PlayerPrefs.GetString("R_1_VP", ""));
+		Assert.Equal(race0, PlayerPrefs.GetString("R_0_VP"));
+		// After the last race, round to race 0, whose replay is saved as R_0_*.
+		Race(3);
+		Finish();
+		Next("Race_0");
+		string race3 = PlayerPrefs.GetString("R_3_VP");
+		Run(8.3f);
+		Finish();
+		Next("Race_1");
+		Assert.Equal(race3, PlayerPrefs.GetString("R_3_VP"));
+		Assert.NotEqual(race0, PlayerPrefs.GetString("R_0_VP"));
 		Assert.Empty(Host.Exceptions);
+	}
+
+	/// <summary>The results board's count-up, then Next, to the level loaded.</summary>
+	static void Next(string level)
+	{
+		Run(3);
+		Tap("GoToNextShell");
+		Run(1.2f);
+		Assert.Equal(level, Application.loadedLevelName);
 	}
 
 	/// <summary>After the last race the board offers the first race, and Next goes round to race 0.</summary>

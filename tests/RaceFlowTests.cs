@@ -109,7 +109,17 @@ public class RaceFlowTests : GameTest, System.IDisposable
 	[Fact]
 	public void Job36_QuitToTheMenu()
 	{
-		RaceFromMenu();
+		PlayerPrefs.SetFloat("Mvoleval", 0.4f);
+		PlayerPrefs.SetFloat("SFXeval", 0.5f);
+		// Quit from the results board, never paused: the player's volumes are kept.
+		RecordReplay();
+		Assert.Equal(0.4f, PlayerPrefs.GetFloat("Mvoleval"));
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("SFXeval"));
+		string replay = PlayerPrefs.GetString("R_0_VP");
+		Tap(List + "Race0");
+		Run(0.6f);
+		Tap("/UIRoot/SelectVehicle/GoToRace");
+		Run(1.1f + 8.2f);
 		Tap("Pause");
 		Run(0.1f);
 		Tap("PauseScreen/GoToMainMenu");
@@ -119,7 +129,7 @@ public class RaceFlowTests : GameTest, System.IDisposable
 		Run(1.1f);
 		Assert.Equal("GUI", Application.loadedLevelName);
 		Assert.True(Find("SelectRace").activeSelf);
-		Assert.False(PlayerPrefs.HasKey("R_0_VP"));
+		Assert.Equal(replay, PlayerPrefs.GetString("R_0_VP"));
 		// The flags of the way out are gone: the music plays at its volume again.
 		Assert.False(GlobalSettings.ToGUI || GlobalSettings.StopSound || GlobalSettings.isPaused);
 		Assert.Equal(GlobalSettings.Mvolume, ((AudioSource)Find("SoundTracks").GetComponents(typeof(AudioSource))[1]).volume);

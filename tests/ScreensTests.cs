@@ -125,12 +125,21 @@ public class ScreensTests : GameTest, IDisposable
 		ShowHelp button = Get<ShowHelp>("UIRoot/MainScreen/Help");
 		HelpFile file = Get<HelpFile>("UIRoot/HelpScreen");
 		var tables = new[] { file.SelectVehcile, file.HelpTxt, file.ChangeDifficulty, file.ChangeSettings };
-		for (int t = 0; t < 4; t++)
+		for (int t = 0; t < 5; t++)
 		{
-			button.HelpType = (helpType)t;
+			if (t < 4) button.HelpType = (helpType)t;
+			else
+			{
+				// Last, the vehicle screen's own button: the Vehicle page.
+				Tap("UIRoot/MainScreen/GoToSelectRace");
+				Run(1);
+				Tap("UIRoot/SelectRace/Race0");
+				Run(1);
+				button = Get<ShowHelp>("UIRoot/SelectVehicle/Help");
+			}
 			Tap(button.gameObject);
 			Run(0.5f);
-			string[] page = (string[])tables[t][0];
+			string[] page = (string[])tables[t % 4][0];
 			Assert.Equal(page[0], Text("UIRoot/HelpScreen/HelpTitle"));
 			Assert.Equal(page[1], Text("UIRoot/HelpScreen/HelpText"));
 			Assert.Equal(1f, Get<UILabel>("UIRoot/HelpScreen/HelpText").alpha);

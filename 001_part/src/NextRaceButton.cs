@@ -75,12 +75,12 @@ public class NextRaceButton : MonoBehaviour
                 if (GlobalSettings.CurrentRace < GlobalSettings.NoOfRaces - 1)
                 {
                     if (GlobalSettings.RaceLocked[GlobalSettings.CurrentRace + 1] == 0)
-			            id = GlobalSettings.CurrentRace + 1;
+			            id = ++GlobalSettings.CurrentRace;
                 }
                 else
                     id = GlobalSettings.CurrentRace = 0;
 
-                title = GlobalSettings.RaceTitles[id];
+                title = GlobalSettings.CurrentLevelTitle = GlobalSettings.RaceTitles[id];
             }
 
             SplashScreen.SetActive(true);
@@ -100,6 +100,8 @@ public class NextRaceButton : MonoBehaviour
     {
         yield return new WaitForSeconds(1);
         manageReplay.saveReplay();
+        // The finished race's replay is saved under its own id; the level then becomes the next.
+        LevelInfo.LevelID = (int)id;
         raceManager = (RaceManager)Player.GetComponent(typeof(RaceManager));
         raceManager.Reset(GlobalSettings.NoIntroPreCountDown);
         Application.LoadLevel(type + id);

@@ -26,6 +26,8 @@ public class Pause : MonoBehaviour
         PauseScreen = GameObject.Find("PauseScreen");
         SliderSFX = (UISlider)GameObject.Find("SliderSFX").GetComponent(typeof(UISlider));
         SliderMVol = (UISlider)GameObject.Find("SliderMVol").GetComponent(typeof(UISlider));
+        SliderSFX.sliderValue = GlobalSettings.SFXVal;
+        SliderMVol.sliderValue = GlobalSettings.MvolumeVal;
         Left = GameObject.Find("SteerLeft");
         Right = GameObject.Find("SteerRight");
     }

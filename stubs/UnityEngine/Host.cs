@@ -112,6 +112,15 @@ namespace UnityEngine
             if (pendingLevel != null) LoadScene(pendingLevel);
         }
 
+        // The game quits: OnApplicationQuit to every live behaviour.
+        public static void Quit()
+        {
+            foreach (Component c in components.ToArray())
+            {
+                if (c is MonoBehaviour mb && mb.IsLive) Messages.Call(mb, "OnApplicationQuit");
+            }
+        }
+
         // Steps frames of dt until that much unscaled time has passed.
         public static void Run(float seconds, float dt = 0.02f)
         {
