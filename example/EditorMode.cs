@@ -3,6 +3,7 @@
 // Application.isEditor true, isPlaying false), runs the editor tools' Update and OnDrawGizmos, calls what
 // the tools' inspector buttons call, and prints what the tools did: renamed, added and removed points,
 // gizmos drawn, AI-speed files written (to Assets/WayPointData/ under the working folder). Commands in README.
+// `-- record LEVEL` plays the level's race in the editor to record AI speeds by driving (Record below).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,6 +23,38 @@ public static partial class EditorMode
 		Open(args.Length > 1 ? args[1] : "0");
 		while (Execute(Console.ReadLine() ?? "quit")) { }
 		return 0;
+	}
+
+	/// <summary>`-- record LEVEL`: the level's race scene played in the engine's editor (isEditor, playing), built as
+	/// the race builder builds it, its RoutesGroup also with SetLevelInfo and Set_AI_Data as Build gives them, and an
+	/// AI_RecordSpeed with RecordAI_0 set (its inspector defaults: Route_0, the player's car). The start's loop then
+	/// runs: the car is driven with the editor axes, and Quit writes the recorded speeds.</summary>
+	public static void Record(string level)
+	{
+		int id = int.Parse(level.Substring(level.IndexOf('_') + 1));
+		Host.IsEditor = true;
+		Directory.CreateDirectory(Folder);
+		Host.SceneLoader = Scenes.Load;
+		Host.BuildOrder = Scenes.BuildOrder();
+		Host.LoadScene("Race_" + id);
+		Host.Build(() =>
+		{
+			GameObject root = Host.Find("/RoutesGroup");
+			root.AddComponent<SetLevelInfo>().LevelID = id;
+			Set_AI_Data ai = root.AddComponent<Set_AI_Data>();
+			ai.Route_0_AI = Host.Find("/RoutesGroup/Route_0/WayPointsAI");
+			ai.Route_1_AI = Host.Find("/RoutesGroup/Route_1/WayPointsAI");
+			Scenes.Obj("RecordAI", null, typeof(AI_RecordSpeed)).GetComponent<AI_RecordSpeed>().RecordAI_0 = true;
+		});
+	}
+
+	/// <summary>The game quits (the engine's OnApplicationQuit); prints each AI-speed file written.</summary>
+	public static void Quit()
+	{
+		var files = Files();
+		Host.Quit();
+		foreach (var f in Files().Where(f => !files.TryGetValue(f.Key, out string old) || old != f.Value))
+			Host.Output("wrote " + f.Key + ": " + f.Value);
 	}
 
 	/// <summary>Opens the level in the editor (fresh statics, as after the editor's script reload) and runs a frame.</summary>

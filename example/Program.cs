@@ -1,5 +1,6 @@
 // The start: `dotnet run --project example` loads the "GUI" menu scene, runs frames in real time and
-// reads typed commands, one a line (see Commands.cs). `-- editor LEVEL` runs the level designers' tools.
+// reads typed commands, one a line (see Commands.cs). `-- editor LEVEL` runs the level designers' tools,
+// `-- record LEVEL` plays a race in the editor to record the AI speeds by driving.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -12,7 +13,9 @@ public static class Program
 	{
 		if (args.Length > 0 && args[0] == "editor")
 			return EditorMode.Run(args);
-		Scenes.Start();
+		bool record = args.Length > 0 && args[0] == "record";
+		if (record) EditorMode.Record(args.Length > 1 ? args[1] : "0");
+		else Scenes.Start();
 		var lines = new BlockingCollection<string>();
 		var reader = new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.CompleteAdding(); });
 		reader.IsBackground = true;
@@ -37,7 +40,8 @@ public static class Program
 			}
 			Thread.Sleep(15);
 		}
-		Host.Quit();
+		if (record) EditorMode.Quit();
+		else Host.Quit();
 		PlayerPrefs.Save();   // the engine writes the saves when the player quits
 		return 0;
 	}

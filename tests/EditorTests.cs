@@ -187,31 +187,26 @@ public class EditorTests : GameTest, IDisposable
 	[Fact]
 	public void Job49_RecordAISpeedsByDriving()
 	{
-		// The race level opened in the editor (not through the menu) and played, the recorder's flag set in the inspector.
+		// `-- record 0`: race 0 played in the editor, the recorder's flag set; the AI drives car 0.
 		Host.Reset();
-		Host.IsEditor = true;
-		GlobalSettings.isGUI = GlobalSettings.Replay = GlobalSettings.ReStartRace = false;
-		Host.SceneLoader = Scenes.Load;
-		Host.LoadScene("Race_0");
-		Host.Build(() => Scenes.Obj("RecordAI", null, typeof(AI_RecordSpeed)).GetComponent<AI_RecordSpeed>().RecordAI_0 = true);
+		EditorMode.Record("0");
 		try
 		{
-			for (int i = 0; i < 60 && (i == 0 || !GlobalSettings.StartRace); i++) Run(0.25f);
-			Assert.True(GlobalSettings.Record_AI);
+			Run(9);
+			Assert.True(GlobalSettings.Record_AI && GlobalSettings.StartRace);
 			Assert.Null(Host.Find("/RoutesGroup/Route_1/WayPointsAI"));
-			// The physics' part: car "0" laps at 20 m/s (44.7 MPH), off the left edge at waypoints 6 and 7.
-			GameObject car = Find("/0");
-			for (int w = 0; w <= 16; w++)
-			{
-				Scenes.PlaceCar(car, w + 0.5f, w == 6 || w == 7 ? -Scenes.RouteHalfWidth - 3 : 0);
-				car.rigidbody.velocity = car.transform.forward * 20;
-				Host.Step(0.02f);
-			}
-			Host.Step(0.02f);
-			// Off track at AI waypoint 6: waypoints 4 and 3 get MPH - 3, copied on the new fastest lap.
-			Transform ai = Find("/RoutesGroup/Route_0/WayPointsAI").transform;
-			Assert.Equal("70 70 70 42 42 70 70 70 70 70 70 70 70 70 70 70",
-				string.Join(" ", Enumerable.Range(0, 16).Select(i => ai.GetChild(i).GetComponent<AISpeed>().Speed[0])));
+			VehicleController car = Get<VehicleController>("/0");
+			ProcessWayPoint way = car.GetComponent<ProcessWayPoint>();
+			while (way.cdID[2] != 10) Run(0.02f);
+			// Off the outer edge at waypoint 10 (moved, at its speed): the two AI waypoints behind get its MPH - 3.
+			car.transform.position *= 1 + (Scenes.RouteHalfWidth + 6) / Scenes.RouteRadius;
+			float mph = car.MPH;
+			Run(16);
+			Assert.Contains("new fast lap", output);
+			EditorMode.Quit();
+			float[] speeds = File.ReadAllText("Assets/WayPointData/R_AI_0_0.txt").Split('|').Select(p => float.Parse(p.Split('~')[0])).ToArray();
+			Assert.Equal(2, speeds.Count(v => v < 70));
+			Assert.All(speeds.Where(v => v < 70), v => Assert.InRange(v, mph - 6, mph - 2));
 		}
 		finally { GlobalSettings.Record_AI = false; }
 	}

@@ -7,7 +7,8 @@ using UnityEngine;
 /// PlayerID (its place in ix), vehicleID (the player's VehicleChoice, a rival's
 /// RaceManager.VehicleType), PlayerCar, its route (RaceManager.DefaultRoute), and its AI driver
 /// switched off on the player car. Filled in Awake, because every consumer reads it in Start; the
-/// camera of the player's CameraChoice becomes GlobalSettings.CameraCurrent.
+/// camera of the player's CameraChoice becomes GlobalSettings.CameraCurrent. While AI speeds are
+/// recorded (AI_RecordSpeed), car 0 is not the player's (VehicleController): its AI driver drives it.
 /// </summary>
 [Serializable]
 public class InGameVehicleArray : MonoBehaviour
@@ -37,5 +38,11 @@ public class InGameVehicleArray : MonoBehaviour
 			ix.Add(car);
 		}
 		GlobalSettings.CameraCurrent = (Camera)GameObject.Find(CameraPaths[GlobalSettings.CameraChoice]).GetComponent(typeof(Camera));
+	}
+
+	public virtual void Start()
+	{
+		if (GlobalSettings.Record_AI)
+			((AI_Driver)((GameObject)ix[0]).GetComponent(typeof(AI_Driver))).enabled = true;
 	}
 }
