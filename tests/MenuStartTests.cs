@@ -178,5 +178,10 @@ public class MenuStartTests : GameTest
 		Get<VehicleController>("/0").Damage = 0;
 		Run(2);
 		Assert.True(music.volume < 0.05f && ((AudioSource)race[4]).isPlaying && ((AudioSource)race[4]).volume > 0.9f * GlobalSettings.SFX);
+		// Quit from the death screen: the menu's music plays at its volume, no wind.
+		Tap("DeathScreen/GoToMainMenu");
+		Run(1.5f);
+		race = Find("SoundTracks").GetComponents(typeof(AudioSource));
+		Assert.True(((AudioSource)race[1]).isPlaying && ((AudioSource)race[1]).volume == GlobalSettings.Mvolume && !((AudioSource)race[4]).isPlaying);
 	}
 }

@@ -199,9 +199,11 @@ public class GlobalSettings : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		// Flags that only mean something while leaving the previous scene, and the time scale a replay
-		// camera may have slowed (nothing else restores it when a replay ends or is left).
+		// Flags that only mean something while leaving the previous scene (a death included: quitting
+		// from the death screen leaves it set), and the time scale a replay camera may have slowed
+		// (nothing else restores it when a replay ends or is left).
 		Time.timeScale = 1;
+		PlayerDead = false;
 		StopSound = false;
 		ToGUI = false;
 		ToNext = false;
