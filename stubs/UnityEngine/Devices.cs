@@ -74,9 +74,10 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         bool playing;
-        float playStart;
+        float playStart, level = 1f;
 
-        public float volume { get; set; } = 1f;
+        // Kept between 0 and 1, as the engine does.
+        public float volume { get { return level; } set { level = Mathf.Clamp01(value); } }
         public float pitch { get; set; } = 1f;
         public AudioClip clip { get; set; }
         public bool loop { get; set; }

@@ -76,7 +76,7 @@ namespace UnityEngine
     public class Physics
     {
         // A body's mass (kg) and its tyres' grip (m/s² per unit of friction stiffness): the stand-in's own values.
-        const float Mass = 500f, ForwardGrip = 150f, SideGrip = 2000f, Gravity = 9.81f;
+        const float Mass = 250f, ForwardGrip = 150f, SideGrip = 2000f, Gravity = 9.81f;
         // The layer a car is on while it is ghosted (VehicleController.GhostPhysical): it passes through cars.
         const int GhostLayer = 17;
         static HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
