@@ -28,7 +28,7 @@ public static partial class EditorMode
 	/// <summary>`-- record LEVEL`: the level's race scene played in the engine's editor (isEditor, playing), built as
 	/// the race builder builds it, its RoutesGroup also with SetLevelInfo and Set_AI_Data as Build gives them, and an
 	/// AI_RecordSpeed with RecordAI_0 set (its inspector defaults: Route_0, the player's car). The start's loop then
-	/// runs: the car is driven with the editor axes, and Quit writes the recorded speeds.</summary>
+	/// runs: while recording, car 0's AI drives it, and Quit writes the recorded speeds.</summary>
 	public static void Record(string level)
 	{
 		int id = int.Parse(level.Substring(level.IndexOf('_') + 1));
@@ -41,9 +41,7 @@ public static partial class EditorMode
 		{
 			GameObject root = Host.Find("/RoutesGroup");
 			root.AddComponent<SetLevelInfo>().LevelID = id;
-			Set_AI_Data ai = root.AddComponent<Set_AI_Data>();
-			ai.Route_0_AI = Host.Find("/RoutesGroup/Route_0/WayPointsAI");
-			ai.Route_1_AI = Host.Find("/RoutesGroup/Route_1/WayPointsAI");
+			AIData(root);
 			Scenes.Obj("RecordAI", null, typeof(AI_RecordSpeed)).GetComponent<AI_RecordSpeed>().RecordAI_0 = true;
 		});
 	}
@@ -53,8 +51,22 @@ public static partial class EditorMode
 	{
 		var files = Files();
 		Host.Quit();
-		foreach (var f in Files().Where(f => !files.TryGetValue(f.Key, out string old) || old != f.Value))
-			Host.Output("wrote " + f.Key + ": " + f.Value);
+		Written(files, int.MaxValue);
+	}
+
+	/// <summary>Set_AI_Data on the routes' group, wired to both routes' AI points.</summary>
+	static void AIData(GameObject root)
+	{
+		Set_AI_Data ai = root.AddComponent<Set_AI_Data>();
+		ai.Route_0_AI = Host.Find("/RoutesGroup/Route_0/WayPointsAI");
+		ai.Route_1_AI = Host.Find("/RoutesGroup/Route_1/WayPointsAI");
+	}
+
+	/// <summary>Prints each AI-speed file that is new or changed since before (its text cut at length).</summary>
+	static void Written(Dictionary<string, string> before, int length)
+	{
+		foreach (var f in Files().Where(f => !before.TryGetValue(f.Key, out string old) || old != f.Value))
+			Host.Output("wrote " + f.Key + ": " + (f.Value.Length > length ? f.Value.Substring(0, length) + "..." : f.Value));
 	}
 
 	/// <summary>Opens the level in the editor (fresh statics, as after the editor's script reload) and runs a frame.</summary>
@@ -102,9 +114,7 @@ public static partial class EditorMode
 		DeathZone("/RoutesGroup/Route_0/WayPointsCntr/3", "WayPointsD_L", 3, 30, CheckDir.Vertical, method.UseDistance, activeOn.Easy_Medium_Difficult);
 		DeathZone("/RoutesGroup/Route_0/WayPointsCntr/10", "WayPointsD_R", 10, 50, CheckDir.Horizontal, method.UseTimer, activeOn.Medium_Difficult);
 		// Set_AI_Data sits with SetLevelInfo; added last so its Update sees the points already renumbered.
-		Set_AI_Data ai = root.AddComponent<Set_AI_Data>();
-		ai.Route_0_AI = Host.Find("/RoutesGroup/Route_0/WayPointsAI");
-		ai.Route_1_AI = Host.Find("/RoutesGroup/Route_1/WayPointsAI");
+		AIData(root);
 		GameObject cam = Scenes.Obj("CameraPath", null, typeof(DrawCameraSpline));
 		for (int i = 0; i < 5; i++) Scenes.Obj("node", cam).transform.position = At(30, i * 0.5f) + Vector3.up * 5;
 		Scenes.Obj("Ruler", null, typeof(Ruler));
@@ -176,8 +186,7 @@ public static partial class EditorMode
 			Host.Output("renamed in " + g.Key + ": " + string.Join(" ", g.Select(p => Name(before[p.Key]) + ">" + p.Key.name)));
 		string gizmos = "gizmos: " + string.Join(", ", Host.Drawn.GroupBy(d => d.kind + "s " + Rgb(d.color)).Select(g => g.Count() + " " + g.Key));
 		if (gizmos != lastGizmos) Host.Output(lastGizmos = gizmos);
-		foreach (var f in Files().Where(f => !files.TryGetValue(f.Key, out string old) || old != f.Value))
-			Host.Output("wrote " + f.Key + ": " + (f.Value.Length > 70 ? f.Value.Substring(0, 70) + "..." : f.Value));
+		Written(files, 70);
 	}
 
 	static void Walk(Transform t, Dictionary<GameObject, string> names)

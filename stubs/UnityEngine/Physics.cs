@@ -86,18 +86,23 @@ namespace UnityEngine
         {
             if (dt <= 0f) return;
             List<BoxCollider> boxes = new List<BoxCollider>();
+            List<bool> bodies = new List<bool>();
             foreach (Component c in Host.components.ToArray())
             {
                 if (c.destroyed || !c.gameObject.activeInHierarchy) continue;
                 if (c is Rigidbody body && !body.isKinematic) Move(body, dt);
-                if (c is BoxCollider box && box.enabled) boxes.Add(box);
+                if (c is BoxCollider box && box.enabled)
+                {
+                    boxes.Add(box);
+                    bodies.Add(box.GetComponent<Rigidbody>());
+                }
             }
             HashSet<(BoxCollider, BoxCollider)> now = new HashSet<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < boxes.Count; i++)
                 for (int j = i + 1; j < boxes.Count; j++)
                 {
                     // As in the engine, a pair is only tested when one side has a Rigidbody.
-                    if (!boxes[i].GetComponent<Rigidbody>() && !boxes[j].GetComponent<Rigidbody>() || !Overlap(boxes[i], boxes[j])) continue;
+                    if (!bodies[i] && !bodies[j] || !Overlap(boxes[i], boxes[j])) continue;
                     now.Add((boxes[i], boxes[j]));
                     if (!touching.Contains((boxes[i], boxes[j]))) Enter(boxes[i], boxes[j]);
                 }
