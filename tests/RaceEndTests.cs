@@ -142,7 +142,7 @@ public class RaceEndTests : GameTest
 	public void Job33_NextRace()
 	{
 		GlobalFunctions.SaveArray("RLock", new int[] { 0, 0, 1, 1, 1 }, true);
-		GlobalFunctions.SetSecureInt("PlayerP", 5000);
+		GlobalFunctions.SetSecureInt("PlayerP", 2100);
 		Race();
 		Finish();
 		Next("Race_1");
@@ -155,9 +155,9 @@ public class RaceEndTests : GameTest
 		Assert.Equal("$1500", Text("RaceEnd/0/Points"));
 		Assert.Equal(1, GlobalFunctions.GetSecureInt("RaceProgress", 0));
 		Assert.Equal("Well Done Driver 1 you have enough $ to race Race 3", Text("RaceEndInfo"));
-		int points = GlobalSettings.PlayerPoints;
+		Assert.Equal(4000, GlobalSettings.PlayerPoints);
 		Tap("GoToNextShell");
-		Assert.Equal(points - 4000, GlobalSettings.PlayerPoints);
+		Assert.Equal(0, GlobalFunctions.GetSecureInt("PlayerP", -1));
 		Assert.Equal("Saving Replay & Loading: Race 3.....", Text("SplashStatus"));
 		Run(1.2f);
 		Assert.Contains("level loaded: Race_2", output);

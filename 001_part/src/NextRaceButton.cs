@@ -56,8 +56,8 @@ public class NextRaceButton : MonoBehaviour
                         i2 = i;
 
                 // Unlocking needs all of these: progress short of the last race, the next race
-                // locked, the entry after i2 equal to 1, and its cost below the player's points.
-                if (GlobalSettings.RaceProgress < GlobalSettings.NoOfRaces - 1 && GlobalSettings.RaceLocked[GlobalSettings.CurrentRace + 1] != 0 && GlobalSettings.RaceLocked[i2 + 1] == 1 && !(GlobalSettings.RaceValues[i2 + 1] >= GlobalSettings.PlayerPoints))
+                // locked, the entry after i2 equal to 1, and its cost not above the player's points.
+                if (GlobalSettings.RaceProgress < GlobalSettings.NoOfRaces - 1 && GlobalSettings.RaceLocked[GlobalSettings.CurrentRace + 1] != 0 && GlobalSettings.RaceLocked[i2 + 1] == 1 && !(GlobalSettings.RaceValues[i2 + 1] > GlobalSettings.PlayerPoints))
                 {
                     // The price charged is the value of the race after the current one. The points
                     // and the lock array are both persisted.
