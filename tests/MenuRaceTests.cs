@@ -21,6 +21,8 @@ public class MenuRaceTests : GameTest
 	public void Job04_BrowseAndBuyRaces()
 	{
 		Start(2500, new[] { 0, 1, 1, 1, 1 });
+		// The list also holds a short-named entry of its own, beside the races and replays.
+		Get<GlobalSettings>("GlobalSettings").SelectRaceComponents.Add(Scenes.Obj("Hint", Find(List)));
 		Tap("GoToSelectRace");
 		Run(0.6f);
 		Assert.False(Find("MainScreen").activeSelf);

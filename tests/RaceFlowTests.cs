@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -139,12 +140,20 @@ public class RaceFlowTests : GameTest, System.IDisposable
 	[Fact]
 	public void Job37_RecordAndSaveAReplay()
 	{
-		RecordReplay();
+		// On a device whose locale writes a decimal comma.
+		CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		CultureInfo.CurrentCulture = comma;
+		try { RecordReplay(); }
+		finally { CultureInfo.CurrentCulture = culture; }
 		Assert.Equal("GUI", Application.loadedLevelName);
 		string[] cars = PlayerPrefs.GetString("R_0_VP").Split('|');
 		Assert.Equal(4, cars.Length);
 		Assert.InRange(cars[0].Split('~').Length, 120, 140);
 		foreach (string key in new[] { "VR", "WR", "RR", "RN", "RB" }) Assert.True(PlayerPrefs.HasKey("R_0_" + key));
+		// Each sample keeps its own fields: three for a position, two for the wheels, one for the revs.
+		foreach (var (key, fields) in new[] { ("VP", 3), ("WR", 2), ("RR", 1) })
+			Assert.All(PlayerPrefs.GetString("R_0_" + key).Split('|', '~'), sample => Assert.Equal(fields, sample.Split(',').Length));
 		Assert.True(PlayerPrefs.HasKey("RRepUGStatus_0"));
 		Assert.True(Get<Collider>(List + "Replay0").enabled);
 		Assert.Equal("Replay", Text(List + "Replay0/Replay"));

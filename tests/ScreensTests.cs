@@ -177,6 +177,20 @@ public class ScreensTests : GameTest, IDisposable
 		OpenTop10();
 		Assert.Equal("working off-line", Text("UIRoot/Top10/Top10Status"));
 		Assert.Equal("Sam Reed", Text("UIRoot/Top10/0/Player"));
+		Tap("UIRoot/Top10/CloseTop10");
+		Run(0.5f);
+
+		// A slow connection that then fails: the overlay goes with the off-line table.
+		var slow = new TcpListener(IPAddress.Loopback, 0);
+		slow.Start();
+		Environment.SetEnvironmentVariable("GAME_SERVER", "http://" + slow.LocalEndpoint);
+		Tap("UIRoot/MainScreen/Top10Button");
+		Run(0.5f);
+		Assert.True(Active("UIRoot/SlowConnect"));
+		slow.Stop();
+		OpenTop10();
+		Assert.Equal("working off-line", Text("UIRoot/Top10/Top10Status"));
+		Assert.False(Active("UIRoot/SlowConnect"));
 	}
 
 	[Fact]

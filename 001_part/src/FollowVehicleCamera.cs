@@ -94,10 +94,9 @@ public class FollowVehicleCamera : MonoBehaviour
         array = (GameObject[])GlobalFunctions.sortArray((UnityScript.Lang.Array)array, true).ToBuiltin(typeof(GameObject));
         for (int j = 0; j < ChildCount + 1; j++)
         {
-            // Only the first ChildCount-1 sorted waypoints are used. The last two slots both hold
-            // the trailing position behind the car, so the pan ends exactly where LateUpdate takes
-            // over.
-            if (j < ChildCount - 1)
+            // The sorted waypoints fill the first ChildCount slots. The last slot holds the trailing
+            // position behind the car, so the pan ends exactly where LateUpdate takes over.
+            if (j < ChildCount)
             {
                 CamRaceStartVec[j] = array[j].transform.position;
             }

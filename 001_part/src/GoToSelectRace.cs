@@ -76,9 +76,7 @@ public class GoToSelectRace : MonoBehaviour
 			bool UserUnlock = false;
 			
 			
-			// Substring(0,4) throws on a child name shorter than four characters, so every entry
-			// here needs a name at least that long.
-			if (gobjRace.name.Substring(0,4) == "Race"){ // Race Buttons
+			if (gobjRace.name.StartsWith("Race")){ // Race Buttons
 				
 				
 				selectRace = (SelectRace)gobjRace.GetComponent("SelectRace");
@@ -177,7 +175,7 @@ public class GoToSelectRace : MonoBehaviour
 				
 				
 				// ------------ Replays -------
-			}else if (gobjRace.name.Substring(0,6) == "Replay"){ // Replay buttons
+			}else if (gobjRace.name.StartsWith("Replay")){ // Replay buttons
 				
 				gobjCount = gobjRace.transform.childCount;
 				loadReplay = (LoadReplay)gobjRace.GetComponent("LoadReplay");

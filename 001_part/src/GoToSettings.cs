@@ -68,10 +68,10 @@ public class GoToSettings : MonoBehaviour
 				
 				btnSettings = (GameObject)globalSettings.SettingsComponents[i];
 				
-				// This alpha is computed but not passed on; every component still tweens to 1.
+				// Save starts half transparent, as nothing has changed yet; the rest tween to 1.
 				if (btnSettings.name == "Save") alpha = .5f;
 				
-				TweenAlpha.Begin((GameObject)globalSettings.SettingsComponents[i], tweenTime, 1);
+				TweenAlpha.Begin((GameObject)globalSettings.SettingsComponents[i], tweenTime, alpha);
 				
 				if(btnSettings.name == "Graphics" || btnSettings.name == "Steer") {
 					uiCheckbox = (UICheckbox)btnSettings.GetComponent(typeof(UICheckbox));

@@ -77,7 +77,12 @@ public class GoToTop10 : MonoBehaviour
         {
 			Top10.SetActive(true);
 			Disable.SetActive(false);
-			StopCoroutine("SlowConnectINI");
+			// As on success: a showing overlay fades out and is hidden, else the timer is cancelled.
+			if (!slowConnect.activeSelf) StopCoroutine("SlowConnectINI");
+			else {
+				GlobalFunctions.AlphaZero(globalSettings.SlowConnectComponents, .2f, 0);
+				StartCoroutine("KillConnectINI");
+			}
 			Status.text = "working off-line";
 			Status.color = new Color(1, 0, 0, 1);
 			// Offline, the table comes from the last successful response kept in PlayerPrefs, or

@@ -151,6 +151,7 @@ public GoToUpgrades()
 					{
 						colliderEnabled=false;
 						alpha=0.5f;
+						dimAlpha=0.5f;
 						valueText=Boo.Lang.Runtime.RuntimeServices.op_Addition("$",repairCost.ToString());
 						backgroundColor=new UnityEngine.Color(0.5f,0.5f,0.5f,(float)1);
 						checkmarkColor=new UnityEngine.Color((float)1,(float)1,(float)1,(float)1);

@@ -246,10 +246,9 @@ public class ManageRaceEnd : MonoBehaviour
 			{
 				if (BankTimer < 2.5f)
 				{
-					// The lerp fraction is (t - 1.5) / 1.5, so it stays clamped at 0 until 1.5 s
-					// and reaches only 1/3 by 2.5 s; the exact total is written in the else
-					// branch.
-					TotalPoints.text = "$" + Mathf.Floor(Mathf.Lerp(0f, RacePointsAll, (BankTimer - 1.5f) / 1.5f)).ToString();
+					// The lerp fraction is (t - 1) / 1.5, rising from 0 at 1 s to the whole total
+					// at 2.5 s; the exact total is written in the else branch.
+					TotalPoints.text = "$" + Mathf.Floor(Mathf.Lerp(0f, RacePointsAll, (BankTimer - 1f) / 1.5f)).ToString();
 					float num = (Time.time - startTime) / 0.07f;
 					// Throttles the tick sound to at most one play every 0.07 s.
 					if (!(num < 1f))
@@ -298,15 +297,15 @@ public class ManageRaceEnd : MonoBehaviour
 			{
 				GoToNextShell.collider.enabled = true;
 				Colour = new Color(0.94f, 0.56f, 0f, 1f);
-				StatusInfo = (string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce("Well Done ", typeof(string)) + RuntimeServices.Coerce(GlobalSettings.DriverNames[0], typeof(string)), typeof(string)) + RuntimeServices.Coerce(" you have enough $ to race ", typeof(string)), typeof(string)) + RuntimeServices.Coerce(GlobalSettings.RaceTitles[(int)(GlobalSettings.RaceProgress + 1U)], typeof(string)), typeof(string));
+				StatusInfo = (string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce("Well Done ", typeof(string)) + RuntimeServices.Coerce(GlobalSettings.DriverNames[0], typeof(string)), typeof(string)) + RuntimeServices.Coerce(" you have enough $ to race ", typeof(string)), typeof(string)) + RuntimeServices.Coerce(GlobalSettings.RaceTitles[(int)(GlobalSettings.CurrentRace + 1U)], typeof(string)), typeof(string));
 			}
 			else
 			{
 				GoToNextShell.collider.enabled = false;
 				Colour = new Color(0.3f, 0.3f, 0.3f, 1f);
 				// The shortfall, e.g. price 2000 with 1500 held, reads "you need $500".
-				string text = (GlobalSettings.RaceValues[GlobalSettings.RaceProgress + 1] - GlobalSettings.PlayerPoints).ToString();
-				StatusInfo = (string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce("Sorry ", typeof(string)) + RuntimeServices.Coerce(GlobalSettings.DriverNames[0], typeof(string)), typeof(string)) + RuntimeServices.Coerce(" you need $", typeof(string)), typeof(string)) + RuntimeServices.Coerce(text, typeof(string)), typeof(string)) + RuntimeServices.Coerce(" to unlock ", typeof(string)), typeof(string)) + RuntimeServices.Coerce(GlobalSettings.RaceTitles[(int)(GlobalSettings.RaceProgress + 1U)], typeof(string)), typeof(string)), typeof(string));
+				string text = (GlobalSettings.RaceValues[GlobalSettings.CurrentRace + 1] - GlobalSettings.PlayerPoints).ToString();
+				StatusInfo = (string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce("Sorry ", typeof(string)) + RuntimeServices.Coerce(GlobalSettings.DriverNames[0], typeof(string)), typeof(string)) + RuntimeServices.Coerce(" you need $", typeof(string)), typeof(string)) + RuntimeServices.Coerce(text, typeof(string)), typeof(string)) + RuntimeServices.Coerce(" to unlock ", typeof(string)), typeof(string)) + RuntimeServices.Coerce(GlobalSettings.RaceTitles[(int)(GlobalSettings.CurrentRace + 1U)], typeof(string)), typeof(string)), typeof(string));
 			}
 		}
 		else

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityScript.Lang;
 
@@ -128,11 +129,13 @@ public class ManageReplay : MonoBehaviour
 	{
 		bool ini = true;
 		float t=0;
-        // On a restart, recording starts over from sample 0 with a fresh clock.
+        // On a restart, recording starts over from sample 0 with a fresh clock, and the next
+        // finish sets the end index again.
         if(GlobalSettings.ReStartRace) {
             increment = 0;
             startTime = Time.time;
             EndRecord = 0;
+            SetEndIncr = false;
 		}
 		else {
 			if(!GlobalSettings.PlayerDead && raceManager.Record) {
@@ -343,7 +346,9 @@ public class ManageReplay : MonoBehaviour
 		string ValuesT = null;
 		for (int j=0; j < VehicleAmount; ++j ) {
 			for (int i=0; i < EndIncrement; ++i ) {
-				ValuesT = RePlayData[j,i].ToString();
+				// Vector2.ToString's form, in the invariant culture so a decimal comma never
+				// meets the field separator.
+				ValuesT = string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", RePlayData[j,i].x, RePlayData[j,i].y);
 				// Removes the parentheses and spaces from Vector2.ToString, so "(1.0, 2.0)"
 				// becomes "1.0,2.0".
 				ValuesT = Regex.Replace(ValuesT, "[() ]", string.Empty);
@@ -362,8 +367,8 @@ public class ManageReplay : MonoBehaviour
 		string ValuesT = null;
 		for (int j=0; j < VehicleAmount; ++j ) {
 			for (int i=0; i < EndIncrement; ++i ) {
-				// Positions are saved to two decimals.
-				ValuesT = RePlayData[j,i].x.ToString("f2")  + "," + RePlayData[j,i].y.ToString("f2")  + "," + RePlayData[j,i].z.ToString("f2");
+				// Positions are saved to two decimals, with a decimal point whatever the device's locale.
+				ValuesT = RePlayData[j,i].x.ToString("f2", CultureInfo.InvariantCulture)  + "," + RePlayData[j,i].y.ToString("f2", CultureInfo.InvariantCulture)  + "," + RePlayData[j,i].z.ToString("f2", CultureInfo.InvariantCulture);
 				Values = ValuesT  +	"~" + Values;
 			}
 			Values = Values.Substring(0,Values.Length - 1);
@@ -379,7 +384,7 @@ public class ManageReplay : MonoBehaviour
 		string ValuesT = null;
 		for (int j=0; j < VehicleAmount; ++j ) {
 			for (int i=0; i < EndIncrement; ++i ) {
-				ValuesT = RePlayData[j,i].ToString();
+				ValuesT = RePlayData[j,i].ToString(CultureInfo.InvariantCulture);
 				Values = ValuesT +	"~" + Values;
 			}
 			Values = Values.Substring(0,Values.Length - 1);

@@ -81,7 +81,7 @@ public class ManageReplayCameras : MonoBehaviour {
 			childcamSwitch(false);
 			GlobalSettings.CameraCurrent.enabled = false;
 			GlobalSettings.CameraCurrent = processWayPoint.buildSplineData.ReplayCameras[processWayPoint.cdID[2]];
-			GlobalSettings.ReplayCameraChoice = processWayPoint.cdID[2];
+			GlobalSettings.ReplayCameraChoice = id;
 			GlobalSettings.CameraCurrent.enabled = true;
 		}
 	if(GlobalSettings.UpgradeStatus[GlobalSettings.VehicleChoice][4][1] == 1)

@@ -56,14 +56,15 @@ public class NextRaceButton : MonoBehaviour
                         i2 = i;
 
                 // Unlocking needs all of these: progress short of the last race, the next race
-                // locked, the entry after i2 equal to 1, and its cost not above the player's points.
-                if (GlobalSettings.RaceProgress < GlobalSettings.NoOfRaces - 1 && GlobalSettings.RaceLocked[GlobalSettings.CurrentRace + 1] != 0 && GlobalSettings.RaceLocked[i2 + 1] == 1 && !(GlobalSettings.RaceValues[i2 + 1] > GlobalSettings.PlayerPoints))
+                // locked, the entry after i2 equal to 1, and the next race's cost not above the
+                // player's points.
+                if (GlobalSettings.RaceProgress < GlobalSettings.NoOfRaces - 1 && GlobalSettings.RaceLocked[GlobalSettings.CurrentRace + 1] != 0 && GlobalSettings.RaceLocked[i2 + 1] == 1 && !(GlobalSettings.RaceValues[GlobalSettings.CurrentRace + 1] > GlobalSettings.PlayerPoints))
                 {
-                    // The price charged is the value of the race after the current one. The points
-                    // and the lock array are both persisted.
+                    // The race after the current one is paid for and unlocked, so it is the one
+                    // loaded below. The points and the lock array are both persisted.
                     GlobalSettings.PlayerPoints = (int)(GlobalSettings.PlayerPoints - GlobalSettings.RaceValues[GlobalSettings.CurrentRace + 1]);
                     GlobalFunctions.SetSecureInt("PlayerP", GlobalSettings.PlayerPoints);
-                    GlobalSettings.RaceLocked[i2 + 1] = 0;
+                    GlobalSettings.RaceLocked[GlobalSettings.CurrentRace + 1] = 0;
 					GlobalFunctions.SaveArray("RLock", (UnityScript.Lang.Array)GlobalSettings.RaceLocked, true);
                     PlayerPrefs.Save();
                     // Unlocking the last race also runs CheckAllUnlock.

@@ -15,8 +15,9 @@ public class SetCollectablePoints : MonoBehaviour
 	}
 	
 	public new virtual void Update (){
-		// This runs on every frame during which ReStartRace stays set.
-		if(GlobalSettings.ReStartRace)SetForDifficulty(true);
+		// This runs on every frame during which ReStartRace stays set, and re-arms the hiding
+		// at the finish.
+		if(GlobalSettings.ReStartRace){SetForDifficulty(true); switchOff = true;}
 		
 		if(GlobalSettings.Replay){
 			if(!ReplayOnce){	
@@ -29,7 +30,7 @@ public class SetCollectablePoints : MonoBehaviour
 		}
 		
 		// Collectables are hidden once, when the race finishes outside a replay; entering a replay
-		// re-arms this.
+		// or a restart re-arms this.
 		if((!GlobalSettings.Replay)&&(GlobalSettings.FinishRace)&&(switchOff)){
 			SetForDifficulty(false);
 			switchOff = false;

@@ -12,7 +12,7 @@ public class SetCollectableRepairs : MonoBehaviour
 	}
 	
 	public new virtual void Update (){
-		if(GlobalSettings.ReStartRace)SetForDifficulty(true);
+		if(GlobalSettings.ReStartRace){SetForDifficulty(true); switchOff = true;}
 		
 		if(GlobalSettings.Replay){
 			if(!ReplayOnce){	

@@ -71,9 +71,8 @@ public class SetMainScreen : MonoBehaviour
 	{
 
 		
-		// The pattern is anchored at the end, so only a trailing run of disallowed characters is
-		// removed. For example, "Bob!!" becomes "Bob", while "B!ob" is unchanged.
-		Regex removeRegex =  new Regex("[^a-zA-Z0-9_]*$");
+		// Every disallowed character is removed. For example, "Bob!!" and "B!ob" both become "Bob".
+		Regex removeRegex =  new Regex("[^a-zA-Z0-9_]");
 		text = removeRegex.Replace(text, string.Empty);
 		
 		return text;

@@ -400,8 +400,8 @@ public class VehicleController : MonoBehaviour
 		processWayPoint = (ProcessWayPoint) transform.GetComponent(typeof(ProcessWayPoint));
 		surfaceManager = (SurfaceManger) GetComponent(typeof(SurfaceManger));
 		
-		FrontSlipLeft = (WheelSkidmarks) wheelCOLLIDERS[2].GetComponent(typeof(WheelSkidmarks));
-		FrontSlipRight = (WheelSkidmarks) wheelCOLLIDERS[3].GetComponent(typeof(WheelSkidmarks));
+		FrontSlipLeft = (WheelSkidmarks) wheelCOLLIDERS[0].GetComponent(typeof(WheelSkidmarks));
+		FrontSlipRight = (WheelSkidmarks) wheelCOLLIDERS[1].GetComponent(typeof(WheelSkidmarks));
 		RearSlipLeft = (WheelSkidmarks) wheelCOLLIDERS[2].GetComponent(typeof(WheelSkidmarks));
 		RearSlipRight = (WheelSkidmarks) wheelCOLLIDERS[3].GetComponent(typeof(WheelSkidmarks));
 		
@@ -942,7 +942,7 @@ public class VehicleController : MonoBehaviour
 		if (GlobalSettings.PlayerDead || GlobalSettings.ToNext)
 		{
 			audio1.volume = Mathf.Lerp(audio1.volume, 0, Time.deltaTime * 2);
-			audio2.volume = Mathf.Lerp(audio1.volume, 0, Time.deltaTime * 2);
+			audio2.volume = Mathf.Lerp(audio2.volume, 0, Time.deltaTime * 2);
 		} else
 		{
 			audio1.volume = GlobalSettings.SFX;

@@ -364,9 +364,10 @@ namespace UnityEngine
             return a + DeltaAngle(a, b) * Clamp01(t);
         }
 
+        // As the engine's vectors print: one decimal, in the device's culture.
         internal static string Format(float f)
         {
-            return f.ToString("F1", CultureInfo.InvariantCulture);
+            return f.ToString("F1", CultureInfo.CurrentCulture);
         }
     }
 
