@@ -76,6 +76,7 @@ public class EditorTests : GameTest, IDisposable
 	public void Job43_InsertOrDeleteWayPointInEveryRoute()
 	{
 		Get<WayPointData>(R0 + "WayPointsCntr/2").TrackSurfaceID = TrackSurface.MudRoad;
+		Get<WayPointData>(R0 + "WayPointsCntr/2").TrailTruck = true;
 		Vector3 mid = Vector3.Lerp(Pos(R1 + "WayPointsOT_L/2"), Pos(R1 + "WayPointsOT_L/3"), 0.5f);
 		Vector3 last = Pos(R1 + "WayPointsOT_L/11");
 		Do("insert " + R0 + "WayPointsCntr/2");
@@ -86,6 +87,7 @@ public class EditorTests : GameTest, IDisposable
 		}
 		Assert.True(mid == Pos(R1 + "WayPointsOT_L/12"));
 		Assert.Equal(TrackSurface.MudRoad, Get<WayPointData>(R0 + "WayPointsCntr/12").TrackSurfaceID);
+		Assert.True(Get<WayPointData>(R0 + "WayPointsCntr/12").TrailTruck);
 		Do("delete " + R0 + "WayPointsCntr/12");
 		foreach (string g in Groups)
 		{
@@ -126,6 +128,10 @@ public class EditorTests : GameTest, IDisposable
 		Do("death " + R0 + "WayPointsCntr/4");
 		Assert.Equal("3 4 5 6", Names(zone));
 		Assert.True(mid == Pos(zone + "/6"));
+		// A new zone with no points yet: nothing to renumber, no error.
+		Scenes.Obj("WayPointsD_R", Find(R0 + "WayPointsCntr/6"), typeof(DeathPointEditor), typeof(DeathSplineSettings));
+		Do("frame");
+		Assert.Empty(Host.Exceptions);
 		Get<DeathSplineSettings>(zone).Method = method.UseTimer;
 		BuildSplineData b = EditorMode.Play()[0];
 		Assert.True(mid == b.DeathSplines[6, 0]);
@@ -158,6 +164,14 @@ public class EditorTests : GameTest, IDisposable
 		Get<AISpeed>(R0 + "WayPointsAI/4").Speed[1] = 10;
 		Do("load");
 		Assert.Equal(55, Get<AISpeed>(R0 + "WayPointsAI/4").Speed[1]);
+		// The second route's field left empty: route 0 is still saved, and no error each frame.
+		Set_AI_Data ai = Get<Set_AI_Data>("/RoutesGroup");
+		GameObject route1 = ai.Route_1_AI;
+		ai.Route_1_AI = null;
+		Do("delete " + R0 + "WayPointsCntr/10");
+		Assert.Equal(10, File.ReadAllText("Assets/WayPointData/R_AI_2_0.txt").Split('|').Length);
+		Assert.Empty(Host.Exceptions);
+		ai.Route_1_AI = route1;
 		Get<AISpeed>(R1 + "WayPointsAI/2").Speed[0] = 30;
 		Assert.False(EditorMode.Execute("quit"));   // the engine's OnApplicationQuit: Set_AI_Data saves both routes
 		Assert.StartsWith("30~", Speeds(1, 2));

@@ -21,7 +21,7 @@ public class DeathPointEditor: MonoBehaviour {
 			ChildCount = transform.childCount;
 			// Rebuilds when the child count changes or the first child's name no longer matches
 			// the parent's name.
-			if (PointArray.Count < ChildCount || PointArray.Count > ChildCount || transform.GetChild(0).gameObject.name != transform.parent.name) {
+			if (PointArray.Count < ChildCount || PointArray.Count > ChildCount || (ChildCount > 0 && transform.GetChild(0).gameObject.name != transform.parent.name)) {
 				PointArray.Clear ();
 				for (var i = 0; i < ChildCount; i++) {
 					var Obj = transform.GetChild (i).gameObject;

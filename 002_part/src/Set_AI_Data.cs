@@ -31,8 +31,8 @@ public class Set_AI_Data: MonoBehaviour {
 					ArrayToTxt("0", Route_0_AI);
 				}
 				
-                if (RouteArrayLength[1] < 0) RouteArrayLength[1] = Route_1_AI.transform.childCount;
-                if (RouteArrayLength[1] > 0 && RouteArrayLength[1] != Route_1_AI.transform.childCount) {
+                if (RouteArrayLength[1] < 0 && Route_1_AI != null) RouteArrayLength[1] = Route_1_AI.transform.childCount;
+                if (RouteArrayLength[1] > 0 && Route_1_AI != null && RouteArrayLength[1] != Route_1_AI.transform.childCount) {
 					RouteArrayLength[1] = Route_1_AI.transform.childCount;
 					ArrayToTxt("1", Route_1_AI);
 				}
@@ -68,7 +68,7 @@ public class Set_AI_Data: MonoBehaviour {
 
 
 	public void ArrayToTxt(string RouteID, GameObject RouteAI) {
-        if (RouteAI == null) return;
+        if (RouteAI == null || RouteAI.transform.childCount == 0) return;
 
 		// SetLevelInfo must sit on this same object; LevelID and isRace choose the file name.
 		setLevelInfo = this.transform.GetComponent<SetLevelInfo>();

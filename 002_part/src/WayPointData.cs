@@ -115,8 +115,8 @@ public class WayPointData : MonoBehaviour
                 newObj.transform.parent = obj.transform;
 
                 // Only the control point receives the surface, bend, slide, air-time, nitro and
-                // effect settings; AI and off-track points keep the prefab defaults. TrailTruck
-                // and the replay camera are not copied.
+                // effect settings; AI and off-track points keep the prefab defaults. The replay
+                // camera is not copied.
                 updateData = (WayPointData)newObj.GetComponent(typeof(WayPointData));
 
                 updateData.TrackSurfaceID = TrackSurfaceID;
@@ -127,6 +127,7 @@ public class WayPointData : MonoBehaviour
                 updateData.NitroDuration = NitroDuration;
 
                 updateData.RidgeRanger = RidgeRanger;
+                updateData.TrailTruck = TrailTruck;
                 updateData.Grizzly = Grizzly;
                 updateData.RockRascal = RockRascal;
 
