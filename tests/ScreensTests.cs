@@ -50,6 +50,19 @@ public class ScreensTests : GameTest, IDisposable
 		Run(0.5f);
 	}
 
+	/// <summary>Points the game at a server that takes the connection and never answers, opens the table and
+	/// waits till the slow-connection overlay shows; the caller stops the server.</summary>
+	static TcpListener OpenTop10Slowly()
+	{
+		var silent = new TcpListener(IPAddress.Loopback, 0);
+		silent.Start();
+		Environment.SetEnvironmentVariable("GAME_SERVER", "http://" + silent.LocalEndpoint);
+		Tap("UIRoot/MainScreen/Top10Button");
+		Run(0.5f);
+		Assert.True(Active("UIRoot/SlowConnect"));
+		return silent;
+	}
+
 	/// <summary>What the engine does at quit (PlayerPrefs written), then the next start.</summary>
 	static void Restart() { PlayerPrefs.Save(); Host.Reset(); OpenMain(); }
 
@@ -181,13 +194,7 @@ public class ScreensTests : GameTest, IDisposable
 		Run(0.5f);
 
 		// A slow connection that then fails: the overlay goes with the off-line table.
-		var slow = new TcpListener(IPAddress.Loopback, 0);
-		slow.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER", "http://" + slow.LocalEndpoint);
-		Tap("UIRoot/MainScreen/Top10Button");
-		Run(0.5f);
-		Assert.True(Active("UIRoot/SlowConnect"));
-		slow.Stop();
+		OpenTop10Slowly().Stop();
 		OpenTop10();
 		Assert.Equal("working off-line", Text("UIRoot/Top10/Top10Status"));
 		Assert.False(Active("UIRoot/SlowConnect"));
@@ -209,12 +216,7 @@ public class ScreensTests : GameTest, IDisposable
 		Tap("UIRoot/Top10/CloseTop10");
 		Run(0.5f);
 
-		var silent = new TcpListener(IPAddress.Loopback, 0);
-		silent.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER", "http://" + silent.LocalEndpoint);
-		Tap("UIRoot/MainScreen/Top10Button");
-		Run(0.5f);
-		Assert.True(Active("UIRoot/SlowConnect"));
+		TcpListener silent = OpenTop10Slowly();
 		Tap("UIRoot/SlowConnect/CancelConnect");
 		Run(0.5f);
 		Assert.False(Active("UIRoot/SlowConnect") || Active("UIRoot/Disable") || Active("UIRoot/Top10"));
