@@ -75,7 +75,7 @@ public class AI_RecordSpeed : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if ((bool)Object.FindObjectOfType(typeof(InGameVehicleArray)))
+		if (Object.FindObjectOfType(typeof(InGameVehicleArray)))
 		{
 			inGameVehicleArray = (InGameVehicleArray)Object.FindObjectOfType(typeof(InGameVehicleArray));
 		}

@@ -12,7 +12,7 @@ public class AI_Upgrades : MonoBehaviour
 
 	private SurfaceManger surfaceManger;
 
-	private int[] PlayerVehicleUpgrade = new int[5];
+	private int[] OwnVehicleUpgrade = new int[5];
 
 	private int[] CurrentVehicleUpgrade = new int[5];
 
@@ -98,17 +98,17 @@ public class AI_Upgrades : MonoBehaviour
 
 	public virtual void Start()
 	{
-		surfaceManger = (SurfaceManger)(object)((Component)((Component)this).transform).GetComponent(typeof(SurfaceManger));
-		vehicleController = (VehicleController)(object)((Component)((Component)this).transform).GetComponent(typeof(VehicleController));
-		if ((bool)Object.FindObjectOfType(typeof(GlobalSettings)))
+		surfaceManger = (SurfaceManger)transform.GetComponent(typeof(SurfaceManger));
+		vehicleController = (VehicleController)transform.GetComponent(typeof(VehicleController));
+		if (Object.FindObjectOfType(typeof(GlobalSettings)))
 		{
-			globalSettings = (GlobalSettings)(object)Object.FindObjectOfType(typeof(GlobalSettings));
+			globalSettings = (GlobalSettings)Object.FindObjectOfType(typeof(GlobalSettings));
 		}
 		for (int i = 0; i < 5; i++)
 		{
 			// Column 2 of each UpgradeStatus entry is read for both this vehicle and the player's
 			// chosen one.
-			PlayerVehicleUpgrade[i] = GlobalSettings.UpgradeStatus[vehicleController.vehicleID][i][2];
+			OwnVehicleUpgrade[i] = GlobalSettings.UpgradeStatus[vehicleController.vehicleID][i][2];
 			CurrentVehicleUpgrade[i] = GlobalSettings.UpgradeStatus[GlobalSettings.VehicleChoice][i][2];
 		}
 		// While recording, every car uses the Difficult table so recorded speeds match the hardest
@@ -117,7 +117,7 @@ public class AI_Upgrades : MonoBehaviour
 		{
 			if (vehicleController.PlayerCar)
 			{
-				((Behaviour)this).enabled = false;
+				enabled = false;
 				return;
 			}
 			// A LevelDifficulty outside 0 to 2 leaves the default output from Awake.

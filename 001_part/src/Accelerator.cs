@@ -28,7 +28,7 @@ public class Accelerator : MonoBehaviour
 	private UILabel uiLabel;
 	
 	private float defaultTorque;
-	private float TorqueBoost;
+	private float BoostedTorque;
 	
 	private float Acc = 1;
 	private bool pressed;
@@ -51,25 +51,22 @@ public class Accelerator : MonoBehaviour
 		}
 
 		// Element 0 of the in-game vehicle array is the car this button drives.
-		GameObject Temp = (GameObject) RuntimeServices.Coerce(inGameVehicleArray.ix[0], typeof(GameObject));
+		GameObject playerCar = (GameObject) RuntimeServices.Coerce(inGameVehicleArray.ix[0], typeof(GameObject));
 		
-		vehicleController = (VehicleController) Temp.transform.GetComponent(typeof(VehicleController));
+		vehicleController = (VehicleController) playerCar.transform.GetComponent(typeof(VehicleController));
 		
 		defaultTorque = vehicleController.EngineTorque;
 		
 		// Boosted torque is base torque plus the car's TorqueBoost, so 300 plus 100 gives 400. A
 		// TorqueBoost of 0 stops both draining and recharging.
-		TorqueBoost = defaultTorque + vehicleController.TorqueBoost;
+		BoostedTorque = defaultTorque + vehicleController.TorqueBoost;
 		
 		// Starts with a full tank, and an offset of 0.5 draws the gauge full.
 		BoostTimer = BoostDuration;
 		
-		Vector2 offset2;
-		
-		float temp = 0.5f;
-		Vector2 temp2 = Nitro.renderer.material.mainTextureOffset;
-		temp2.x = temp;
-		offset2 = (Vector2) (Nitro.renderer.material.mainTextureOffset = temp2);
+		Vector2 gaugeOffset = Nitro.renderer.material.mainTextureOffset;
+		gaugeOffset.x = 0.5f;
+		Nitro.renderer.material.mainTextureOffset = gaugeOffset;
 	}
 	
 	public virtual void OnPress(object isDown)
@@ -101,23 +98,18 @@ public class Accelerator : MonoBehaviour
 			}
 			else
 			{
-				Vector2 offset2;
-				float temp;
-				Vector2 temp2;
-				float temp3;
-				Vector2 temp4;
-				float temp5;
-				Vector2 temp6;			
+				Vector2 fullOffset;
+				Vector2 drainOffset;
+				Vector2 rechargeOffset;
 				
 				// A restart refills the tank and gauge and drops any boost.
 				if(GlobalSettings.ReStartRace)
 				{
 					BoostTimer = BoostDuration;
 					
-					temp = 0.5f;
-					temp2 = Nitro.renderer.material.mainTextureOffset;
-					temp2.x = temp;
-					offset2 = (Vector2) (Nitro.renderer.material.mainTextureOffset = temp2);
+					fullOffset = Nitro.renderer.material.mainTextureOffset;
+					fullOffset.x = 0.5f;
+					Nitro.renderer.material.mainTextureOffset = fullOffset;
 					
 					vehicleController.EngineTorque = defaultTorque;
 				}
@@ -135,15 +127,14 @@ public class Accelerator : MonoBehaviour
 						BoostTimer -= Time.deltaTime;
 					
 						// The offset is half the fraction left, so 2 of 4 seconds gives 0.25.
-						temp3 = BoostTimer / BoostDuration * 0.5f;
-						temp4 = Nitro.renderer.material.mainTextureOffset;
-						temp4.x = temp3;
-						offset2 = (Vector2) (Nitro.renderer.material.mainTextureOffset = temp4);
+						drainOffset = Nitro.renderer.material.mainTextureOffset;
+						drainOffset.x = BoostTimer / BoostDuration * 0.5f;
+						Nitro.renderer.material.mainTextureOffset = drainOffset;
 						
 						// Torque and NitroON are set only when torque changes, not every frame.
-						if(vehicleController.EngineTorque != TorqueBoost)
+						if(vehicleController.EngineTorque != BoostedTorque)
 						{
-							vehicleController.EngineTorque = TorqueBoost;
+							vehicleController.EngineTorque = BoostedTorque;
 							vehicleController.NitroON = true;
 						}
 					}
@@ -151,7 +142,7 @@ public class Accelerator : MonoBehaviour
 					{
 						// Once the boost can no longer run, the timer goes to 0 and torque returns
 						// to default.
-						if(vehicleController.EngineTorque == TorqueBoost)
+						if(vehicleController.EngineTorque == BoostedTorque)
 						{
 							BoostTimer = 0;
 							vehicleController.NitroON = false;
@@ -171,12 +162,11 @@ public class Accelerator : MonoBehaviour
 						// Recharge runs at a third of drain speed, so a 4 second tank refills in
 						// 12 seconds.
 						BoostTimer += Time.deltaTime / 3;
-						temp5 = BoostTimer / BoostDuration * 0.5f;
-						temp6 = Nitro.renderer.material.mainTextureOffset;
-						temp6.x = temp5;
-						offset2 = (Vector2) (Nitro.renderer.material.mainTextureOffset = temp6);
+						rechargeOffset = Nitro.renderer.material.mainTextureOffset;
+						rechargeOffset.x = BoostTimer / BoostDuration * 0.5f;
+						Nitro.renderer.material.mainTextureOffset = rechargeOffset;
 						
-						if(vehicleController.EngineTorque == TorqueBoost)
+						if(vehicleController.EngineTorque == BoostedTorque)
 						{
 							vehicleController.EngineTorque = defaultTorque;
 						}	

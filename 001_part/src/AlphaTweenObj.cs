@@ -17,7 +17,7 @@ public class AlphaTweenObj : MonoBehaviour
 
 	private float LastAlpha;
 
-	private DateTime timestep;
+	private DateTime fadeStart;
 
 	public AlphaTweenObj()
 	{
@@ -34,12 +34,12 @@ public class AlphaTweenObj : MonoBehaviour
 			LastAlpha = renderer.material.color.a;
 			alphaCheck = alpha;
 			timeCheck = time;
-			timestep = DateTime.UtcNow;
+			fadeStart = DateTime.UtcNow;
 		}
 		if (!(timer > 1f))
 		{
 			// Fraction of time elapsed, e.g. 0.5 s of a 2 s fade gives 0.25.
-			timer = (float)((DateTime.UtcNow - timestep).TotalSeconds / time);
+			timer = (float)((DateTime.UtcNow - fadeStart).TotalSeconds / time);
 			float newAlpha = Mathf.Lerp(LastAlpha, alpha, timer);
 			Color color = renderer.material.color;
 			color.a = newAlpha;
