@@ -42,20 +42,20 @@ public class BuildSplineData : MonoBehaviour
 
     public virtual void Awake()
     {
-        int num;
-        for (num = 0; num < transform.childCount; num++)
+        int i;
+        for (i = 0; i < transform.childCount; i++)
         {
-            GameObject gameObject = transform.GetChild(num).gameObject;
+            GameObject child = transform.GetChild(i).gameObject;
             // If several children share a name, the last one wins. If a name is missing, its field
             // stays null and later lookups on it fail.
-            if (gameObject.name == "WayPointsAI")
-                WayPointsAI = gameObject;
-            if (gameObject.name == "WayPointsOT_R")
-                WayPointsOT_R = gameObject;
-            if (gameObject.name == "WayPointsOT_L")
-                WayPointsOT_L = gameObject;
-            if (gameObject.name == "WayPointsCntr")
-                WayPointsCntr = gameObject;
+            if (child.name == "WayPointsAI")
+                WayPointsAI = child;
+            if (child.name == "WayPointsOT_R")
+                WayPointsOT_R = child;
+            if (child.name == "WayPointsOT_L")
+                WayPointsOT_L = child;
+            if (child.name == "WayPointsCntr")
+                WayPointsCntr = child;
         }
         // Table sizes come from the centre markers. The AI and overtaking groups are indexed with
         // the same numbers, so each is expected to have the same child count.
@@ -66,10 +66,10 @@ public class BuildSplineData : MonoBehaviour
         DeathSplinesData = new float[WayPointCount, 2, 8];
         // Slot 5 defaults to -1 to mean "no zone here". A real zone's end index is 0 or more, so
         // the default 0 would be ambiguous.
-        for (num = 0; num < WayPointCount; num++)
+        for (i = 0; i < WayPointCount; i++)
         {
-            DeathSplinesData[num, 0, 5] = -1;
-            DeathSplinesData[num, 1, 5] = -1;
+            DeathSplinesData[i, 0, 5] = -1;
+            DeathSplinesData[i, 1, 5] = -1;
         }
 
         BuildDeathCheck(WayPointsCntr);
@@ -105,23 +105,23 @@ public class BuildSplineData : MonoBehaviour
     public virtual void BuildReplayCameras(GameObject WayPoints)
     {
         WayPointData wayPointData = null;
-        int num = WayPoints.transform.childCount;
-        GameObject[] tempArray = new GameObject[num];
-        if (num > 0)
+        int count = WayPoints.transform.childCount;
+        GameObject[] markers = new GameObject[count];
+        if (count > 0)
         {
-            int num1;
-            for (num1 = 0; num1 < num; num1++)
-                tempArray[num1] = WayPoints.transform.GetChild(num1).gameObject;
-            tempArray = (GameObject[]) GlobalFunctions.sortArray(new Array(tempArray), true).ToBuiltin(typeof(GameObject));
-            for (num1 = 0; num1 < num; num1++)
+            int i;
+            for (i = 0; i < count; i++)
+                markers[i] = WayPoints.transform.GetChild(i).gameObject;
+            markers = (GameObject[]) GlobalFunctions.sortArray(new Array(markers), true).ToBuiltin(typeof(GameObject));
+            for (i = 0; i < count; i++)
             {
-                wayPointData = (WayPointData) tempArray[num1].transform.GetComponent(typeof(WayPointData));
+                wayPointData = (WayPointData) markers[i].transform.GetComponent(typeof(WayPointData));
                 // Waypoints without a camera keep a null entry, so ReplayCameras stays
                 // index-aligned with the other tables.
                 if (wayPointData.ReplayCamera != null)
-                    ReplayCameras[num1] = wayPointData.ReplayCamera;
+                    ReplayCameras[i] = wayPointData.ReplayCamera;
                 else
-                    ReplayCameras[num1] = null;
+                    ReplayCameras[i] = null;
             }
         }
     }
@@ -129,102 +129,102 @@ public class BuildSplineData : MonoBehaviour
     public virtual Vector2[] BuildVectorSubData(GameObject WayPoints)
     {
         WayPointData wayPointData = null;
-        int num = WayPoints.transform.childCount;
-        GameObject[] tempArray = new GameObject[num];
-        Vector2[] vector2Array = new Vector2[num];
-        if (num > 0)
+        int count = WayPoints.transform.childCount;
+        GameObject[] markers = new GameObject[count];
+        Vector2[] positions = new Vector2[count];
+        if (count > 0)
         {
-            int num1;
-            for (num1 = 0; num1 < num; num1++)
-                tempArray[num1] = WayPoints.transform.GetChild(num1).gameObject;
-            tempArray = (GameObject[]) GlobalFunctions.sortArray(new Array(tempArray), true).ToBuiltin(typeof(GameObject));
-            for (num1 = 0; num1 < num; num1++)
+            int i;
+            for (i = 0; i < count; i++)
+                markers[i] = WayPoints.transform.GetChild(i).gameObject;
+            markers = (GameObject[]) GlobalFunctions.sortArray(new Array(markers), true).ToBuiltin(typeof(GameObject));
+            for (i = 0; i < count; i++)
             {
-                wayPointData = (WayPointData) tempArray[num1].transform.GetComponent(typeof(WayPointData));
+                wayPointData = (WayPointData) markers[i].transform.GetComponent(typeof(WayPointData));
                 // Only x and z are kept, which places points on the ground plane.
-                vector2Array[num1] = new Vector2(tempArray[num1].transform.position.x, tempArray[num1].transform.position.z);
+                positions[i] = new Vector2(markers[i].transform.position.x, markers[i].transform.position.z);
             }
         }
-        return vector2Array;
+        return positions;
     }
 
     public virtual void BuildDeathCheck(GameObject WayPoints)
     {
         int count = WayPoints.transform.childCount;
-        GameObject[] TempArray = new GameObject[count];
+        GameObject[] markers = new GameObject[count];
         if (count > 0)
         {
-            int i1;
-            for (i1 = 0; i1 < count; i1++)
-                TempArray[i1] = WayPoints.transform.GetChild(i1).gameObject;
-            // Every builder sorts its children the same way, so index num1 refers to the same
+            int i;
+            for (i = 0; i < count; i++)
+                markers[i] = WayPoints.transform.GetChild(i).gameObject;
+            // Every builder sorts its children the same way, so an index refers to the same
             // waypoint in every table.
-            TempArray = (GameObject[]) GlobalFunctions.sortArray(new Array(TempArray), true).ToBuiltin(typeof(GameObject));
-            for (i1 = 0; i1 < count; i1++)
+            markers = (GameObject[]) GlobalFunctions.sortArray(new Array(markers), true).ToBuiltin(typeof(GameObject));
+            for (i = 0; i < count; i++)
             {
-                GameObject WayPointsNode = TempArray[i1];
-                int cntr = WayPointsNode.transform.childCount;
-                if (cntr > 0)
+                GameObject WayPointsNode = markers[i];
+                int childCount = WayPointsNode.transform.childCount;
+                if (childCount > 0)
                 {
-                    int i2;
-                    for (i2 = 0; i2 < cntr; i2++)
+                    int j;
+                    for (j = 0; j < childCount; j++)
                     {
-                        GameObject Parent = WayPointsNode.transform.GetChild(i2).gameObject;
+                        GameObject zone = WayPointsNode.transform.GetChild(j).gameObject;
                         DeathSplineSettings DSS = null;
-                        int i3;
+                        int k;
                         // Column 0 of DeathSplines, DeathSplinesRot and DeathSplinesData is the
                         // left zone and column 1 the right. A zone that overlaps an earlier one
                         // overwrites its slots, because waypoints are processed in sorted order.
-                        if (Parent.name == "WayPointsD_L")
+                        if (zone.name == "WayPointsD_L")
                         {
-                            DSS = (DeathSplineSettings) Parent.transform.GetComponent(typeof(DeathSplineSettings));
-                            int pointer1 = 0;
-                            int count1 = Parent.transform.childCount;
-                            for (i3 = 0; i3 < count1; i3++)
+                            DSS = (DeathSplineSettings) zone.transform.GetComponent(typeof(DeathSplineSettings));
+                            int lastFit = 0;
+                            int zoneLength = zone.transform.childCount;
+                            for (k = 0; k < zoneLength; k++)
                             {
                                 int index;
                                 // Zones can run past the last waypoint and wrap to the start.
-                                // pointer1 holds the last i3 that still fit, so the first overflow
-                                // lands on 0. With count 10, i1 8 and count1 4, i3 0..3 map to 8,
+                                // lastFit holds the last k that still fit, so the first overflow
+                                // lands on 0. With count 10, i 8 and zoneLength 4, k 0..3 map to 8,
                                 // 9, 0, 1.
-                                if (i1 + i3 < count)
+                                if (i + k < count)
                                 {
-                                    index = i1 + i3;
-                                    pointer1 = i3;
+                                    index = i + k;
+                                    lastFit = k;
                                 }
                                 else
-                                    index = i3 - pointer1 - 1;
-                                DeathSplines[index, 0] = Parent.transform.GetChild(i3).transform.position;
-                                DeathSplinesRot[index, 0] = Parent.transform.GetChild(i3).transform.eulerAngles.y;
+                                    index = k - lastFit - 1;
+                                DeathSplines[index, 0] = zone.transform.GetChild(k).transform.position;
+                                DeathSplinesRot[index, 0] = zone.transform.GetChild(k).transform.eulerAngles.y;
                                 // Slot layout: 0 distance, 1 time, 2 direction (0 Vertical, 1
                                 // Horizontal, 2 Both), 3 method (0 distance, 1 timer), 4
                                 // difficulty (0 all, 1 medium and up, 2 difficult only), 5 end
                                 // index, 6 groundless flag, 7 back-on-track value.
                                 DeathSplinesData[index, 0, 0] = DSS.DeathDistance;
                                 DeathSplinesData[index, 0, 1] = DSS.DeathTime;
-                                float num = 0.0f;
+                                float code = 0.0f;
                                 if (DSS.CheckDirection == CheckDir.Vertical)
-                                    num = 0.0f;
+                                    code = 0.0f;
                                 if (DSS.CheckDirection == CheckDir.Horizontal)
-                                    num = 1f;
+                                    code = 1f;
                                 if (DSS.CheckDirection == CheckDir.Both)
-                                    num = 2f;
-                                DeathSplinesData[index, 0, 2] = num;
+                                    code = 2f;
+                                DeathSplinesData[index, 0, 2] = code;
                                 if (DSS.Method == method.UseDistance)
-                                    num = 0.0f;
+                                    code = 0.0f;
                                 if (DSS.Method == method.UseTimer)
-                                    num = 1f;
-                                DeathSplinesData[index, 0, 3] = num;
+                                    code = 1f;
+                                DeathSplinesData[index, 0, 3] = code;
                                 if (DSS.ActiveOn == activeOn.Easy_Medium_Difficult)
-                                    num = 0.0f;
+                                    code = 0.0f;
                                 if (DSS.ActiveOn == activeOn.Medium_Difficult)
-                                    num = 1f;
+                                    code = 1f;
                                 if (DSS.ActiveOn == activeOn.Difficult)
-                                    num = 2f;
-                                DeathSplinesData[index, 0, 4] = num;
+                                    code = 2f;
+                                DeathSplinesData[index, 0, 4] = code;
                                 // The zone's end index is stored unwrapped, so it can exceed
                                 // LastWayPoint. In the example above it is 11.
-                                DeathSplinesData[index, 0, 5] = i1 + count1 - 1;
+                                DeathSplinesData[index, 0, 5] = i + zoneLength - 1;
                                 // Slot 6 is set to 1 only for groundless zones that check
                                 // vertically. Otherwise it stays 0.
                                 if (DSS.IsGroundLess && DSS.CheckDirection == CheckDir.Vertical)
@@ -232,46 +232,46 @@ public class BuildSplineData : MonoBehaviour
                                 DeathSplinesData[index, 0, 7] = DSS.BackOnTrackValue;
                             }
                         }
-                        if (Parent.name == "WayPointsD_R")
+                        if (zone.name == "WayPointsD_R")
                         {
-                            DSS = (DeathSplineSettings) Parent.transform.GetComponent(typeof(DeathSplineSettings));
-                            int pointer1 = 0;
-                            int count1 = Parent.transform.childCount;
-                            for (i3 = 0; i3 < count1; i3++)
+                            DSS = (DeathSplineSettings) zone.transform.GetComponent(typeof(DeathSplineSettings));
+                            int lastFit = 0;
+                            int zoneLength = zone.transform.childCount;
+                            for (k = 0; k < zoneLength; k++)
                             {
                                 int index;
-                                if (i1 + i3 < count)
+                                if (i + k < count)
                                 {
-                                    index = i1 + i3;
-                                    pointer1 = i3;
+                                    index = i + k;
+                                    lastFit = k;
                                 }
                                 else
-                                    index = i3 - pointer1 - 1;
-                                DeathSplines[index, 1] = Parent.transform.GetChild(i3).transform.position;
-                                DeathSplinesRot[index, 1] = Parent.transform.GetChild(i3).transform.eulerAngles.y;
+                                    index = k - lastFit - 1;
+                                DeathSplines[index, 1] = zone.transform.GetChild(k).transform.position;
+                                DeathSplinesRot[index, 1] = zone.transform.GetChild(k).transform.eulerAngles.y;
                                 DeathSplinesData[index, 1, 0] = DSS.DeathDistance;
                                 DeathSplinesData[index, 1, 1] = DSS.DeathTime;
-                                float num = 0.0f;
+                                float code = 0.0f;
                                 if (DSS.CheckDirection == CheckDir.Vertical)
-                                    num = 0.0f;
+                                    code = 0.0f;
                                 if (DSS.CheckDirection == CheckDir.Horizontal)
-                                    num = 1f;
+                                    code = 1f;
                                 if (DSS.CheckDirection == CheckDir.Both)
-                                    num = 2f;
-                                DeathSplinesData[index, 1, 2] = num;
+                                    code = 2f;
+                                DeathSplinesData[index, 1, 2] = code;
                                 if (DSS.Method == method.UseDistance)
-                                    num = 0.0f;
+                                    code = 0.0f;
                                 if (DSS.Method == method.UseTimer)
-                                    num = 1f;
-                                DeathSplinesData[index, 1, 3] = num;
+                                    code = 1f;
+                                DeathSplinesData[index, 1, 3] = code;
                                 if (DSS.ActiveOn == activeOn.Easy_Medium_Difficult)
-                                    num = 0.0f;
+                                    code = 0.0f;
                                 if (DSS.ActiveOn == activeOn.Medium_Difficult)
-                                    num = 1f;
+                                    code = 1f;
                                 if (DSS.ActiveOn == activeOn.Difficult)
-                                    num = 2f;
-                                DeathSplinesData[index, 1, 4] = num;
-                                DeathSplinesData[index, 1, 5] = i1 + count1 - 1;
+                                    code = 2f;
+                                DeathSplinesData[index, 1, 4] = code;
+                                DeathSplinesData[index, 1, 5] = i + zoneLength - 1;
                                 if (DSS.IsGroundLess && DSS.CheckDirection == CheckDir.Vertical)
                                     DeathSplinesData[index, 1, 6] = 1f;
                                 DeathSplinesData[index, 1, 7] = DSS.BackOnTrackValue;
@@ -286,10 +286,10 @@ public class BuildSplineData : MonoBehaviour
     public virtual void BuildVectorArray(GameObject AI, GameObject OT_R, GameObject OT_L, GameObject Cntr)
     {
         int count = AI.transform.childCount;
-        Vector2[] vector2Array5 = BuildVectorSubData(AI);
-        Vector2[] vector2Array6 = BuildVectorSubData(OT_R);
-        Vector2[] vector2Array7 = BuildVectorSubData(OT_L);
-        Vector2[] vector2Array8 = BuildVectorSubData(Cntr);
+        Vector2[] aiPoints = BuildVectorSubData(AI);
+        Vector2[] rightPoints = BuildVectorSubData(OT_R);
+        Vector2[] leftPoints = BuildVectorSubData(OT_L);
+        Vector2[] centrePoints = BuildVectorSubData(Cntr);
         // No AI markers leaves VectorData at its zeroed defaults.
         if (count <= 0)
             return;
@@ -298,31 +298,31 @@ public class BuildSplineData : MonoBehaviour
         {
             // Columns: 0 AI line, 1 right overtaking line, 2 left overtaking line, 3 centre line.
             // Each holds world x and z, with height dropped.
-            VectorData[index, 0] = vector2Array5[index];
-            VectorData[index, 1] = vector2Array6[index];
-            VectorData[index, 2] = vector2Array7[index];
-            VectorData[index, 3] = vector2Array8[index];
+            VectorData[index, 0] = aiPoints[index];
+            VectorData[index, 1] = rightPoints[index];
+            VectorData[index, 2] = leftPoints[index];
+            VectorData[index, 3] = centrePoints[index];
         }
     }
 
     public virtual void BuildSpeedData(GameObject AI)
     {
         int count = AI.transform.childCount;
-        GameObject[] tempArray = new GameObject[count];
-        AISpeed componentAisSpeed = null;
+        GameObject[] markers = new GameObject[count];
+        AISpeed aiSpeed = null;
         if (count <= 0)
             return;
-        int num1;
-        for (num1 = 0; num1 < count; num1++)
-            tempArray[num1] = AI.transform.GetChild(num1).gameObject;
-        tempArray = (GameObject[]) GlobalFunctions.sortArray(new Array(tempArray), true).ToBuiltin(typeof(GameObject));
-        for (num1 = 0; num1 < count; num1++)
+        int i;
+        for (i = 0; i < count; i++)
+            markers[i] = AI.transform.GetChild(i).gameObject;
+        markers = (GameObject[]) GlobalFunctions.sortArray(new Array(markers), true).ToBuiltin(typeof(GameObject));
+        for (i = 0; i < count; i++)
         {
-            componentAisSpeed = (AISpeed) tempArray[num1].transform.GetComponent(typeof(AISpeed));
+            aiSpeed = (AISpeed) markers[i].transform.GetComponent(typeof(AISpeed));
             // Each AISpeed supplies eight speed values per waypoint, so its Speed array needs at
             // least eight entries.
-            for (int num2 = 0; num2 < 8; num2++)
-                SpeedData[num1, num2] = componentAisSpeed.Speed[num2];
+            for (int vehicle = 0; vehicle < 8; vehicle++)
+                SpeedData[i, vehicle] = aiSpeed.Speed[vehicle];
         }
     }
 
@@ -330,106 +330,106 @@ public class BuildSplineData : MonoBehaviour
     {
         WayPointData wayPointData = null;
         int count = WayPoints.transform.childCount;
-        GameObject[] tempArray = new GameObject[count];
+        GameObject[] markers = new GameObject[count];
         // Returns a count-by-10 table; an empty group yields a zero-row array.
-        float[,] numArray = new float[count, 10];
+        float[,] table = new float[count, 10];
         if (count > 0)
         {
-            int num1;
-            for (num1 = 0; num1 < count; num1++)
-                tempArray[num1] = WayPoints.transform.GetChild(num1).gameObject;
-            tempArray = (GameObject[]) GlobalFunctions.sortArray(new Array(tempArray), true).ToBuiltin(typeof(GameObject));
-            for (num1 = 0; num1 < count; num1++)
+            int i;
+            for (i = 0; i < count; i++)
+                markers[i] = WayPoints.transform.GetChild(i).gameObject;
+            markers = (GameObject[]) GlobalFunctions.sortArray(new Array(markers), true).ToBuiltin(typeof(GameObject));
+            for (i = 0; i < count; i++)
             {
-                wayPointData = (WayPointData) tempArray[num1].transform.GetComponent(typeof(WayPointData));
-                float num2 = 0.0f;
+                wayPointData = (WayPointData) markers[i].transform.GetComponent(typeof(WayPointData));
+                float trackSurface = 0.0f;
                 if (wayPointData.TrackSurfaceID == TrackSurface.Tarmak)
-                    num2 = 0.0f;
+                    trackSurface = 0.0f;
                 if (wayPointData.TrackSurfaceID == TrackSurface.SlowRoadSide)
-                    num2 = 1f;
+                    trackSurface = 1f;
                 if (wayPointData.TrackSurfaceID == TrackSurface.SlidyMudRoad)
-                    num2 = 2f;
+                    trackSurface = 2f;
                 if (wayPointData.TrackSurfaceID == TrackSurface.MudRoad)
-                    num2 = 3f;
+                    trackSurface = 3f;
                 if (wayPointData.TrackSurfaceID == TrackSurface.IcyRoad)
-                    num2 = 4f;
-                float num3 = 0.0f;
+                    trackSurface = 4f;
+                float offTrackSurface = 0.0f;
                 if (wayPointData.OffTrackSurfaceID == OffTrackSurface.Tarmak)
-                    num3 = 0.0f;
+                    offTrackSurface = 0.0f;
                 if (wayPointData.OffTrackSurfaceID == OffTrackSurface.SlowRoadSide)
-                    num3 = 1f;
+                    offTrackSurface = 1f;
                 if (wayPointData.OffTrackSurfaceID == OffTrackSurface.SlidyMudRoad)
-                    num3 = 2f;
+                    offTrackSurface = 2f;
                 if (wayPointData.OffTrackSurfaceID == OffTrackSurface.MudRoad)
-                    num3 = 3f;
+                    offTrackSurface = 3f;
                 if (wayPointData.OffTrackSurfaceID == OffTrackSurface.IcyRoad)
-                    num3 = 4f;
-                float num4 = 0.0f;
+                    offTrackSurface = 4f;
+                float replayCamera = 0.0f;
                 // DontChange maps to -1 so that the four cameras can use 0 to 3 (CameraChoice order).
                 if (wayPointData.ReplayCameraID == ReplayCamera.DontChange)
-                    num4 = -1f;
+                    replayCamera = -1f;
                 if (wayPointData.ReplayCameraID == ReplayCamera.FollowPlayerCamera)
-                    num4 = 0.0f;
+                    replayCamera = 0.0f;
                 if (wayPointData.ReplayCameraID == ReplayCamera.BonnetCamera)
-                    num4 = 1f;
+                    replayCamera = 1f;
                 if (wayPointData.ReplayCameraID == ReplayCamera.WheelLeftCamera)
-                    num4 = 2f;
+                    replayCamera = 2f;
                 if (wayPointData.ReplayCameraID == ReplayCamera.OverHeadCamera)
-                    num4 = 3f;
+                    replayCamera = 3f;
                 // Only columns 0 to 3 are filled, one per vehicle. Columns 4 to 7 stay false.
-                NitroDataAI[num1, 0] = wayPointData.RidgeRanger;
-                NitroDataAI[num1, 1] = wayPointData.TrailTruck;
-                NitroDataAI[num1, 2] = wayPointData.Grizzly;
-                NitroDataAI[num1, 3] = wayPointData.RockRascal;
+                NitroDataAI[i, 0] = wayPointData.RidgeRanger;
+                NitroDataAI[i, 1] = wayPointData.TrailTruck;
+                NitroDataAI[i, 2] = wayPointData.Grizzly;
+                NitroDataAI[i, 3] = wayPointData.RockRascal;
                 // Column layout: 0 SwapEqual, 1 NitroDuration, 2 track surface (0 Tarmak, 1
                 // SlowRoadSide, 2 SlidyMudRoad, 3 MudRoad, 4 IcyRoad), 3 RecordAirTime, 4 off-track
                 // surface (same codes), 5 RecordBendData, 6 PowerSlide, 7
                 // replay camera, 8 and 9 off-track reset left and right.
-                numArray[num1, 0] = wayPointData.SwapEqual;
-                numArray[num1, 1] = wayPointData.NitroDuration;
-                numArray[num1, 2] = num2;
-                numArray[num1, 3] = wayPointData.RecordAirTime;
-                numArray[num1, 4] = num3;
-                numArray[num1, 5] = wayPointData.RecordBendData;
-                numArray[num1, 6] = wayPointData.PowerSlide;
-                numArray[num1, 7] = num4;
-                numArray[num1, 8] = wayPointData.OffTrackResetLeft;
-                numArray[num1, 9] = wayPointData.OffTrackResetRight;
+                table[i, 0] = wayPointData.SwapEqual;
+                table[i, 1] = wayPointData.NitroDuration;
+                table[i, 2] = trackSurface;
+                table[i, 3] = wayPointData.RecordAirTime;
+                table[i, 4] = offTrackSurface;
+                table[i, 5] = wayPointData.RecordBendData;
+                table[i, 6] = wayPointData.PowerSlide;
+                table[i, 7] = replayCamera;
+                table[i, 8] = wayPointData.OffTrackResetLeft;
+                table[i, 9] = wayPointData.OffTrackResetRight;
             }
         }
-        return numArray;
+        return table;
     }
 
     public virtual float[] BuildRotSubData(GameObject WayPoints)
     {
         int count = WayPoints.transform.childCount;
-        GameObject[] tempArray = new GameObject[count];
-        float[] numArray = new float[count];
+        GameObject[] markers = new GameObject[count];
+        float[] headings = new float[count];
         if (count > 0)
         {
-            int num;
-            for (num = 0; num < count; num++)
-                tempArray[num] = WayPoints.transform.GetChild(num).gameObject;
-            tempArray = (GameObject[]) GlobalFunctions.sortArray(new Array(tempArray), true).ToBuiltin(typeof(GameObject));
-            for (num = 0; num < count; num++)
-                numArray[num] = tempArray[num].transform.eulerAngles.y;
+            int i;
+            for (i = 0; i < count; i++)
+                markers[i] = WayPoints.transform.GetChild(i).gameObject;
+            markers = (GameObject[]) GlobalFunctions.sortArray(new Array(markers), true).ToBuiltin(typeof(GameObject));
+            for (i = 0; i < count; i++)
+                headings[i] = markers[i].transform.eulerAngles.y;
         }
-        return numArray;
+        return headings;
     }
 
     public virtual void BuildRotArray(GameObject Cntr, GameObject AI)
     {
         int count = Cntr.transform.childCount;
-        float[] numArray3 = BuildRotSubData(Cntr);
-        float[] numArray4 = BuildRotSubData(AI);
+        float[] centreHeadings = BuildRotSubData(Cntr);
+        float[] aiHeadings = BuildRotSubData(AI);
         if (count <= 0)
             return;
         for (int index = 0; index < count; index++)
         {
             // Column 0 is the centre heading and column 1 the AI heading, both as world yaw in
             // degrees from eulerAngles.y.
-            RotationData[index, 0] = numArray3[index];
-            RotationData[index, 1] = numArray4[index];
+            RotationData[index, 0] = centreHeadings[index];
+            RotationData[index, 1] = aiHeadings[index];
         }
     }
 }
