@@ -26,7 +26,7 @@ public class BackToMain : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
 		{
 			globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));
 		}

@@ -28,11 +28,11 @@ public class BackToRaceMenu : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
 		{
 			globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));
 		}
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GoToSelectRace)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(GoToSelectRace)))
 		{
 			goToSelectRace = (GoToSelectRace) UnityEngine.Object.FindObjectOfType(typeof(GoToSelectRace));
 		}

@@ -20,7 +20,7 @@ public class BackToVehicles : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
 		{
 			globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));
 		}

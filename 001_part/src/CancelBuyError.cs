@@ -22,7 +22,7 @@ public class CancelBuyError : MonoBehaviour
 	{
 		Disable = GameObject.Find("Disable");
 		BuyError = GameObject.Find("BuyError");
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
 		{
 			globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));
 		}

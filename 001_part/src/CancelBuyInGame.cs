@@ -22,7 +22,7 @@ public class CancelBuyInGame : MonoBehaviour
 	{
 		Disable = GameObject.Find("Disable");
 		BuyInGame = GameObject.Find("BuyInGame");
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
 		{
 			globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));
 		}

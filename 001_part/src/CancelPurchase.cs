@@ -19,7 +19,7 @@ public class CancelPurchase : MonoBehaviour
 	public virtual void Awake()
 	{
 		OK_Cancel = GameObject.Find("OK_Cancel");
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
 		{
 			globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));
 		}

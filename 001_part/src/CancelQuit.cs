@@ -21,11 +21,11 @@ public class CancelQuit : MonoBehaviour
 	public virtual void Awake()
 	{
 		quit_Cancel = GameObject.Find("Quit_Cancel");
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(QuitCatch)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(QuitCatch)))
 		{
 			quitCatch = (QuitCatch) UnityEngine.Object.FindObjectOfType(typeof(QuitCatch));
 		}
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
 		{
 			globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));
 		}

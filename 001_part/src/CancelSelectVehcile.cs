@@ -6,7 +6,7 @@ using UnityEngine;
 public class CancelSelectVehcile : MonoBehaviour
 {
 	/// <summary>
-	/// ToScreen, pressed, mainScreen and SelectChallenge are never read in the code shown here.
+	/// ToScreen, pressed, mainScreen and SelectChallenge are never read in this class.
 	/// </summary>
 	public int ToScreen;
 
@@ -40,11 +40,11 @@ public class CancelSelectVehcile : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
 		{
 			globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));
 		}
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GoToSelectRace)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(GoToSelectRace)))
 		{
 			goToSelectRace = (GoToSelectRace) UnityEngine.Object.FindObjectOfType(typeof(GoToSelectRace));
 		}
