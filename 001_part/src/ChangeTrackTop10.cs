@@ -38,25 +38,25 @@ public class ChangeTrackTop10 : MonoBehaviour
 				// and order; a tab's index is its TrackID.
 				for (int i = 0; i < globalSettings.Top10TabComponents.length; i++)
 				{
-					object c = globalSettings.Top10TabComponents[i];
-					if (!(c is GameObject))
-						c = Boo.Lang.Runtime.RuntimeServices.Coerce(c, typeof(GameObject));
-					GameObject comp = (GameObject) c;
-					object l = globalSettings.Top10TabLables[i];
-					if (!(l is GameObject))
-						l = Boo.Lang.Runtime.RuntimeServices.Coerce(l, typeof(GameObject));
-					GameObject lab = (GameObject) l;
+					object tabEntry = globalSettings.Top10TabComponents[i];
+					if (!(tabEntry is GameObject))
+						tabEntry = Boo.Lang.Runtime.RuntimeServices.Coerce(tabEntry, typeof(GameObject));
+					GameObject tab = (GameObject) tabEntry;
+					object labelEntry = globalSettings.Top10TabLables[i];
+					if (!(labelEntry is GameObject))
+						labelEntry = Boo.Lang.Runtime.RuntimeServices.Coerce(labelEntry, typeof(GameObject));
+					GameObject tabLabel = (GameObject) labelEntry;
 					// The selected tab gets the selected sprite and an orange label; every other
 					// tab is reset to white.
 					if (i == TrackID)
 					{
-						((UISprite) comp.GetComponent(typeof(UISprite))).spriteName = "WhiteBorderTabSel";
-						((UIWidget) ((UILabel) lab.GetComponent(typeof(UILabel)))).color = new Color(1, 0.62f, 0, 1);
+						((UISprite) tab.GetComponent(typeof(UISprite))).spriteName = "WhiteBorderTabSel";
+						((UILabel) tabLabel.GetComponent(typeof(UILabel))).color = new Color(1, 0.62f, 0, 1);
 					}
 					else
 					{
-						((UISprite) comp.GetComponent(typeof(UISprite))).spriteName = "WhiteBorderTab";
-						((UIWidget) ((UILabel) lab.GetComponent(typeof(UILabel)))).color = new Color(1, 1, 1, 1);
+						((UISprite) tab.GetComponent(typeof(UISprite))).spriteName = "WhiteBorderTab";
+						((UILabel) tabLabel.GetComponent(typeof(UILabel))).color = new Color(1, 1, 1, 1);
 					}
 				}
 				// Data is written before TrackID is updated, so writeTop10Data receives the new id

@@ -44,56 +44,56 @@ public class GoToDifficulty : MonoBehaviour
 		{
 			((UIButtonSound) this.transform.GetComponent(typeof(UIButtonSound))).volume = GlobalSettings.SFX;
 			Disable.SetActive(true);
-			float alpha = new float();
-			int childCount = new int();
-			bool hasCheck = new bool();
-			GameObject comp = null;
+			float alpha = 0f;
+			int childCount = 0;
+			bool hasCheck = false;
+			GameObject item = null;
 			for (int i = 0; i < globalSettings.DifficultyComponents.length; i++)
 			{
 				// Each component is reset to full alpha; only Save starts half transparent,
 				// because an unchanged choice has nothing to save.
 				alpha = 1;
-				object c = globalSettings.DifficultyComponents[i];
-				if (!(c is GameObject))
-					c = Boo.Lang.Runtime.RuntimeServices.Coerce(c, typeof(GameObject));
-				comp = (GameObject) c;
-				if (((UnityEngine.Object) comp).name == "Save")
+				object entry = globalSettings.DifficultyComponents[i];
+				if (!(entry is GameObject))
+					entry = Boo.Lang.Runtime.RuntimeServices.Coerce(entry, typeof(GameObject));
+				item = (GameObject) entry;
+				if (item.name == "Save")
 				{
 					alpha = 0.5f;
 				}
-				object d = globalSettings.DifficultyComponents[i];
-				if (!(d is GameObject))
-					d = Boo.Lang.Runtime.RuntimeServices.Coerce(d, typeof(GameObject));
-				TweenAlpha.Begin((GameObject) d, tweenTime, (float) alpha);
+				object tweenEntry = globalSettings.DifficultyComponents[i];
+				if (!(tweenEntry is GameObject))
+					tweenEntry = Boo.Lang.Runtime.RuntimeServices.Coerce(tweenEntry, typeof(GameObject));
+				TweenAlpha.Begin((GameObject) tweenEntry, tweenTime, alpha);
 				// uiCheckbox is set only by a component named Checkbox and is reused later, so
 				// that component must come before any child named Checkmark. hasCheck is never
 				// read.
-				if (((UnityEngine.Object) comp).name == "Checkbox")
+				if (item.name == "Checkbox")
 				{
-					uiCheckbox = (UICheckbox) comp.GetComponent(typeof(UICheckbox));
+					uiCheckbox = (UICheckbox) item.GetComponent(typeof(UICheckbox));
 					hasCheck = true;
 				}
 				else
 				{
 					hasCheck = false;
 				}
-				childCount = comp.transform.childCount;
+				childCount = item.transform.childCount;
 				if (childCount > 0)
 				{
 					for (int ii = 0; ii < childCount; ii++)
 					{
-						GameObject subC = comp.transform.GetChild(ii).gameObject;
+						GameObject child = item.transform.GetChild(ii).gameObject;
 						// Checkmark children fade in only when their box is checked; otherwise
 						// their alpha is left unchanged.
-						if (((UnityEngine.Object) subC).name != "Checkmark")
+						if (child.name != "Checkmark")
 						{
-							TweenAlpha.Begin(subC, tweenTime, (float) 1);
+							TweenAlpha.Begin(child, tweenTime, 1f);
 						}
 						else
 						{
 							if (uiCheckbox.isChecked)
 							{
-								TweenAlpha.Begin(subC, tweenTime, (float) 1);
+								TweenAlpha.Begin(child, tweenTime, 1f);
 							}
 						}
 					}
