@@ -39,8 +39,7 @@ public class ExitReplay : MonoBehaviour
             if (!GlobalSettings.FinishRace)
             {
                 SplashScreen.SetActive(true);
-                string s = "Race Menu...";
-                ((UILabel)SplashStatus.GetComponent(typeof(UILabel))).text = "Loading " + s;
+                ((UILabel)SplashStatus.GetComponent(typeof(UILabel))).text = "Loading " + "Race Menu...";
                 // Fades the splash screen in over one second, shorter than the 1.2 second wait in
                 // loadGUI, so it is fully shown before the level loads.
                 GlobalFunctions.AlphaZero(globalSettings.SplashScreenComponents, 1, 1);

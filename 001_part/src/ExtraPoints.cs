@@ -92,11 +92,10 @@ public class ExtraPoints : MonoBehaviour
 		{
 			inGameVehicleArray = (InGameVehicleArray) FindObjectOfType(typeof(InGameVehicleArray));
 		}
-		GameObject playerObject;
 		// Start depends on an InGameVehicleArray being present with the player car at index 0;
 		// without one, inGameVehicleArray is null here.
-		playerObject = Player_0 = (GameObject) inGameVehicleArray.ix[0];
-		vehicleController = (VehicleController) playerObject.transform.GetComponent(typeof(VehicleController));
+		Player_0 = (GameObject) inGameVehicleArray.ix[0];
+		vehicleController = (VehicleController) Player_0.transform.GetComponent(typeof(VehicleController));
 
 		processWayPoint = (ProcessWayPoint) Player_0.GetComponent(typeof(ProcessWayPoint));
 		surfaceManger = (SurfaceManger) Player_0.GetComponent(typeof(SurfaceManger));
@@ -113,11 +112,11 @@ public class ExtraPoints : MonoBehaviour
 		uiAirTime.text = "$0";
 		uiPowerSlide.text = "$0";
 		uiCollect.text = GlobalSettings.PlayerStars.ToString();
-		uiPoints.text = RuntimeServices.op_Addition("$", GlobalSettings.PlayerPoints.ToString());
+		uiPoints.text = "$" + GlobalSettings.PlayerPoints.ToString();
 
 		// The air-time and powerslide items start faded to the resting alpha of 0.4 at once.
-		AirTimeAlpha((float)0, alpha);
-		PowerSlideAlpha((float)0, alpha);
+		AirTimeAlpha(0f, alpha);
+		PowerSlideAlpha(0f, alpha);
 	}
 
 	public virtual void Update()
@@ -163,22 +162,22 @@ public class ExtraPoints : MonoBehaviour
 				// 3 and shows "$3".
 				PStimer += (Time.deltaTime * 6) % 10f;
 				PowerSlidePoints = (int) Mathf.Round(PStimer);
-				uiPowerSlide.text = RuntimeServices.op_Addition("$", PowerSlidePoints.ToString());
+				uiPowerSlide.text = "$" + PowerSlidePoints.ToString();
 				if (PSonce == false)
 				{
-					PowerSlideAlpha(0.3f, (float)1);
+					PowerSlideAlpha(0.3f, 1f);
 					PSonce = true;
 				}
 			}
 			else if (PSonce)
 			{
-				PowerSlideAlpha((float)1, alpha);
+				PowerSlideAlpha(1f, alpha);
 				PSonce = false;
 			}
 		}
 		else if (PSonce)
 		{
-			PowerSlideAlpha((float)1, alpha);
+			PowerSlideAlpha(1f, alpha);
 			PSonce = false;
 		}
 		// CollectCheck holds the last balance shown, so the label and fade run only when
@@ -187,7 +186,7 @@ public class ExtraPoints : MonoBehaviour
 		{
 			StarsBalance = (CollectedStars - SpentStars);
 			uiCollect.text = (StarsBalance+GlobalSettings.PlayerStars).ToString();
-			CollectedStarsAlpha(0.3f, (float)1);
+			CollectedStarsAlpha(0.3f, 1f);
 			CollectCheck = StarsBalance;
 			// Starting at 0.01 rather than 0 keeps the CStimer > 0 test true, so the items fade
 			// back to the resting alpha after about 0.3 s.
@@ -198,7 +197,7 @@ public class ExtraPoints : MonoBehaviour
 			CStimer += Time.deltaTime;
 			if (CStimer > 0.3f)
 			{
-				CollectedStarsAlpha((float)1, alpha);
+				CollectedStarsAlpha(1f, alpha);
 				CStimer = 0;
 			}
 		}
@@ -219,26 +218,25 @@ public class ExtraPoints : MonoBehaviour
 			// height 0 earns 15 per second and at 15 earns 35, so 0.2 s at height 15 adds 7.
 			ATtimer  += Time.deltaTime * HieghtPoints.Evaluate(vehicleController.CarTrackZ);
 			AirTimePoints = (int) Mathf.Round(ATtimer);
-			uiAirTime.text = RuntimeServices.op_Addition("$", AirTimePoints.ToString());
+			uiAirTime.text = "$" + AirTimePoints.ToString();
 			if (ATonce == false)
 			{
-				AirTimeAlpha(0.3f, (float)1);
+				AirTimeAlpha(0.3f, 1f);
 				ATonce = true;
 			}
 		}
 		else if (!AirTime() && ATonce)
 		{
-			AirTimeAlpha((float)1, alpha);
+			AirTimeAlpha(1f, alpha);
 			ATonce = false;
 		}
 	}
 
 	public virtual void LateUpdate()
 	{
-		bool isTrue = true;
 		// The reset runs on every frame where ReStartRace is true; RaceLinePoints is not cleared
 		// here.
-		if (GlobalSettings.ReStartRace == isTrue)
+		if (GlobalSettings.ReStartRace == true)
 		{
 			PStimer = 0;
 			PowerSlidePoints = 0;
@@ -313,14 +311,14 @@ public class ExtraPoints : MonoBehaviour
 	{
 		ATtimer = To;
 		AirTimePoints = To;
-		uiAirTime.text = RuntimeServices.op_Addition("$", To.ToString());
+		uiAirTime.text = "$" + To.ToString();
 	}
 
 	public virtual void ResetPowerSlide(int To)
 	{
 		PStimer = To;
 		PowerSlidePoints = To;
-		uiPowerSlide.text = RuntimeServices.op_Addition("$", To.ToString());
+		uiPowerSlide.text = "$" + To.ToString();
 	}
 	public virtual void Main()
 	{
