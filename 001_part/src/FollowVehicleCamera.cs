@@ -67,12 +67,12 @@ public class FollowVehicleCamera : MonoBehaviour
         if (UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray)) != null)
         {
             inGameVehicleArray = ((InGameVehicleArray)UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray)));
-            object obj = inGameVehicleArray.ix[0];
-            if (!(obj is GameObject))
+            object playerEntry = inGameVehicleArray.ix[0];
+            if (!(playerEntry is GameObject))
             {
-                obj = RuntimeServices.Coerce(obj, typeof(GameObject));
+                playerEntry = RuntimeServices.Coerce(playerEntry, typeof(GameObject));
             }
-            Player_0 = (GameObject)obj;
+            Player_0 = (GameObject)playerEntry;
             target = Player_0.transform;
             vehicleController = ((VehicleController)Player_0.GetComponent(typeof(VehicleController)));
         }
@@ -84,21 +84,21 @@ public class FollowVehicleCamera : MonoBehaviour
         height = CarCamH[GlobalSettings.VehicleChoice];
         ChildCount = CamRaceStart.transform.childCount;
         CamRaceStartVec = new Vector3[ChildCount + 1];
-        GameObject[] array = new GameObject[ChildCount];
+        GameObject[] introWaypoints = new GameObject[ChildCount];
         for (int i = 0; i < ChildCount; i++)
         {
-            array[i] = CamRaceStart.transform.GetChild(i).gameObject;
+            introWaypoints[i] = CamRaceStart.transform.GetChild(i).gameObject;
         }
         // The intro waypoints are ordered by GlobalFunctions.sortArray rather than by child order
         // in the hierarchy.
-        array = (GameObject[])GlobalFunctions.sortArray((UnityScript.Lang.Array)array, true).ToBuiltin(typeof(GameObject));
+        introWaypoints = (GameObject[])GlobalFunctions.sortArray((UnityScript.Lang.Array)introWaypoints, true).ToBuiltin(typeof(GameObject));
         for (int j = 0; j < ChildCount + 1; j++)
         {
             // The sorted waypoints fill the first ChildCount slots. The last slot holds the trailing
             // position behind the car, so the pan ends exactly where LateUpdate takes over.
             if (j < ChildCount)
             {
-                CamRaceStartVec[j] = array[j].transform.position;
+                CamRaceStartVec[j] = introWaypoints[j].transform.position;
             }
             else
             {
@@ -124,9 +124,9 @@ public class FollowVehicleCamera : MonoBehaviour
     /// </summary>
     public virtual void PathFollow(Vector3[] spline, GameObject ObjTransform, float t)
     {
-        int num = spline.Length - 1;
-        float num2 = (t + 1f) / (float)num;
-        float num3 = (Time.time - startTime) / num2;
+        int segments = spline.Length - 1;
+        float segmentTime = (t + 1f) / segments;
+        float fraction = (Time.time - startTime) / segmentTime;
         // On the first call, targetwaypoint is still 0, so the first segment is set up here. Its
         // timer runs from startTime, which starts at 0, so that segment may already be partly or
         // fully elapsed.
@@ -136,10 +136,10 @@ public class FollowVehicleCamera : MonoBehaviour
             endPoint = spline[1];
             targetwaypoint++;
         }
-        ObjTransform.transform.position = Vector3.Lerp(startPoint, endPoint, num3);
+        ObjTransform.transform.position = Vector3.Lerp(startPoint, endPoint, fraction);
         // The segment only advances once the lerp fraction reaches 1. After the last point, the
         // camera stays on it because Lerp clamps the fraction.
-        if (!(num3 < 1f) && targetwaypoint < spline.Length - 1)
+        if (!(fraction < 1f) && targetwaypoint < spline.Length - 1)
         {
             startTime = Time.time;
             targetwaypoint++;
@@ -176,29 +176,28 @@ public class FollowVehicleCamera : MonoBehaviour
         {
             JumpOffset = 0f;
         }
-        float y = target.eulerAngles.y;
-        float num = target.position.y + height + JumpOffset;
-        float y2 = transform.eulerAngles.y;
-        float num2 = transform.position.y;
+        float wantedYaw = target.eulerAngles.y;
+        float wantedHeight = target.position.y + height + JumpOffset;
+        float currentYaw = transform.eulerAngles.y;
+        float currentHeight = transform.position.y;
         // CameraLock snaps yaw and height directly to the car's, which skips the damping below.
         if (vehicleController.CameraLock)
         {
-            num2 = num;
-            y2 = y;
+            currentHeight = wantedHeight;
+            currentYaw = wantedYaw;
         }
         else
         {
-            y2 = Mathf.LerpAngle(y2, y, 5f * Time.deltaTime);
-            num2 = Mathf.Lerp(num2, num, 7f * Time.deltaTime);
+            currentYaw = Mathf.LerpAngle(currentYaw, wantedYaw, 5f * Time.deltaTime);
+            currentHeight = Mathf.Lerp(currentHeight, wantedHeight, 7f * Time.deltaTime);
         }
-        Quaternion quaternion = Quaternion.Euler(0f, y2, 0f);
+        Quaternion currentRotation = Quaternion.Euler(0f, currentYaw, 0f);
         // Position is rebuilt from the car every frame. Only yaw and height carry over between
         // frames, so distance behind the car stays fixed.
         transform.position = target.position;
-        transform.position -= quaternion * Vector3.forward * distance;
-        float num3 = num2;
+        transform.position -= currentRotation * Vector3.forward * distance;
         Vector3 position = transform.position;
-        position.y = num3;
+        position.y = currentHeight;
         transform.position = position;
         transform.LookAt(new Vector3(target.position.x, target.position.y + TargetY, target.position.z), Vector3.up);
     }

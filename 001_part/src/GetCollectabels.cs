@@ -24,12 +24,12 @@ public class GetCollectabels : MonoBehaviour
         if (UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray)) != null)
         {
             inGameVehicleArray = ((InGameVehicleArray)UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray)));
-            object obj = inGameVehicleArray.ix[0];
-            if (!(obj is GameObject))
+            object playerEntry = inGameVehicleArray.ix[0];
+            if (!(playerEntry is GameObject))
             {
-                obj = RuntimeServices.Coerce(obj, typeof(GameObject));
+                playerEntry = RuntimeServices.Coerce(playerEntry, typeof(GameObject));
             }
-            Player_0 = (GameObject)obj;
+            Player_0 = (GameObject)playerEntry;
             vehicleController = ((VehicleController)Player_0.transform.GetComponent(typeof(VehicleController)));
         }
         if (UnityEngine.Object.FindObjectOfType(typeof(ExtraPoints)) != null)
@@ -39,18 +39,18 @@ public class GetCollectabels : MonoBehaviour
         // Volume is copied from GlobalSettings.SFX again on each trigger, so a change to the
         // setting during the race is picked up.
         base.audio.volume = GlobalSettings.SFX;
-        float y = 0f;
+        float colliderHeight = 0f;
         // The collider height comes from the mesh of the last child that itself has children, plus
         // 0.2. If no child qualifies, the height stays 0.
         for (int i = 0; i < Player_0.transform.childCount; i++)
         {
-            GameObject gameObject = Player_0.transform.GetChild(i).gameObject;
-            if (gameObject.transform.childCount > 0)
+            GameObject child = Player_0.transform.GetChild(i).gameObject;
+            if (child.transform.childCount > 0)
             {
-                y = ((MeshFilter)gameObject.GetComponent(typeof(MeshFilter))).mesh.bounds.size.y + 0.2f;
+                colliderHeight = ((MeshFilter)child.GetComponent(typeof(MeshFilter))).mesh.bounds.size.y + 0.2f;
             }
         }
-        ((BoxCollider)transform.GetComponent(typeof(BoxCollider))).size = new Vector3(3f, y, 1f);
+        ((BoxCollider)transform.GetComponent(typeof(BoxCollider))).size = new Vector3(3f, colliderHeight, 1f);
     }
 
     public virtual void Update()
@@ -64,12 +64,12 @@ public class GetCollectabels : MonoBehaviour
     public virtual void OnTriggerEnter(Collider collider)
     {
         base.audio.volume = GlobalSettings.SFX;
-        bool flag = false;
+        bool applyPickup = false;
         // After the finish, pickups still vanish and play sound but add nothing, unless the game
         // is in replay.
         if (!GlobalSettings.FinishRace || GlobalSettings.Replay)
         {
-            flag = true;
+            applyPickup = true;
         }
         collectPoints = null;
         collectRepair = null;
@@ -79,7 +79,7 @@ public class GetCollectabels : MonoBehaviour
         collectStars = ((CollectStars)collider.transform.GetComponent(typeof(CollectStars)));
         if (collectStars != null)
         {
-            if (flag)
+            if (applyPickup)
             {
                 extraPoints.CollectedStarsTemp = extraPoints.CollectedStarsTemp + 1;
                 extraPoints.CollectedStars = extraPoints.CollectedStars + 1;
@@ -94,7 +94,7 @@ public class GetCollectabels : MonoBehaviour
         // Damage acts as remaining health here: repair adds to it, capped at 100.
         if (collectRepair != null && vehicleController.Damage < 85)
         {
-            if (flag)
+            if (applyPickup)
             {
                 vehicleController.Damage = Mathf.Min(vehicleController.Damage + collectRepair.RepairValue, 100f);
             }

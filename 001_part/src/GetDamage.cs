@@ -43,12 +43,12 @@ public class GetDamage : MonoBehaviour
             if (UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray)) != null)
             {
                 inGameVehicleArray = ((InGameVehicleArray)UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray)));
-                object obj = inGameVehicleArray.ix[0];
-                if (!(obj is GameObject))
+                object playerEntry = inGameVehicleArray.ix[0];
+                if (!(playerEntry is GameObject))
                 {
-                    obj = RuntimeServices.Coerce(obj, typeof(GameObject));
+                    playerEntry = RuntimeServices.Coerce(playerEntry, typeof(GameObject));
                 }
-                Player_0 = (GameObject)obj;
+                Player_0 = (GameObject)playerEntry;
                 PlayerVehicleController = ((VehicleController)Player_0.GetComponent(typeof(VehicleController)));
             }
             oldVelocity = vehicleController.MPH;
