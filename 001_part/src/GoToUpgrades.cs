@@ -28,7 +28,7 @@ public GoToUpgrades()
 
  public virtual void Start()
 {
-  if (((GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings))) != null)
+  if (UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)) != null)
   {this.globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));}
 }
 
@@ -41,7 +41,7 @@ public GoToUpgrades()
 	{
 		this.Upgrades.SetActive(true);
 		this.Disable.SetActive(true);
-		((UIButtonSound) ((Component) ((Component) this).transform).GetComponent(typeof(UIButtonSound))).volume = GlobalSettings.SFX;
+		((UIButtonSound) this.transform.GetComponent(typeof(UIButtonSound))).volume = GlobalSettings.SFX;
 		// Styling runs before KillScreen starts so the fades and the hide share the same
 		// tweenTime.
 		this.SetState(tweenTime);
@@ -89,9 +89,9 @@ public GoToUpgrades()
 	iconState="0";
 
 	// Locked background is dark blue, on is green, off is mid grey.
-	lockedColor=new UnityEngine.Color(0.05f,0.14f,0.25f,(float)1);
-	onColor=new UnityEngine.Color((float)0,0.85f,(float)0,(float)1);
-	offColor=new UnityEngine.Color(0.50f,0.50f,0.50f,(float)1);
+	lockedColor=new UnityEngine.Color(0.05f,0.14f,0.25f,1f);
+	onColor=new UnityEngine.Color(0f,0.85f,0f,1f);
+	offColor=new UnityEngine.Color(0.50f,0.50f,0.50f,1f);
 
 	// upgradeIndex advances only on Checkbox entries, so UpgradesComponents must list checkboxes
 	// in the same order as the UpgradeStatus rows for the vehicle.
@@ -104,19 +104,19 @@ public GoToUpgrades()
 
 		object item=this.globalSettings.UpgradesComponents[i];
 		if (!(item is UnityEngine.GameObject)) item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(UnityEngine.GameObject));
-		UnityEngine.GameObject component=((UnityEngine.GameObject)(item));
-		int childCount = component.transform.childCount;
+		UnityEngine.GameObject entry=((UnityEngine.GameObject)(item));
+		int childCount = entry.transform.childCount;
 
-		if(((UnityEngine.Object)(component)).name=="CarIcon")
+		if(entry.name=="CarIcon")
 		{
-			((UISprite) ((Component) component.GetComponent(typeof(UISprite)))).spriteName = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(GlobalSettings.VehicleChoice.ToString(),"_"),GlobalSettings.SkinChoice.ToString());
+			((UISprite) entry.GetComponent(typeof(UISprite))).spriteName = GlobalSettings.VehicleChoice.ToString()+"_"+GlobalSettings.SkinChoice.ToString();
 		}
 
 		// Cleared each pass so a Repair label never shows text left over from an earlier entry.
 		descriptionText=null;
-		if ((((UnityEngine.Object)(component)).name=="Checkbox"||((UnityEngine.Object)(component)).name=="Repair"))
+		if ((entry.name=="Checkbox"||entry.name=="Repair"))
 		{
-			if(((UnityEngine.Object)(component)).name=="Repair")
+			if(entry.name=="Repair")
 			{
 				int repairCost=GlobalFunctions.RepairCost();
 				// A cost under 1 means nothing to repair: the button is greyed, can't be pressed
@@ -129,8 +129,8 @@ public GoToUpgrades()
 					colliderEnabled=false;
 					valueText=string.Empty;
 					descriptionText="Condition 100%";
-					backgroundColor=new UnityEngine.Color(0.2f,0.2f,0.2f,(float)1);
-					checkmarkColor=new UnityEngine.Color(0.2f,0.2f,0.2f,(float)1);
+					backgroundColor=new UnityEngine.Color(0.2f,0.2f,0.2f,1f);
+					checkmarkColor=new UnityEngine.Color(0.2f,0.2f,0.2f,1f);
 					checkmarkSprite="VehicleHealth";
 				}
 				else
@@ -140,11 +140,11 @@ public GoToUpgrades()
 					if (repairCost <= GlobalSettings.PlayerPoints)
 					{
 						colliderEnabled=true;
-						valueText=Boo.Lang.Runtime.RuntimeServices.op_Addition("$",repairCost.ToString());
-						alpha=(float)1;
-						dimAlpha=(float)1;
-						backgroundColor=new UnityEngine.Color(0.90f,(float)0,(float)0,(float)1);
-						checkmarkColor=new UnityEngine.Color(0.90f,(float)0,(float)0,(float)1);
+						valueText="$"+repairCost.ToString();
+						alpha=1f;
+						dimAlpha=1f;
+						backgroundColor=new UnityEngine.Color(0.90f,0f,0f,1f);
+						checkmarkColor=new UnityEngine.Color(0.90f,0f,0f,1f);
 						checkmarkSprite="VehicleHealth";
 					}
 					else
@@ -152,9 +152,9 @@ public GoToUpgrades()
 						colliderEnabled=false;
 						alpha=0.5f;
 						dimAlpha=0.5f;
-						valueText=Boo.Lang.Runtime.RuntimeServices.op_Addition("$",repairCost.ToString());
-						backgroundColor=new UnityEngine.Color(0.5f,0.5f,0.5f,(float)1);
-						checkmarkColor=new UnityEngine.Color((float)1,(float)1,(float)1,(float)1);
+						valueText="$"+repairCost.ToString();
+						backgroundColor=new UnityEngine.Color(0.5f,0.5f,0.5f,1f);
+						checkmarkColor=new UnityEngine.Color(1f,1f,1f,1f);
 						checkmarkSprite="Padlock";
 					}
 				}
@@ -162,18 +162,18 @@ public GoToUpgrades()
 			}
 			else
 			{
-				checkmarkColor=new UnityEngine.Color((float)1,(float)1,(float)1,(float)1);
-				upgradeId=((SelectUpgrade) ((Component) component.GetComponent(typeof(SelectUpgrade)))).UpgradeID;
+				checkmarkColor=new UnityEngine.Color(1f,1f,1f,1f);
+				upgradeId=((SelectUpgrade) entry.GetComponent(typeof(SelectUpgrade))).UpgradeID;
 				// UpgradeStatus row fields as read here: [0] price, [1] non-zero once unlocked,
 				// [2] non-zero when switched on.
-				descriptionText=Boo.Lang.Runtime.RuntimeServices.op_Addition("$",GlobalSettings.UpgradeStatus[GlobalSettings.VehicleChoice][upgradeIndex][0].ToString());
+				descriptionText="$"+GlobalSettings.UpgradeStatus[GlobalSettings.VehicleChoice][upgradeIndex][0].ToString();
 
 				// Locked and unaffordable: padlock, half alpha, no collider. Being unable to
 				// afford an already unlocked upgrade never locks it.
 				if (GlobalSettings.PlayerPoints < GlobalSettings.UpgradeStatus[GlobalSettings.VehicleChoice][upgradeIndex][0] && GlobalSettings.UpgradeStatus[GlobalSettings.VehicleChoice][upgradeIndex][1] == 0)
 				{
 					backgroundColor=lockedColor;
-					checkmarkColor=new UnityEngine.Color((float)1,(float)1,(float)1,(float)1);
+					checkmarkColor=new UnityEngine.Color(1f,1f,1f,1f);
 					checkmarkSprite="Padlock";
 					alpha=0.5f;
 					dimAlpha=0.5f;
@@ -197,20 +197,20 @@ public GoToUpgrades()
 						iconState="1";
 						backgroundColor=onColor;
 						valueText=string.Empty;
-						dimAlpha=(float)1;
+						dimAlpha=1f;
 					}
 					// Applied after the on/off styling, so a still-locked but affordable upgrade
 					// shows the unlock padlock and price instead of its on/off look.
 					if (GlobalSettings.UpgradeStatus[GlobalSettings.VehicleChoice][upgradeIndex][1] == 0)
 					{
 						checkmarkSprite="ULPadlock";
-						checkmarkColor=new UnityEngine.Color((float)1,(float)1,(float)1,(float)1);
+						checkmarkColor=new UnityEngine.Color(1f,1f,1f,1f);
 						backgroundColor=lockedColor;
 						valueText=descriptionText;
-						dimAlpha=(float)1;
+						dimAlpha=1f;
 					}
 					colliderEnabled=true;
-					alpha=(float)1;
+					alpha=1f;
 				}
 				upgradeIndex++;
 			}
@@ -220,56 +220,56 @@ public GoToUpgrades()
 		{
 			// Entries that are neither Checkbox nor Repair are always pressable and fully shown.
 			colliderEnabled=true;
-			alpha=(float)1;
+			alpha=1f;
 		}
 
-		if(component.collider!=null)
+		if(entry.collider!=null)
 		{
-			component.collider.enabled=colliderEnabled;
+			entry.collider.enabled=colliderEnabled;
 
 		for (	int childIndex = 0;
 			childIndex < childCount;
 			childIndex++)
 		{
-			UnityEngine.GameObject child=((Component) component.transform.GetChild(childIndex)).gameObject;
+			UnityEngine.GameObject child=entry.transform.GetChild(childIndex).gameObject;
 
 			// alpha is set per child and kept for later children without their own rule:
 			// Description and Icon use dimAlpha, Checkmark uses checkmarkAlpha.
-			if(((UnityEngine.Object)(child)).name=="Description")
+			if(child.name=="Description")
 			{
-				if(((UnityEngine.Object)(component)).name=="Repair")
+				if(entry.name=="Repair")
 				{
-					((UILabel) ((Component) child.GetComponent(typeof(UILabel)))).text = descriptionText;
+					((UILabel) child.GetComponent(typeof(UILabel))).text = descriptionText;
 				}
 				alpha=dimAlpha;
 			}
 
-			if(((UnityEngine.Object)(child)).name=="Checkmark")
+			if(child.name=="Checkmark")
 			{
-				((UISprite) ((Component) child.GetComponent(typeof(UISprite)))).spriteName = checkmarkSprite;
-				((UIWidget) ((UISprite) ((Component) child.GetComponent(typeof(UISprite))))).color = checkmarkColor;
+				((UISprite) child.GetComponent(typeof(UISprite))).spriteName = checkmarkSprite;
+				((UISprite) child.GetComponent(typeof(UISprite))).color = checkmarkColor;
 				alpha=checkmarkAlpha;
 			}
 
-			if(((UnityEngine.Object)(child)).name=="Icon")
+			if(child.name=="Icon")
 			{
-				((UISprite) ((Component) child.GetComponent(typeof(UISprite)))).spriteName = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("UG_",upgradeId.ToString()),"_"),iconState);
+				((UISprite) child.GetComponent(typeof(UISprite))).spriteName = "UG_"+upgradeId.ToString()+"_"+iconState;
 				alpha=dimAlpha;
 			}
 
-			if(((UnityEngine.Object)(child)).name=="Background")
+			if(child.name=="Background")
 			{
-				((UIWidget) ((UISprite) ((Component) child.GetComponent(typeof(UISprite))))).color = backgroundColor;
+				((UISprite) child.GetComponent(typeof(UISprite))).color = backgroundColor;
 			}
 
-			if(((UnityEngine.Object)(child)).name=="Value")
+			if(child.name=="Value")
 			{
-				((UILabel) ((Component) child.GetComponent(typeof(UILabel)))).text = valueText;
+				((UILabel) child.GetComponent(typeof(UILabel))).text = valueText;
 			}
 
-			if(((UnityEngine.Object)(component)).name=="Save")
+			if(entry.name=="Save")
 			{
-				alpha=(float)1;
+				alpha=1f;
 			}
 
 			// tweenTime arrives boxed as object and must hold a float for this unbox.
@@ -281,7 +281,7 @@ public GoToUpgrades()
 		{
 			// Entries without a collider get a single fade on the entry itself instead of per
 			// child.
-			TweenAlpha.Begin(component,Boo.Lang.Runtime.RuntimeServices.UnboxSingle(tweenTime),alpha);
+			TweenAlpha.Begin(entry,Boo.Lang.Runtime.RuntimeServices.UnboxSingle(tweenTime),alpha);
 		}
 	}
 
@@ -295,7 +295,7 @@ public GoToUpgrades()
 	yield return new WaitForSeconds(this.tweenTime);
 
 	this.Disable.SetActive(false);
-	((Component) ((Component) this).transform.parent).gameObject.SetActive(false);
+	this.transform.parent.gameObject.SetActive(false);
 
 }
 

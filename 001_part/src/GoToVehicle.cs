@@ -35,7 +35,7 @@ public GoToVehicle()
 
  public virtual void Start()
 {
-  if (((GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings))) != null)
+  if (UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)) != null)
   {this.globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));}
 	this.setSelectVehicle = (SetSelectVehicle) this.SelectVehicleScreen.GetComponent(typeof(SetSelectVehicle));
 }
@@ -44,7 +44,7 @@ public GoToVehicle()
 {
 	if (Boo.Lang.Runtime.RuntimeServices.ToBool(isDown))
 	{
-		((UIButtonSound) ((Component) ((Component) this).transform).GetComponent(typeof(UIButtonSound))).volume = GlobalSettings.SFX;
+		((UIButtonSound) this.transform.GetComponent(typeof(UIButtonSound))).volume = GlobalSettings.SFX;
 		this.SelectVehicleScreen.SetActive(true);
 		this.Disable.SetActive(true);
 
@@ -58,7 +58,7 @@ public GoToVehicle()
 		// The slider and the temp value both start from the chosen vehicle's saved sensitivity.
 		GlobalSettings.SteeringSensitivityTemp = setSelectVehicle.uiSlider.sliderValue = GlobalSettings.SteeringSensitivity[GlobalSettings.VehicleChoice];
 
-		if (((Component) ((Component) this).transform.parent).name == "SelectRace")
+		if (this.transform.parent.name == "SelectRace")
 		{
 			GlobalFunctions.AlphaZero(this.globalSettings.SelectRaceComponents, this.tweenTime,0);
 		}
@@ -101,7 +101,7 @@ public GoToVehicle()
 				isLocked=false;
 			}
 
-			((UISprite) ((Component) ((Component) button.transform.GetChild(0)).gameObject.GetComponent(typeof(UISprite)))).spriteName = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(index.ToString(),"_"),GlobalSettings.SkinChoice.ToString());
+			((UISprite) button.transform.GetChild(0).gameObject.GetComponent(typeof(UISprite))).spriteName = index.ToString()+"_"+GlobalSettings.SkinChoice.ToString();
 
 			// The current vehicle is dimmed to 0.4 and can't be pressed, so it can't be chosen
 			// again.
@@ -113,7 +113,7 @@ public GoToVehicle()
 			}
 			else
 			{
-				alpha=(float)1;
+				alpha=1f;
 
 				// Disabled only when both locked and unaffordable; an unlocked vehicle stays
 				// pressable whatever it costs.
@@ -138,9 +138,9 @@ public GoToVehicle()
 				childIndex=0;
 				while(childIndex < childCount)
 				{
-					child=((Component) button.transform.GetChild(childIndex)).gameObject;
+					child=button.transform.GetChild(childIndex).gameObject;
 
-					if(((UnityEngine.Object)(child)).name=="Icon" || ((UnityEngine.Object)(child)).name=="Label")
+					if(child.name=="Icon" || child.name=="Label")
 					{
 						TweenAlpha.Begin(child,0.00f,alpha);
 					}
@@ -148,14 +148,14 @@ public GoToVehicle()
 					{
 						// Any other child is a lock marker: shown only while locked, with the
 						// unlock padlock when affordable.
-						if(((UnityEngine.Object)(child)).name=="LockedV")
+						if(child.name=="LockedV")
 						{
 							if(canAfford){((UISprite) ((Component) child.GetComponent(typeof(UISprite)))).spriteName= "ULPadlock";}
 						}
 
 						if(isLocked)
 						{
-							lockAlpha=(float)1;
+							lockAlpha=1f;
 						}
 
 						TweenAlpha.Begin(child,0.00f,lockAlpha);
@@ -186,7 +186,7 @@ public GoToVehicle()
 			selectSkin=(SelectSkin)(button.GetComponent("SelectSkin"));
 
 
-			((UISprite) ((Component) ((Component) button.transform.GetChild(0)).gameObject.GetComponent(typeof(UISprite)))).spriteName = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(GlobalSettings.VehicleChoice.ToString(),"_"),index.ToString());
+			((UISprite) button.transform.GetChild(0).gameObject.GetComponent(typeof(UISprite))).spriteName = GlobalSettings.VehicleChoice.ToString()+"_"+index.ToString();
 
 			if(selectSkin.StarValue <= GlobalSettings.PlayerStars)
 			{
@@ -217,7 +217,7 @@ public GoToVehicle()
 					button.collider.enabled=true;
 				}
 
-				alpha=(float)1;
+				alpha=1f;
 			}
 
 			childCount=button.transform.childCount;
@@ -227,22 +227,22 @@ public GoToVehicle()
 				childIndex=0;
 				while(childIndex < childCount)
 				{
-					child=((Component) button.transform.GetChild(childIndex)).gameObject;
+					child=button.transform.GetChild(childIndex).gameObject;
 
-					if(((UnityEngine.Object)(child)).name=="Icon" || ((UnityEngine.Object)(child)).name=="Label")
+					if(child.name=="Icon" || child.name=="Label")
 					{
 						TweenAlpha.Begin(child,0.00f,alpha);
 					}
 					else
 					{
-						if(((UnityEngine.Object)(child)).name=="LockedS")
+						if(child.name=="LockedS")
 						{
 							if(canAfford){((UISprite) ((Component) child.GetComponent(typeof(UISprite)))).spriteName= "ULPadlock";}
 						}
 
 						if(isLocked)
 						{
-							lockAlpha=(float)1;
+							lockAlpha=1f;
 						}
 
 						TweenAlpha.Begin(child,0.00f,lockAlpha);
@@ -260,7 +260,7 @@ public GoToVehicle()
  public virtual IEnumerator KillScreen()
 {
 	yield return new WaitForSeconds(this.tweenTime);
-	((Component) ((Component) this).transform.parent).gameObject.SetActive(false);
+	this.transform.parent.gameObject.SetActive(false);
 	this.Disable.SetActive(false);
 
 }
