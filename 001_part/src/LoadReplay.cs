@@ -27,7 +27,7 @@ public LoadReplay()
 
  public virtual void Awake()
 {
-  if (((GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings))) != null)
+  if (UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)) != null)
   {this.globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));}
 	this.LoadingScreen = GameObject.Find("LoadingScreen");
 	this.LoadingBG = GameObject.Find("LoadingBG");
@@ -35,7 +35,7 @@ public LoadReplay()
 	this.LoadImg = (UISprite) this.LoadingBG.GetComponent(typeof(UISprite));
 	this.LevelTitle = GameObject.Find("LevelTitle");
 	this.LevelTxt = (UILabel) LevelTitle.GetComponent(typeof(UILabel));
-	if (((Component) ((Component) this).transform.parent).name == "SelectChallenge")
+	if (this.transform.parent.name == "SelectChallenge")
 	{
 		this.type = "C";
 		this.Loadtype = "Challenge";
@@ -46,7 +46,7 @@ public LoadReplay()
 {
 	if (Boo.Lang.Runtime.RuntimeServices.ToBool(isDown))
 	{
-		((UIButtonSound) ((Component) ((Component) this).transform).GetComponent(typeof(UIButtonSound))).volume = GlobalSettings.SFX;
+		((UIButtonSound) this.transform.GetComponent(typeof(UIButtonSound))).volume = GlobalSettings.SFX;
 	}
 
 	// Loading starts on release, while the press-down only sets the click volume.
@@ -59,7 +59,7 @@ public LoadReplay()
 		this.LoadingScreen.SetActive(true);
 
 		// Replay key is "<type>_<ReplayID>", e.g. "R_4" for race replay 4.
-		GlobalSettings.ReplayID=Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.type,"_"),this.ReplayID.ToString());
+		GlobalSettings.ReplayID=this.type+"_"+this.ReplayID.ToString();
 
 		// Difficulty, vehicle and title are set only for race replays.
 		if(this.type=="R")
@@ -67,11 +67,11 @@ public LoadReplay()
 			GlobalSettings.ReplayDifficulty=(int)(GlobalSettings.RaceReplayDifficulty[this.ReplayID]);
 			GlobalSettings.ReplayVehicleID=(int)(GlobalSettings.RaceReplayVehicleID[this.ReplayID]);
 
-			this.LevelTxt.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Loading: ",GlobalSettings.RaceTitles[this.ReplayID]), " Replay....");
+			this.LevelTxt.text = "Loading: "+GlobalSettings.RaceTitles[this.ReplayID]+" Replay....";
 		}
 
 		// Upgrade states come from the saved array named "<type>RepUGStatus_<ReplayID>", as ManageReplay saves it.
-		GlobalSettings.UpgradeReplayStatus=(float[])(GlobalFunctions.SetArray(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.type,"RepUGStatus_"),this.ReplayID.ToString()),GlobalSettings.UpgradeReplayStatus,false).ToBuiltin(typeof(float)));
+		GlobalSettings.UpgradeReplayStatus=(float[])(GlobalFunctions.SetArray(this.type+"RepUGStatus_"+this.ReplayID.ToString(),GlobalSettings.UpgradeReplayStatus,false).ToBuiltin(typeof(float)));
 
 		GlobalFunctions.AlphaZero(this.globalSettings.LoadingComponets,1,1);
 
@@ -84,7 +84,7 @@ public LoadReplay()
 	// The one-second wait gives the loading screen time to show before the scene load.
 	yield return new WaitForSeconds(1);
 
-	Application.LoadLevel(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Loadtype,"_"),ReplayID.ToString()));
+	Application.LoadLevel(Loadtype+"_"+ReplayID.ToString());
 }
 
  public virtual void Main()

@@ -12,7 +12,7 @@ public class LoadSelectedRace : MonoBehaviour {
 
  public virtual void Start()
 {
-	((Component) this).gameObject.collider.enabled = false;
+	this.gameObject.collider.enabled = false;
 }
 
  public virtual void Update()
@@ -20,9 +20,9 @@ public class LoadSelectedRace : MonoBehaviour {
 	// RaceChoiceTemp stays at -1 or below until a race is picked; Switch makes the fade-in run
 	// just once.
 	if ((global::GlobalSettings.RaceChoiceTemp > -1) && !(Switch)) {
-		((Component) this).gameObject.collider.enabled = true;
-		TweenAlpha.Begin(SaveBG, 0.30f, (float) 1);
-		TweenAlpha.Begin(SaveLB, 0.30f, (float) 1);
+		this.gameObject.collider.enabled = true;
+		TweenAlpha.Begin(SaveBG, 0.30f, 1f);
+		TweenAlpha.Begin(SaveLB, 0.30f, 1f);
 		Switch = true;
 	}
 }
