@@ -53,7 +53,7 @@ public class GoToSettings : MonoBehaviour
 			
 			float alpha = 0.0f;
 			GameObject btnSettings = null;
-			int t = 0;
+			int childCount = 0;
 			bool checkBox = false;
 			
 			
@@ -79,10 +79,10 @@ public class GoToSettings : MonoBehaviour
 				}
 				else checkBox = false;
 				
-				t = btnSettings.transform.childCount;
+				childCount = btnSettings.transform.childCount;
 				
-				if (t > 0){
-					for (int j=0; j<t; j++){
+				if (childCount > 0){
+					for (int j=0; j<childCount; j++){
 						
 						GameObject gobj = btnSettings.transform.GetChild(j).gameObject;
 						

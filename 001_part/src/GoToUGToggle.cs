@@ -43,7 +43,7 @@ public class GoToUGToggle : MonoBehaviour
 			upgradeToggle = (UpgradeToggle)UGToggle.GetComponent(typeof(UpgradeToggle));
 			
 			//----- Run checks to manipulate graphics ------			
-			string sVal = GlobalSettings.UpgradeStatus[GlobalSettings.VehicleChoice][i][2].ToString();
+			string iconState = GlobalSettings.UpgradeStatus[GlobalSettings.VehicleChoice][i][2].ToString();
 			
 			// Index [1] means owned and [2] means switched on; the icon sprite is
 			// "UG_<slot>_<[2]>".
@@ -57,7 +57,7 @@ public class GoToUGToggle : MonoBehaviour
 			} 
 			else{
 				// Upgrades not owned always show the base icon and cannot be clicked.
-				sVal = "0"; // display original graphics
+				iconState = "0"; // display original graphics
 				UGToggle.collider.enabled = false;
 				alpha = 0.4f;
 				sprite = "clear";
@@ -77,7 +77,7 @@ public class GoToUGToggle : MonoBehaviour
 					}
 					
 					if (gobj.name == "Icon") {
-						((UISprite)gobj.GetComponent(typeof(UISprite))).spriteName = "UG_"+i+"_"+sVal;
+						((UISprite)gobj.GetComponent(typeof(UISprite))).spriteName = "UG_"+i+"_"+iconState;
 						TweenAlpha.Begin(gobj, 0, alpha);
 					}
 				}

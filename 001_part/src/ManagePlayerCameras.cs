@@ -10,8 +10,8 @@ public class ManagePlayerCameras : MonoBehaviour
     private FollowVehicleCamera followVehicleCamera;
     private Camera[] Cameras;
     private Camera[] ChildCamera;
-    private float DOFdef;
-    private float DOFnitro;
+    private float FOVdef;
+    private float FOVnitro;
     private bool SetStart = false;
     private float DistDef;
     private float DistNitro = 3.3f;
@@ -41,17 +41,15 @@ public class ManagePlayerCameras : MonoBehaviour
         // Slot 4 is the same camera as ChildCamera[0].
         Cameras[4] = (Camera)GameObject.Find("/ManagePlayer/Penumbra").GetComponent(typeof(Camera));
 
-        Component[] temparray = Vehicle.GetComponentsInChildren(typeof(Transform));
-
-        foreach (Transform child in temparray)
+        foreach (Transform child in Vehicle.GetComponentsInChildren(typeof(Transform)))
         {
             if (child.name == "SuperCharger")
                 SuperCharger = child.gameObject;
         }
 
         // The nitro field of view is 35 degrees wider than the default, for example 60 becomes 95.
-        DOFdef = Cameras[GlobalSettings.CameraChoice].fieldOfView;
-        DOFnitro = DOFdef + 35;
+        FOVdef = Cameras[GlobalSettings.CameraChoice].fieldOfView;
+        FOVnitro = FOVdef + 35;
 
         if (Accelerator.FindObjectOfType(typeof(Accelerator)))
             accelerator = (Accelerator)Accelerator.FindObjectOfType(typeof(Accelerator));
@@ -85,7 +83,7 @@ public class ManagePlayerCameras : MonoBehaviour
             {
                 // The view zooms out toward the nitro value at rate 3 and eases back at rate 2, so
                 // the return is slower.
-                Cameras[GlobalSettings.CameraChoice].fieldOfView = Mathf.Lerp(Cameras[GlobalSettings.CameraChoice].fieldOfView, DOFnitro, Time.deltaTime * 3);
+                Cameras[GlobalSettings.CameraChoice].fieldOfView = Mathf.Lerp(Cameras[GlobalSettings.CameraChoice].fieldOfView, FOVnitro, Time.deltaTime * 3);
 
                 for (i = 0; i < ChildCamera.Length; i++)
                     ChildCamera[i].fieldOfView = Cameras[GlobalSettings.CameraChoice].fieldOfView;
@@ -95,11 +93,11 @@ public class ManagePlayerCameras : MonoBehaviour
             }
             else
             {
-                // Easing stops once the floored field of view equals DOFdef. For a whole-number
-                // DOFdef, that means once the value is within one degree above it.
-                if (Mathf.Floor(Cameras[GlobalSettings.CameraChoice].fieldOfView) != DOFdef)
+                // Easing stops once the floored field of view equals FOVdef. For a whole-number
+                // FOVdef, that means once the value is within one degree above it.
+                if (Mathf.Floor(Cameras[GlobalSettings.CameraChoice].fieldOfView) != FOVdef)
                 {
-                    Cameras[GlobalSettings.CameraChoice].fieldOfView = Mathf.Lerp(Cameras[GlobalSettings.CameraChoice].fieldOfView, DOFdef, Time.deltaTime * 2);
+                    Cameras[GlobalSettings.CameraChoice].fieldOfView = Mathf.Lerp(Cameras[GlobalSettings.CameraChoice].fieldOfView, FOVdef, Time.deltaTime * 2);
 
                     for (i = 0; i < ChildCamera.Length; i++)
                         ChildCamera[i].fieldOfView = Cameras[GlobalSettings.CameraChoice].fieldOfView;
@@ -131,8 +129,8 @@ public class ManagePlayerCameras : MonoBehaviour
             ChildCamera[i].transform.position = Cameras[GlobalSettings.CameraChoice].transform.position;
             ChildCamera[i].transform.rotation = Cameras[GlobalSettings.CameraChoice].transform.rotation;
             // The default and nitro fields of view are derived again from the newly chosen camera.
-            DOFdef = ChildCamera[i].fieldOfView = Cameras[GlobalSettings.CameraChoice].fieldOfView;
-            DOFnitro = DOFdef + 35;
+            FOVdef = ChildCamera[i].fieldOfView = Cameras[GlobalSettings.CameraChoice].fieldOfView;
+            FOVnitro = FOVdef + 35;
         }
 
         GlobalSettings.CameraCurrent = Cameras[GlobalSettings.CameraChoice];
