@@ -103,8 +103,8 @@ public class ManageRaceEnd : MonoBehaviour
 
 	public virtual void LateUpdate()
 	{
-		GameObject obj = default(GameObject);
-		GameObject obj2 = default(GameObject);
+		GameObject child = default(GameObject);
+		GameObject raceEndComponent = default(GameObject);
 		// Clearing once when FinishRace drops lets the end-of-race block run again for the next
 		// race.
 		if (!GlobalSettings.FinishRace && once)
@@ -127,8 +127,8 @@ public class ManageRaceEnd : MonoBehaviour
 			{
 				FinishPositions[getRacePosition.GetRacePosition(i)] = i;
 			}
-			obj = null;
-			obj2 = null;
+			child = null;
+			raceEndComponent = null;
 			RacePointsAll = 0f;
 			GlobalSettings.PlayerStars = extraPoints.StarsBalance + GlobalSettings.PlayerStars;
 			// Winnings are the table prize for this race, difficulty and finishing place plus
@@ -165,53 +165,53 @@ public class ManageRaceEnd : MonoBehaviour
 			GlobalFunctions.AlphaZero(globalSettings.GoToDollarsComponents, tweenTime, 1);
 			for (int i = 0; i < globalSettings.RaceEndComponents.length; i++)
 			{
-				obj2 = (GameObject)RuntimeServices.Coerce(globalSettings.RaceEndComponents[i], typeof(GameObject));
-				if (obj2.name == "PointsAvailable")
+				raceEndComponent = (GameObject)RuntimeServices.Coerce(globalSettings.RaceEndComponents[i], typeof(GameObject));
+				if (raceEndComponent.name == "PointsAvailable")
 				{
-					for (int j = 0; j < obj2.transform.childCount; j++)
+					for (int j = 0; j < raceEndComponent.transform.childCount; j++)
 					{
-						obj = ((Transform)obj2.transform.GetChild(j)).gameObject;
-						if (obj.name == "Points")
+						child = ((Transform)raceEndComponent.transform.GetChild(j)).gameObject;
+						if (child.name == "Points")
 						{
-							((UILabel)obj.GetComponent(typeof(UILabel))).text = "$0";
-							TotalPoints = (UILabel)obj.GetComponent(typeof(UILabel));
+							((UILabel)child.GetComponent(typeof(UILabel))).text = "$0";
+							TotalPoints = (UILabel)child.GetComponent(typeof(UILabel));
 						}
 					}
 				}
-				if (obj2.name == "AirTime")
+				if (raceEndComponent.name == "AirTime")
 				{
-					for (int j = 0; j < obj2.transform.childCount; j++)
+					for (int j = 0; j < raceEndComponent.transform.childCount; j++)
 					{
-						obj = ((Transform)obj2.transform.GetChild(j)).gameObject;
-						if (obj.name == "Points")
+						child = ((Transform)raceEndComponent.transform.GetChild(j)).gameObject;
+						if (child.name == "Points")
 						{
-							((UILabel)obj.GetComponent(typeof(UILabel))).text = "$" + extraPoints.AirTimePoints.ToString();
+							((UILabel)child.GetComponent(typeof(UILabel))).text = "$" + extraPoints.AirTimePoints.ToString();
 						}
 					}
 				}
-				if (obj2.name == "PowerSlide")
+				if (raceEndComponent.name == "PowerSlide")
 				{
-					for (int j = 0; j < obj2.transform.childCount; j++)
+					for (int j = 0; j < raceEndComponent.transform.childCount; j++)
 					{
-						obj = ((Transform)obj2.transform.GetChild(j)).gameObject;
-						if (obj.name == "Points")
+						child = ((Transform)raceEndComponent.transform.GetChild(j)).gameObject;
+						if (child.name == "Points")
 						{
-							((UILabel)obj.GetComponent(typeof(UILabel))).text = "$" + extraPoints.PowerSlidePoints.ToString();
+							((UILabel)child.GetComponent(typeof(UILabel))).text = "$" + extraPoints.PowerSlidePoints.ToString();
 						}
 					}
 				}
-				if (obj2.name == "Collected")
+				if (raceEndComponent.name == "Collected")
 				{
-					for (int j = 0; j < obj2.transform.childCount; j++)
+					for (int j = 0; j < raceEndComponent.transform.childCount; j++)
 					{
-						obj = ((Transform)obj2.transform.GetChild(j)).gameObject;
-						if (obj.name == "Collect")
+						child = ((Transform)raceEndComponent.transform.GetChild(j)).gameObject;
+						if (child.name == "Collect")
 						{
-							((UILabel)obj.GetComponent(typeof(UILabel))).text = extraPoints.CollectedStars.ToString();
+							((UILabel)child.GetComponent(typeof(UILabel))).text = extraPoints.CollectedStars.ToString();
 						}
-						if (obj.name == "Spent")
+						if (child.name == "Spent")
 						{
-							((UILabel)obj.GetComponent(typeof(UILabel))).text = extraPoints.SpentStars.ToString();
+							((UILabel)child.GetComponent(typeof(UILabel))).text = extraPoints.SpentStars.ToString();
 						}
 					}
 				}
@@ -219,16 +219,16 @@ public class ManageRaceEnd : MonoBehaviour
 				// vehicle, row i showing the driver in place i and that place's prize.
 				if (i < inGameVehicleArray.ix.length)
 				{
-					for (int j = 0; j < obj2.transform.childCount; j++)
+					for (int j = 0; j < raceEndComponent.transform.childCount; j++)
 					{
-						obj = ((Transform)obj2.transform.GetChild(j)).gameObject;
-						if (obj.name == "name")
+						child = ((Transform)raceEndComponent.transform.GetChild(j)).gameObject;
+						if (child.name == "name")
 						{
-							((UILabel)obj.GetComponent(typeof(UILabel))).text = GlobalSettings.DriverNames[FinishPositions[i]].ToString();
+							((UILabel)child.GetComponent(typeof(UILabel))).text = GlobalSettings.DriverNames[FinishPositions[i]].ToString();
 						}
-						if (obj.name == "Points")
+						if (child.name == "Points")
 						{
-							((UILabel)obj.GetComponent(typeof(UILabel))).text = "$" + GlobalSettings.RacePoints[(int)GlobalSettings.CurrentRace][(int)GlobalSettings.LevelDifficulty][i].ToString();
+							((UILabel)child.GetComponent(typeof(UILabel))).text = "$" + GlobalSettings.RacePoints[GlobalSettings.CurrentRace][GlobalSettings.LevelDifficulty][i].ToString();
 						}
 					}
 				}
@@ -249,9 +249,9 @@ public class ManageRaceEnd : MonoBehaviour
 					// The lerp fraction is (t - 1) / 1.5, rising from 0 at 1 s to the whole total
 					// at 2.5 s; the exact total is written in the else branch.
 					TotalPoints.text = "$" + Mathf.Floor(Mathf.Lerp(0f, RacePointsAll, (BankTimer - 1f) / 1.5f)).ToString();
-					float num = (Time.time - startTime) / 0.07f;
+					float intervalsSinceTick = (Time.time - startTime) / 0.07f;
 					// Throttles the tick sound to at most one play every 0.07 s.
-					if (!(num < 1f))
+					if (!(intervalsSinceTick < 1f))
 					{
 						startTime = Time.time;
 						audio1.Play();
@@ -289,7 +289,7 @@ public class ManageRaceEnd : MonoBehaviour
 			// if the player's money covers its price.
 			if (GlobalSettings.RaceLocked[(int)(GlobalSettings.CurrentRace + 1U)] == 0)
 			{
-				StatusInfo = (string)RuntimeServices.Coerce((string)RuntimeServices.Coerce(GlobalSettings.RaceTitles[(int)(GlobalSettings.CurrentRace + 1U)], typeof(string)), typeof(string)) + RuntimeServices.Coerce(" is unlocked and is your next race", typeof(string));
+				StatusInfo = GlobalSettings.RaceTitles[(int)(GlobalSettings.CurrentRace + 1U)] + " is unlocked and is your next race";
 				GoToNextShell.collider.enabled = true;
 				Colour = new Color(0.94f, 0.56f, 0f, 1f);
 			}
@@ -297,15 +297,15 @@ public class ManageRaceEnd : MonoBehaviour
 			{
 				GoToNextShell.collider.enabled = true;
 				Colour = new Color(0.94f, 0.56f, 0f, 1f);
-				StatusInfo = (string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce("Well Done ", typeof(string)) + RuntimeServices.Coerce(GlobalSettings.DriverNames[0], typeof(string)), typeof(string)) + RuntimeServices.Coerce(" you have enough $ to race ", typeof(string)), typeof(string)) + RuntimeServices.Coerce(GlobalSettings.RaceTitles[(int)(GlobalSettings.CurrentRace + 1U)], typeof(string)), typeof(string));
+				StatusInfo = "Well Done " + GlobalSettings.DriverNames[0] + " you have enough $ to race " + GlobalSettings.RaceTitles[(int)(GlobalSettings.CurrentRace + 1U)];
 			}
 			else
 			{
 				GoToNextShell.collider.enabled = false;
 				Colour = new Color(0.3f, 0.3f, 0.3f, 1f);
 				// The shortfall, e.g. price 2000 with 1500 held, reads "you need $500".
-				string text = (GlobalSettings.RaceValues[GlobalSettings.CurrentRace + 1] - GlobalSettings.PlayerPoints).ToString();
-				StatusInfo = (string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce((string)RuntimeServices.Coerce("Sorry ", typeof(string)) + RuntimeServices.Coerce(GlobalSettings.DriverNames[0], typeof(string)), typeof(string)) + RuntimeServices.Coerce(" you need $", typeof(string)), typeof(string)) + RuntimeServices.Coerce(text, typeof(string)), typeof(string)) + RuntimeServices.Coerce(" to unlock ", typeof(string)), typeof(string)) + RuntimeServices.Coerce(GlobalSettings.RaceTitles[(int)(GlobalSettings.CurrentRace + 1U)], typeof(string)), typeof(string)), typeof(string));
+				string shortfall = (GlobalSettings.RaceValues[GlobalSettings.CurrentRace + 1] - GlobalSettings.PlayerPoints).ToString();
+				StatusInfo = "Sorry " + GlobalSettings.DriverNames[0] + " you need $" + shortfall + " to unlock " + GlobalSettings.RaceTitles[(int)(GlobalSettings.CurrentRace + 1U)];
 			}
 		}
 		else

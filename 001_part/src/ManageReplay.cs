@@ -219,9 +219,9 @@ public class ManageReplay : MonoBehaviour
 						// before the GUI scene loads.
 						if(increment == EndIncrement - 10 && !GlobalSettings.FinishRace) {
 							SplashScreen.SetActive(true);
-							string bf = "Race Menu...";
-							if(!LevelInfo.isRace) bf = "Challenge menu...";
-							((UILabel)SplashStatus.GetComponent(typeof(UILabel))).text = "Loading " + bf;
+							string menuName = "Race Menu...";
+							if(!LevelInfo.isRace) menuName = "Challenge menu...";
+							((UILabel)SplashStatus.GetComponent(typeof(UILabel))).text = "Loading " + menuName;
 							GlobalFunctions.AlphaZero(globalSettings.SplashScreenComponents,1,1);
 						}
 					}
@@ -268,7 +268,7 @@ public class ManageReplay : MonoBehaviour
         int	l = 0;
 		int j = 0;
         string sData = null;
-		string[] vehicles1;
+		string[] vehicleData;
         string[] gridSections;
         string[] ReplayData;
 		
@@ -278,16 +278,16 @@ public class ManageReplay : MonoBehaviour
 		else
 		{
 	        // Split the grid up into sections.
-	        vehicles1 = sData.Split("|"[0]);
-	 		l = vehicles1.Length;
+	        vehicleData = sData.Split("|"[0]);
+	 		l = vehicleData.Length;
 			j = l;
 	        for (i = 0; i < l; i++)  { 
 				j--;
-	            ReplayData = vehicles1[j].Split("~"[0]);
+	            ReplayData = vehicleData[j].Split("~"[0]);
 				EndIncrement = ReplayData.Length;
 				int k = EndIncrement;
-	            for(int i2 = 0; i2 < EndIncrement; i2++){
-	            	gridSections = ReplayData[i2].Split(","[0]);
+	            for(int sample = 0; sample < EndIncrement; sample++){
+	            	gridSections = ReplayData[sample].Split(","[0]);
 					k--;
 					if(ReplayType=="VP") {
 		            	ReplayVehiclePos[i,k].x =  UnityBuiltins.parseFloat(gridSections[0]);
@@ -397,12 +397,12 @@ public class ManageReplay : MonoBehaviour
 	
 
     public void WriteRepalyData(string Data, string DataType){
-		string t=null;
-		if(LevelInfo.isRace) t = "R";
-		else t="C";
+		string levelType=null;
+		if(LevelInfo.isRace) levelType = "R";
+		else levelType="C";
 		// The key is "R_" for races or "C_" for challenges, followed by the level ID and the data
 		// type.
-		PlayerPrefs.SetString(t + "_" + LevelInfo.LevelID + "_"  + DataType,Data);
+		PlayerPrefs.SetString(levelType + "_" + LevelInfo.LevelID + "_"  + DataType,Data);
     }
 	
 	public void SaveUpgradeStatus(string type){
