@@ -29,8 +29,7 @@ public class ManageReplayCameras : MonoBehaviour {
 		Cameras[1] = (Camera) GameObject.Find("/0/CamBonnet").GetComponent(typeof(Camera));
 		Cameras[2] = (Camera) GameObject.Find("/0/CamwheelLeft").GetComponent(typeof(Camera));
 		Cameras[3] = (Camera) GameObject.Find("/ManagePlayer/OverHeadCamera").GetComponent(typeof(Camera));
-		Component[] T = PlayerCar.GetComponentsInChildren(typeof(Transform));
-		foreach(Transform c in T) {
+		foreach(Transform c in PlayerCar.GetComponentsInChildren(typeof(Transform))) {
 			 if(c.name == "SuperCharger" ) SuperCharger = c.gameObject;
 		}
 	}

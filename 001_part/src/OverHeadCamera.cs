@@ -4,7 +4,7 @@ using UnityEngine;
 public class OverHeadCamera : MonoBehaviour
 {
 	private GameObject Player;
-	private Camera component;
+	private Camera thisCamera;
 	private InGameVehicleArray inGameVehicleArray;
 	
 	 
@@ -16,15 +16,14 @@ public class OverHeadCamera : MonoBehaviour
 		// The first vehicle in the array is taken as the player's car to follow.
 		Player = inGameVehicleArray.ix[0] as GameObject;
 		
-		component = transform.GetComponent (typeof (Camera)) as Camera;
+		thisCamera = transform.GetComponent (typeof (Camera)) as Camera;
 	}
 	
 	void LateUpdate () 
 	{
-		var isEnabled = true;
 		// Only while this camera is enabled does it track the car, so a disabled overhead view
 		// keeps its last pose.
-		if(component.enabled == isEnabled)
+		if(thisCamera.enabled)
 		{
 			// Sits 10 units straight above the car, looking down and turned with the car's
 			// heading.
