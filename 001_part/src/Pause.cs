@@ -54,8 +54,8 @@ public class Pause : MonoBehaviour
         if (System.Convert.ToBoolean(isDown))
         {
 	        int i;
-			GameObject component;
-			int i3;
+			GameObject pauseComponent;
+			int j;
             if (GlobalSettings.isPaused == false)
             {
                 // On pausing, the sliders are loaded from the stored raw slider values.
@@ -80,17 +80,17 @@ public class Pause : MonoBehaviour
 
                 for (i = 0; i < globalSettings.PauseComponents.length; i++)
                 {
-					component = (GameObject)globalSettings.PauseComponents[i];
+					pauseComponent = (GameObject)globalSettings.PauseComponents[i];
 					// The "Steer" checkbox is recorded so its Checkmark child fades in only when
 					// it is checked. This needs Steer to come before any component that has a
 					// Checkmark child.
-					if (component.name == "Steer")
-						uiCheckbox = (UICheckbox)component.GetComponent(typeof(UICheckbox));
+					if (pauseComponent.name == "Steer")
+						uiCheckbox = (UICheckbox)pauseComponent.GetComponent(typeof(UICheckbox));
 					
 					
-					if (component.transform.childCount > 0) {
-						for (i3 = 0; i3 < component.transform.childCount; i3++) {
-						var subComponent = component.transform.GetChild(i3).gameObject;
+					if (pauseComponent.transform.childCount > 0) {
+						for (j = 0; j < pauseComponent.transform.childCount; j++) {
+						var subComponent = pauseComponent.transform.GetChild(j).gameObject;
 						
 						if (subComponent.name != "Checkmark")
 							TweenAlpha.Begin(subComponent, 0.3f, 1);
@@ -107,8 +107,8 @@ public class Pause : MonoBehaviour
                 // restored to 1 on resume.
                 if (ResetButton.activeSelf)
                 {
-                    for (i3 = 0; i3 < ResetButton.transform.childCount; i3++)
-                        TweenAlpha.Begin(ResetButton.transform.GetChild(i3).gameObject, 0.3f, 0.2f);
+                    for (j = 0; j < ResetButton.transform.childCount; j++)
+                        TweenAlpha.Begin(ResetButton.transform.GetChild(j).gameObject, 0.3f, 0.2f);
                 }
             }
             else
@@ -136,8 +136,8 @@ public class Pause : MonoBehaviour
 
                 if (ResetButton.activeSelf)
                 {
-                    for (i3 = 0; i3 < ResetButton.transform.childCount; i3++)
-                        TweenAlpha.Begin(ResetButton.transform.GetChild(i3).gameObject, 0.3f, 1);
+                    for (j = 0; j < ResetButton.transform.childCount; j++)
+                        TweenAlpha.Begin(ResetButton.transform.GetChild(j).gameObject, 0.3f, 1);
                 }
 
                 PauseScreen.SetActive(false);

@@ -27,7 +27,7 @@ public class ReStartRace : MonoBehaviour
 	/// </summary>
 	DateTime epochStart = new DateTime(1970, 1, 1, 8, 0, 0, DateTimeKind.Utc);
 	double timestamp;
-	double comp;
+	double restartTime;
 	GameObject Nitro;
 
 	void Awake()
@@ -64,9 +64,9 @@ public class ReStartRace : MonoBehaviour
 		// Wall-clock seconds rather than Time.time, so the delay still elapses while
 		// Time.timeScale is 0 during pause.
 		timestamp = (DateTime.UtcNow - epochStart).TotalSeconds;
-		// comp is 0 when no restart is pending; it is cleared below so the reset runs once per
-		// press.
-		if(comp > 0 && timestamp > comp)
+		// restartTime is 0 when no restart is pending; it is cleared below so the reset runs once
+		// per press.
+		if(restartTime > 0 && timestamp > restartTime)
 		{
 			// Unpause before Reset so the race countdown runs at normal speed.
 			Time.timeScale = 1;
@@ -77,7 +77,7 @@ public class ReStartRace : MonoBehaviour
 			vehicleController.isDying = false;
 			vehicleController.isDead = false;
 			GlobalSettings.PlayerDead = false;
-			comp = 0;
+			restartTime = 0;
 			// Clears GlobalSettings.ReStartRace a frame later; yielding an int waits one frame,
 			// not 3 seconds.
 			StartCoroutine("reset");
@@ -98,8 +98,8 @@ public class ReStartRace : MonoBehaviour
 			GlobalSettings.ReStartRace = true;
 			processWayPoint.DeathSplineDist = 0;
 
-			// Schedules the reset 0.5 s after the press, e.g. timestamp 100.2 gives comp 100.7.
-			comp = timestamp + 0.5;
+			// Schedules the reset 0.5 s after the press, e.g. timestamp 100.2 gives restartTime 100.7.
+			restartTime = timestamp + 0.5;
 			GlobalFunctions.AlphaZero(globalSettings.PauseComponents, tweenTime, 0);
 			GlobalSettings.InFade = true;
 			manageDeath.DamageCheck = 110;
