@@ -48,8 +48,8 @@ public class ResetRecordSpeed : MonoBehaviour
 	/// vehicle locked; waypoints are matched by child index.
 	/// </summary>
 	public virtual void Copy(){
-		GameObject 	Route_0	= GameObject.Find("/RoutesGroup/Route_" + CopyTo + "/WayPointsAI");			  	 
-					resetRecordSpeed = (ResetRecordSpeed)Route_0.GetComponent(typeof(ResetRecordSpeed));
+		GameObject 	targetRoute	= GameObject.Find("/RoutesGroup/Route_" + CopyTo + "/WayPointsAI");			  	 
+					resetRecordSpeed = (ResetRecordSpeed)targetRoute.GetComponent(typeof(ResetRecordSpeed));
 													
 			if((resetRecordSpeed.LockRidgeRanger)&&((int)VehicleToReset == 0)){
 				Debug.LogWarning("RidgeRanger on Route_"+ CopyTo + " is Locked, Copy Faied");
@@ -65,11 +65,11 @@ public class ResetRecordSpeed : MonoBehaviour
 
 			}else{
 						AISpeed				AIs;
-						AISpeed				t;	
+						AISpeed				targetSpeed;	
 						float[,]			speed;
 
-					GameObject parentGo	= transform.GetChild(0).gameObject;
-					AIs					= (AISpeed)parentGo.transform.GetComponent(typeof(AISpeed));
+					GameObject firstChild	= transform.GetChild(0).gameObject;
+					AIs					= (AISpeed)firstChild.transform.GetComponent(typeof(AISpeed));
 					// The array is sized from the first child's speed count; it is not read in
 					// this method.
 					speed				= (float[,])Array.CreateInstance(typeof(float),transform.childCount, AIs.Speed.Length);
@@ -79,12 +79,12 @@ public class ResetRecordSpeed : MonoBehaviour
 						
 						// The target route needs at least as many children as this one, or
 						// GetChild fails.
-						GameObject Child	=  Route_0.transform.GetChild(i).gameObject;
+						GameObject targetChild	=  targetRoute.transform.GetChild(i).gameObject;
 					
 						AIs = (AISpeed)childGo.transform.GetComponent(typeof(AISpeed));
-						t   = (AISpeed)Child.transform.GetComponent(typeof(AISpeed));
+						targetSpeed   = (AISpeed)targetChild.transform.GetComponent(typeof(AISpeed));
 						
-						t.Speed[(int)VehicleToReset] = AIs.Speed[(int)VehicleToReset];
+						targetSpeed.Speed[(int)VehicleToReset] = AIs.Speed[(int)VehicleToReset];
 					}	
 						ArrayToTxt(CopyTo);
 			}
@@ -117,39 +117,39 @@ public class ResetRecordSpeed : MonoBehaviour
 	/// </summary>
 	public virtual void ArrayToTxt(int routeID){
 		setLevelInfo = (SetLevelInfo)transform.root.gameObject.GetComponent(typeof(SetLevelInfo));
-		             GameObject 	Route_0	= GameObject.Find("/RoutesGroup/Route_" + routeID + "/WayPointsAI");
-	             		AISpeed				Speed;
-						string				text = null;
-				int i = transform.childCount;
+		             GameObject 	route	= GameObject.Find("/RoutesGroup/Route_" + routeID + "/WayPointsAI");
+	             		AISpeed				waypointSpeed;
+						string				fileText = null;
+				int childCount = transform.childCount;
 				
-						GameObject[]            arr = new GameObject[i];
-						for(int k = 0; k < (int)i; k++)arr[k] = Route_0.transform.GetChild(k).gameObject;
-						arr = (GameObject[])GlobalFunctions.sortArray(arr,true).ToBuiltin(typeof(GameObject));
+						GameObject[]            waypoints = new GameObject[childCount];
+						for(int k = 0; k < childCount; k++)waypoints[k] = route.transform.GetChild(k).gameObject;
+						waypoints = (GameObject[])GlobalFunctions.sortArray(waypoints,true).ToBuiltin(typeof(GameObject));
 						
-						for (int j = (int)i; j > 0; j--){
-									GameObject c = arr[j - 1].transform.gameObject;
+						for (int j = childCount; j > 0; j--){
+									GameObject waypoint = waypoints[j - 1].transform.gameObject;
 									
-									Speed        = (AISpeed)c.GetComponent(typeof(AISpeed));
+									waypointSpeed        = (AISpeed)waypoint.GetComponent(typeof(AISpeed));
 					
-									var txt = "";
-										for(int l = Speed.Speed.Length; l > 0; l--){
-											txt = Speed.Speed[l - 1] + "~" + txt;
+									var speedText = "";
+										for(int l = waypointSpeed.Speed.Length; l > 0; l--){
+											speedText = waypointSpeed.Speed[l - 1] + "~" + speedText;
 										}
 			
 									// Removes the trailing '~'.
-									txt = txt.Substring(0,txt.Length -1);
+									speedText = speedText.Substring(0,speedText.Length -1);
 
-								text = txt + "|" + text;
+								fileText = speedText + "|" + fileText;
 
 						}
 						
-								// Removes the last character, which lets the null that text
+								// Removes the last character, which lets the null that fileText
 								// started as end up adding nothing.
-								text = text.Substring(0,text.Length - 1);
+								fileText = fileText.Substring(0,fileText.Length - 1);
 								
 								
 								StreamWriter sw = new StreamWriter("Assets/WayPointData/R_AI_" + (setLevelInfo.LevelID) + "_" + (routeID) + ".txt");
-								sw.Write(text);
+								sw.Write(fileText);
 								sw.Close();
 
 	}

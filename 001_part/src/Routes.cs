@@ -18,7 +18,7 @@ public class Routes : MonoBehaviour
 	public new virtual void Awake(){
 			routes		= new GameObject[transform.childCount];
 		for(int i = 0; i <transform.childCount;i++){
-			routes[i] = (GameObject)transform.GetChild(i).gameObject;
+			routes[i] = transform.GetChild(i).gameObject;
 		
 					if(routes[i].name == "Route_0")Route_0 = (BuildSplineData)routes[i].GetComponent(typeof (BuildSplineData));
 					if(routes[i].name == "Route_1")Route_1 = (BuildSplineData)routes[i].GetComponent(typeof (BuildSplineData));
