@@ -33,12 +33,12 @@ public class SelectSkin : MonoBehaviour
 		// Shows the star price on the child named "ValueS".
 		for (int i = 0; i < base.transform.childCount; i++)
 		{
-			GameObject gameObject = base.transform.GetChild(i).gameObject;
-			UILabel uilabel = null;
-			if (gameObject.name == "ValueS")
+			GameObject child = base.transform.GetChild(i).gameObject;
+			UILabel priceLabel = null;
+			if (child.name == "ValueS")
 			{
-				uilabel = (UILabel)gameObject.GetComponent(typeof(UILabel));
-				uilabel.text = this.StarValue.ToString();
+				priceLabel = (UILabel)child.GetComponent(typeof(UILabel));
+				priceLabel.text = this.StarValue.ToString();
 			}
 		}
 	}
@@ -79,28 +79,28 @@ public class SelectSkin : MonoBehaviour
 		// old button; other children fade to 0.
 		while (i < base.transform.childCount)
 		{
-			GameObject gameObject = base.transform.GetChild(i).gameObject;
-			float from = default(float);
-			if (gameObject.name == "Icon" || gameObject.name == "Label")
+			GameObject child = base.transform.GetChild(i).gameObject;
+			float alpha = default(float);
+			if (child.name == "Icon" || child.name == "Label")
 			{
-				from = 0.4f;
+				alpha = 0.4f;
 			}
 			else
 			{
-				from = 0;
+				alpha = 0;
 			}
-			TweenAlpha.Begin(gameObject, 0.5f, from);
+			TweenAlpha.Begin(child, 0.5f, alpha);
 			this.setSelectVehicle.SkinLastButton.gameObject.collider.enabled = true;
-			gameObject = this.setSelectVehicle.SkinLastButton.GetChild(i).gameObject;
-			if (gameObject.name == "Icon" || gameObject.name == "Label")
+			child = this.setSelectVehicle.SkinLastButton.GetChild(i).gameObject;
+			if (child.name == "Icon" || child.name == "Label")
 			{
-				from = 1f;
+				alpha = 1f;
 			}
 			else
 			{
-				from = 0;
+				alpha = 0;
 			}
-			TweenAlpha.Begin(gameObject, 0.5f, from);
+			TweenAlpha.Begin(child, 0.5f, alpha);
 			// The chosen button loses its collider and the old one regains it. If both are the
 			// same button, it ends disabled.
 			base.transform.gameObject.collider.enabled = false;
@@ -136,7 +136,7 @@ public class SelectSkin : MonoBehaviour
 				obj2 = Boo.Lang.Runtime.RuntimeServices.Coerce(obj2, typeof(GameObject));
 			}
 			GameObject gameObject3 = (GameObject)obj2;
-			((UISprite)gameObject3.transform.GetChild(0).gameObject.GetComponent(typeof(UISprite))).spriteName = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(i.ToString(), "_"), GlobalSettings.SkinChoice.ToString());
+			((UISprite)gameObject3.transform.GetChild(0).gameObject.GetComponent(typeof(UISprite))).spriteName = i.ToString() + "_" + GlobalSettings.SkinChoice.ToString();
 			if (((SelectVehicle)gameObject3.GetComponent(typeof(SelectVehicle))).StarValue > GlobalSettings.PlayerStars && GlobalSettings.VehicleLocked[i] == 1)
 			{
 				((UISprite)gameObject3.transform.GetChild(2).gameObject.GetComponent(typeof(UISprite))).spriteName = "Padlock";
@@ -160,10 +160,10 @@ public class SelectSkin : MonoBehaviour
 		this.globalSettings.CheckAllUnlock();
 		this.SetState();
 		// Sends the install ID and skin ID to the stats server. The request is not waited on here.
-		string str = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("http://www.game-stats.example/php/rocky4x4Stats.php?ID=", GlobalSettings.InstallID), "&skin="), this.SkinID.ToString());
+		string statsUrl = "http://www.game-stats.example/php/rocky4x4Stats.php?ID=" + GlobalSettings.InstallID + "&skin=" + this.SkinID.ToString();
 		WWWForm wwwform = new WWWForm();
 		wwwform.AddField("pass", "YOUR_STATS_PASSWORD");
-		WWW www = new WWW(str, wwwform);
+		WWW www = new WWW(statsUrl, wwwform);
 	}
 
 	public virtual void Main()

@@ -58,10 +58,10 @@ public class SelectUpgrade : MonoBehaviour
         if(System.Convert.ToBoolean(isDown))
         {
             (transform.GetComponent(typeof(UIButtonSound)) as UIButtonSound).volume = GlobalSettings.SFX;
-            int UpgradeCost;
+            int boughtFlag;
             // Per-vehicle row for this upgrade: [0] price, [1] bought flag, [2] enabled flag, [3]
             // set on purchase.
-            UpgradeCost = GlobalSettings.UpgradeStatus[GlobalSettings.VehicleChoice][UpgradeID][1];
+            boughtFlag = GlobalSettings.UpgradeStatus[GlobalSettings.VehicleChoice][UpgradeID][1];
             UpgradeValue = GlobalSettings.UpgradeStatus[GlobalSettings.VehicleChoice][UpgradeID][0];
 
             if (id == "Checkbox")

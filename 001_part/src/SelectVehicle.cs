@@ -118,17 +118,17 @@ public class SelectVehicle : MonoBehaviour
 		for (int i = 0; i < transform.childCount; i++) 
 		{
 			GameObject go = transform.GetChild(i).gameObject;
-			float t = 0;
-			if (go.name == "Icon" || go.name == "Label") t = 0.4f; else t = 0;
-			TweenAlpha.Begin(go, 0.5f, t);
+			float alpha = 0;
+			if (go.name == "Icon" || go.name == "Label") alpha = 0.4f; else alpha = 0;
+			TweenAlpha.Begin(go, 0.5f, alpha);
 			
 			// The previous button becomes clickable again and this one is disabled, so the current
 			// choice can't be pressed twice.
 			setSelectVehicle.LastButton.gameObject.collider.enabled = true;
 			
 			go = setSelectVehicle.LastButton.GetChild(i).gameObject;
-			if (go.name == "Icon" || go.name == "Label") t = 1; else t = 0;
-			TweenAlpha.Begin(go, 0.5f, t);
+			if (go.name == "Icon" || go.name == "Label") alpha = 1; else alpha = 0;
+			TweenAlpha.Begin(go, 0.5f, alpha);
 			
 			transform.gameObject.collider.enabled = false;
 		}

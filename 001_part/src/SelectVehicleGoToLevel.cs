@@ -69,7 +69,7 @@ public class SelectVehicleGoToLevel : MonoBehaviour
 	{
 		// Levels are named "Race_<n>". With the race screen off, ID stays 0, so "Race_0" is
 		// loaded.
-		string type = "Race_";
+		string levelPrefix = "Race_";
 		int ID = default(int);
 		yield return new WaitForSeconds(1);
 		Disable.SetActive(false);
@@ -78,7 +78,7 @@ public class SelectVehicleGoToLevel : MonoBehaviour
 		transform.parent.gameObject.SetActive(false);
 		
        if (GlobalSettings.RaceSreenOn) ID = GlobalSettings.CurrentRace;
-		Application.LoadLevel(type + ID.ToString());
+		Application.LoadLevel(levelPrefix + ID.ToString());
 
 
 	}
