@@ -21,19 +21,19 @@ public class SetGuiVehicle : MonoBehaviour
 				DestroyImmediate(GlobalFunctions.FindTransform(transform,"OTLookAT").gameObject);
 					
 					
-					GameObject 	pTrans	= transform.GetChild(0).gameObject;
+					GameObject 	colliderParent	= transform.GetChild(0).gameObject;
 		
-					int colliders;
+					int i;
 					
-					for(colliders = 0; colliders < pTrans.transform.childCount; colliders++){
-						GameObject childColliders = pTrans.transform.GetChild(colliders).gameObject;
-							if((childColliders != null)&&(childColliders.name == "ColliderFL")) DestroyImmediate(childColliders);
-							if((childColliders != null)&&(childColliders.name == "ColliderFR")) DestroyImmediate(childColliders);
-							if((childColliders != null)&&(childColliders.name == "ColliderRL")) DestroyImmediate(childColliders);
-							if((childColliders != null)&&(childColliders.name == "ColliderRR")) DestroyImmediate(childColliders);
+					for(i = 0; i < colliderParent.transform.childCount; i++){
+						GameObject child = colliderParent.transform.GetChild(i).gameObject;
+							if((child != null)&&(child.name == "ColliderFL")) DestroyImmediate(child);
+							if((child != null)&&(child.name == "ColliderFR")) DestroyImmediate(child);
+							if((child != null)&&(child.name == "ColliderRL")) DestroyImmediate(child);
+							if((child != null)&&(child.name == "ColliderRR")) DestroyImmediate(child);
 							// DestroyImmediate shifts the remaining children down, so the index is
 							// stepped back to avoid skipping one.
-							if(childColliders == null) colliders--;
+							if(child == null) i--;
 					}
 					
 					// This assumes at least two AudioSources on the vehicle.

@@ -34,11 +34,11 @@ public class SetMainScreen : MonoBehaviour
 
 		for (int i = 0; i < transform.childCount; i++) 
 		{
-			Transform CHILD = transform.GetChild(i);
-			transforms[i] = CHILD;
-			if (CHILD.transform.childCount > 0) 
+			Transform child = transform.GetChild(i);
+			transforms[i] = child;
+			if (child.transform.childCount > 0) 
 			{
-				for (int j = 0; j < CHILD.transform.childCount; j++) globalSettings.MainScreenComponents.Add(CHILD.transform.GetChild(j).gameObject);
+				for (int j = 0; j < child.transform.childCount; j++) globalSettings.MainScreenComponents.Add(child.transform.GetChild(j).gameObject);
 			}
 			else
 			{

@@ -25,7 +25,7 @@ public class SetSelectVehicle : MonoBehaviour
 	/// <summary>
 	/// Starts at -1 so the first Update always spawns the current vehicle choice.
 	/// </summary>
-	private int once = (-1);
+	private int shownVehicle = (-1);
 
 	public virtual void  Start ()
 	{
@@ -47,7 +47,7 @@ public class SetSelectVehicle : MonoBehaviour
 		// Spins the stand about the vertical axis at 17 degrees per second, whatever the frame
 		// rate.
 		VehicleParent.transform.Rotate(Vector3.up * Time.deltaTime * 17);
-		if (GlobalSettings.VehicleChoice != once)
+		if (GlobalSettings.VehicleChoice != shownVehicle)
 		{
 			if (VehicleParent.transform.childCount > 0)
 			{
@@ -55,12 +55,12 @@ public class SetSelectVehicle : MonoBehaviour
 				// takes effect at the end of the frame, so both cars briefly coexist.
 				UnityEngine.Object.Destroy(VehicleParent.transform.GetChild(0).gameObject);
 			}
-			GUIVehicle = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)vehicleArray.js[GlobalSettings.VehicleChoice], VehicleParent.transform.position, VehicleParent.transform.rotation);
+			GUIVehicle = (GameObject)UnityEngine.Object.Instantiate(vehicleArray.js[GlobalSettings.VehicleChoice], VehicleParent.transform.position, VehicleParent.transform.rotation);
 			GUIVehicle.gameObject.transform.parent = VehicleParent.transform;
 			GUIVehicle.transform.localPosition = new Vector3(0, 0, 0);
 			
 			// Remembering the choice limits the swap to one per change instead of one per frame.
-			once = GlobalSettings.VehicleChoice;
+			shownVehicle = GlobalSettings.VehicleChoice;
 		}
 	}
 	
