@@ -111,36 +111,36 @@ public class SelectSkin : MonoBehaviour
 		i = 0;
 		while (i < this.globalSettings.SkinComponents.length)
 		{
-			object obj = this.globalSettings.SkinComponents[i];
-			if (!(obj is GameObject))
+			object skinEntry = this.globalSettings.SkinComponents[i];
+			if (!(skinEntry is GameObject))
 			{
-				obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject));
+				skinEntry = Boo.Lang.Runtime.RuntimeServices.Coerce(skinEntry, typeof(GameObject));
 			}
-			GameObject gameObject2 = (GameObject)obj;
+			GameObject skinButton = (GameObject)skinEntry;
 			// Index i must match between SkinComponents and SkinLocked. Only locked skins priced
 			// above PlayerStars get the padlock on child 2 and lose their collider. Locked but
 			// affordable skins stay pressable.
-			if (((SelectSkin)gameObject2.GetComponent(typeof(SelectSkin))).StarValue > GlobalSettings.PlayerStars && GlobalSettings.SkinLocked[i] == 1)
+			if (((SelectSkin)skinButton.GetComponent(typeof(SelectSkin))).StarValue > GlobalSettings.PlayerStars && GlobalSettings.SkinLocked[i] == 1)
 			{
-				((UISprite)gameObject2.transform.GetChild(2).gameObject.GetComponent(typeof(UISprite))).spriteName = "Padlock";
-				gameObject2.collider.enabled = false;
+				((UISprite)skinButton.transform.GetChild(2).gameObject.GetComponent(typeof(UISprite))).spriteName = "Padlock";
+				skinButton.collider.enabled = false;
 			}
 			i++;
 		}
 		i = 0;
 		while (i < this.globalSettings.VehicleComponents.length)
 		{
-			object obj2 = this.globalSettings.VehicleComponents[i];
-			if (!(obj2 is GameObject))
+			object vehicleEntry = this.globalSettings.VehicleComponents[i];
+			if (!(vehicleEntry is GameObject))
 			{
-				obj2 = Boo.Lang.Runtime.RuntimeServices.Coerce(obj2, typeof(GameObject));
+				vehicleEntry = Boo.Lang.Runtime.RuntimeServices.Coerce(vehicleEntry, typeof(GameObject));
 			}
-			GameObject gameObject3 = (GameObject)obj2;
-			((UISprite)gameObject3.transform.GetChild(0).gameObject.GetComponent(typeof(UISprite))).spriteName = i.ToString() + "_" + GlobalSettings.SkinChoice.ToString();
-			if (((SelectVehicle)gameObject3.GetComponent(typeof(SelectVehicle))).StarValue > GlobalSettings.PlayerStars && GlobalSettings.VehicleLocked[i] == 1)
+			GameObject vehicleButton = (GameObject)vehicleEntry;
+			((UISprite)vehicleButton.transform.GetChild(0).gameObject.GetComponent(typeof(UISprite))).spriteName = i.ToString() + "_" + GlobalSettings.SkinChoice.ToString();
+			if (((SelectVehicle)vehicleButton.GetComponent(typeof(SelectVehicle))).StarValue > GlobalSettings.PlayerStars && GlobalSettings.VehicleLocked[i] == 1)
 			{
-				((UISprite)gameObject3.transform.GetChild(2).gameObject.GetComponent(typeof(UISprite))).spriteName = "Padlock";
-				gameObject3.collider.enabled = false;
+				((UISprite)vehicleButton.transform.GetChild(2).gameObject.GetComponent(typeof(UISprite))).spriteName = "Padlock";
+				vehicleButton.collider.enabled = false;
 			}
 			i++;
 		}
