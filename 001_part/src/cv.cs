@@ -12,7 +12,7 @@ public class cv : MonoBehaviour
 
     private GlobalSettings GlobalSettings;
 
-    private int once;
+    private int shownPos;
 
     private bool getpos;
 
@@ -22,7 +22,7 @@ public class cv : MonoBehaviour
     [HideInInspector]
     public int playerPos;
 
-    private int playerNo;
+    private int carCount;
 
     private GameObject PositionDisplay;
 
@@ -35,7 +35,7 @@ public class cv : MonoBehaviour
     public cv()
     {
         // Set to -1 so the first real position always differs and triggers a label update.
-        once = -1;
+        shownPos = -1;
     }
 
     public virtual void Awake()
@@ -50,7 +50,7 @@ public class cv : MonoBehaviour
         {
             inGameVehicleArray = ((InGameVehicleArray)UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray)));
         }
-        playerNo = inGameVehicleArray.ix.length;
+        carCount = inGameVehicleArray.ix.length;
         DisplayPos = ((UILabel)PositionDisplay.GetComponent(typeof(UILabel)));
         DisplayPosT = ((UILabel)PositionDisplayT.GetComponent(typeof(UILabel)));
     }
@@ -58,47 +58,47 @@ public class cv : MonoBehaviour
     public virtual void LateUpdate()
     {
         // With fewer than two cars, no ranking is shown and the labels are cleared every frame.
-        if (playerNo < 2)
+        if (carCount < 2)
         {
             playerPos = 0;
             DisplayPos.text = String.Empty;
             DisplayPosT.text = String.Empty;
             return;
         }
-        for (int num = 0; num < playerNo; num++)
+        for (int i = 0; i < carCount; i++)
         {
-            object obj = inGameVehicleArray.ix[num];
-            if (!(obj is GameObject))
+            object entry = inGameVehicleArray.ix[i];
+            if (!(entry is GameObject))
             {
-                obj = RuntimeServices.Coerce(obj, typeof(GameObject));
+                entry = RuntimeServices.Coerce(entry, typeof(GameObject));
             }
-            GameObject gameObject = (GameObject)obj;
-            if (num == 0)
+            GameObject vehicle = (GameObject)entry;
+            if (i == 0)
             {
                 // Index 0 is the player, so its rank is also kept in playerPos for the HUD.
-                playerPos = ((VehicleController)gameObject.GetComponent(typeof(VehicleController))).RacePos = GetRacePosition(num);
+                playerPos = ((VehicleController)vehicle.GetComponent(typeof(VehicleController))).RacePos = GetRacePosition(i);
             }
             else
             {
-                ((VehicleController)gameObject.GetComponent(typeof(VehicleController))).RacePos = GetRacePosition(num);
+                ((VehicleController)vehicle.GetComponent(typeof(VehicleController))).RacePos = GetRacePosition(i);
             }
         }
         // The label is only rewritten when the rank changes. Before the start it shows "-/-", and
-        // once is reset so the real rank appears when the race begins.
-        if (playerPos != once)
+        // shownPos is reset so the real rank appears when the race begins.
+        if (playerPos != shownPos)
         {
             // Rank is zero-based, so a playerPos of 0 with 4 cars shows "1/4".
-            string text = (playerPos + 1).ToString() + "/" + playerNo.ToString();
+            string posText = (playerPos + 1).ToString() + "/" + carCount.ToString();
             if (!GlobalSettings.StartRace)
             {
-                text = "-/-";
-                once = -1;
+                posText = "-/-";
+                shownPos = -1;
             }
             else
             {
-                once = playerPos;
+                shownPos = playerPos;
             }
-            DisplayPos.text = text;
+            DisplayPos.text = posText;
         }
     }
 
@@ -109,46 +109,46 @@ public class cv : MonoBehaviour
     /// </summary>
     public virtual int GetRacePosition(int id)
     {
-        object obj = inGameVehicleArray.ix[id];
-        if (!(obj is GameObject))
+        object entry = inGameVehicleArray.ix[id];
+        if (!(entry is GameObject))
         {
-            obj = RuntimeServices.Coerce(obj, typeof(GameObject));
+            entry = RuntimeServices.Coerce(entry, typeof(GameObject));
         }
-        GameObject gameObject = (GameObject)obj;
-        ProcessWayPoint processWayPoint = (ProcessWayPoint)gameObject.GetComponent(typeof(ProcessWayPoint));
-        LapManager lapManager = (LapManager)gameObject.GetComponent(typeof(LapManager));
-        GameObject gameObject2 = null;
-        LapManager lapManager2 = null;
-        ProcessWayPoint processWayPoint2 = null;
+        GameObject vehicle = (GameObject)entry;
+        ProcessWayPoint processWayPoint = (ProcessWayPoint)vehicle.GetComponent(typeof(ProcessWayPoint));
+        LapManager lapManager = (LapManager)vehicle.GetComponent(typeof(LapManager));
+        GameObject otherVehicle = null;
+        LapManager otherLapManager = null;
+        ProcessWayPoint otherWayPoint = null;
         int vehicleCount = inGameVehicleArray.ix.length;
-        int num = 0;
+        int carsAhead = 0;
         for (int i = 0; i < vehicleCount; i++)
         {
             if (i != id)
             {
-                object obj2 = inGameVehicleArray.ix[i];
-                if (!(obj2 is GameObject))
+                object otherEntry = inGameVehicleArray.ix[i];
+                if (!(otherEntry is GameObject))
                 {
-                    obj2 = RuntimeServices.Coerce(obj2, typeof(GameObject));
+                    otherEntry = RuntimeServices.Coerce(otherEntry, typeof(GameObject));
                 }
-                gameObject2 = (GameObject)obj2;
-                processWayPoint2 = (ProcessWayPoint)gameObject2.GetComponent(typeof(ProcessWayPoint));
-                lapManager2 = (LapManager)gameObject2.GetComponent(typeof(LapManager));
-                if (lapManager.CurrentLap < lapManager2.CurrentLap)
+                otherVehicle = (GameObject)otherEntry;
+                otherWayPoint = (ProcessWayPoint)otherVehicle.GetComponent(typeof(ProcessWayPoint));
+                otherLapManager = (LapManager)otherVehicle.GetComponent(typeof(LapManager));
+                if (lapManager.CurrentLap < otherLapManager.CurrentLap)
                 {
-                    num++;
+                    carsAhead++;
                 }
-                else if (lapManager.CurrentLap == lapManager2.CurrentLap && processWayPoint.cdID[2] < processWayPoint2.cdID[2])
+                else if (lapManager.CurrentLap == otherLapManager.CurrentLap && processWayPoint.cdID[2] < otherWayPoint.cdID[2])
                 {
-                    num++;
+                    carsAhead++;
                 }
-                else if (lapManager.CurrentLap == lapManager2.CurrentLap && processWayPoint.cdID[2] == processWayPoint2.cdID[2] && processWayPoint.dynDist_c < processWayPoint2.dynDist_c)
+                else if (lapManager.CurrentLap == otherLapManager.CurrentLap && processWayPoint.cdID[2] == otherWayPoint.cdID[2] && processWayPoint.dynDist_c < otherWayPoint.dynDist_c)
                 {
-                    num++;
+                    carsAhead++;
                 }
             }
         }
         PosID = id;
-        return num;
+        return carsAhead;
     }
 }
