@@ -21,7 +21,7 @@ public class VehicleController : MonoBehaviour
 	{
 		// In GUI mode the car is only for display. The body is frozen, the brake light is hidden
 		// and this component removes itself, so none of the race logic below runs.
-		if ((bool) GlobalSettings.isGUI)
+		if (GlobalSettings.isGUI)
 		{
 			rigidbody.isKinematic = true;
 			BrakeLight.SetActive(false);
@@ -856,8 +856,8 @@ public class VehicleController : MonoBehaviour
 			time = (int) (timmer % 60);
 		} else
 		{
-			// Putting back 4 matches timeDelay, so the next countdown starts from the same value.
-			timmer = 4;
+			// The timer goes back to timeDelay, so the next countdown starts from the same value.
+			timmer = timeDelay;
 			ResetCar = true;
 			Reset = false;
 			WrongWay = false;
@@ -875,7 +875,7 @@ public class VehicleController : MonoBehaviour
 				ResetButton.collider.enabled = false;
 				ResetCar = false;
 				Reset = false;
-				timmer = 4;
+				timmer = timeDelay;
 				GlobalFunctions.AlphaZero(globalSettings.ResetComponents, 0.2f, 0);
 			}
 			
@@ -928,13 +928,13 @@ public class VehicleController : MonoBehaviour
 	
 	public virtual void  revsFromInput(float accInput)
 	{
-		float a = 10;
+		float rate = 10;
 		
-		if (!isGrounded) a = 3;
+		if (!isGrounded) rate = 3;
 		
 		// The floor of 0.25 keeps the engine pitch at 0.35 or higher.
 		MaxMinRevRatio = Mathf.Max(accInput, 0.25f);
-		EngineRPM = Mathf.Lerp(EngineRPM, Mathf.Clamp(accInput * MaxEngineRPM, MinEngineRPM, MaxEngineRPM), Time.deltaTime * a);
+		EngineRPM = Mathf.Lerp(EngineRPM, Mathf.Clamp(accInput * MaxEngineRPM, MinEngineRPM, MaxEngineRPM), Time.deltaTime * rate);
 	}
 	
 	public virtual void  EngineSound(float MaxMinRevRatio)
@@ -1047,11 +1047,11 @@ public class VehicleController : MonoBehaviour
 	{
 		bool inRange = false;
 		float signedDist = 0.0f;
-		Vector3 fwd = to.transform.position - CheckDir.transform.position;
+		Vector3 toTarget = to.transform.position - CheckDir.transform.position;
 		// This is the squared distance, signed negative when the target is behind CheckDir. It is
 		// compared against the squared look distances, so inRange(15, 35) allows from 1225 behind
 		// up to 225 ahead.
-		signedDist = Vector3.Dot(fwd, CheckDir.transform.forward) > 0 ? (CheckDir.transform.position - to.transform.position).sqrMagnitude : -(CheckDir.transform.position - to.transform.position).sqrMagnitude;
+		signedDist = Vector3.Dot(toTarget, CheckDir.transform.forward) > 0 ? (CheckDir.transform.position - to.transform.position).sqrMagnitude : -(CheckDir.transform.position - to.transform.position).sqrMagnitude;
 		
 		if (!(signedDist <= -Mathf.Pow(RearLook, 2)) && !(signedDist >= Mathf.Pow(FrontLook, 2)))
 			inRange = true;
@@ -1064,9 +1064,9 @@ public class VehicleController : MonoBehaviour
 		if (Ghost > 0)
 		{
 			Ghost += Time.deltaTime;
-			float z2 = 0.0f;
+			float otherZ = 0.0f;
 			float ownZ = processWayPoint.OT_ZLocalC;
-			bool onTrack = false;
+			bool keepGhost = false;
 			
 			for (int i = 0; i < inGameVehicleArray.ix.length; i++)
 			if (i != PlayerID)
@@ -1074,20 +1074,20 @@ public class VehicleController : MonoBehaviour
 				GameObject vehicle = (GameObject) inGameVehicleArray.ix[i];
 				TargetProcessWayPoint = (ProcessWayPoint) vehicle.GetComponent(typeof(ProcessWayPoint));
 				TargetAI_Driver = (AI_Driver) vehicle.GetComponent(typeof(AI_Driver));
-				z2 = TargetProcessWayPoint.OT_ZLocalC;
+				otherZ = TargetProcessWayPoint.OT_ZLocalC;
 				
 				// A car whose AI is targeting this one keeps the ghost on.
-				if (TargetAI_Driver.TargetName == PlayerID.ToString()) onTrack = true;
+				if (TargetAI_Driver.TargetName == PlayerID.ToString()) keepGhost = true;
 				if (inRange(15, 35, (GameObject) inGameVehicleArray.ix[i]))
-				if (z2 >= ownZ)
+				if (otherZ >= ownZ)
 				{
 					// The ghost stays on while a nearby car's track position overlaps this car's,
 					// using both dynamic extents plus 1 unit of margin.
-					if ((z2 - TargetProcessWayPoint.Dynamic_Extent - 1) < ownZ + processWayPoint.Dynamic_Extent) onTrack = true;
-				} else if ((z2 + TargetProcessWayPoint.Dynamic_Extent + 1) > ownZ - processWayPoint.Dynamic_Extent) onTrack = true;
+					if ((otherZ - TargetProcessWayPoint.Dynamic_Extent - 1) < ownZ + processWayPoint.Dynamic_Extent) keepGhost = true;
+				} else if ((otherZ + TargetProcessWayPoint.Dynamic_Extent + 1) > ownZ - processWayPoint.Dynamic_Extent) keepGhost = true;
 			}
 			
-			if (!onTrack && Ghost > 1.5f)
+			if (!keepGhost && Ghost > 1.5f)
 			{
 				// Layer 9 is the normal collision layer, one of the two in RayLayers.
 				GhostPhysical(9);
