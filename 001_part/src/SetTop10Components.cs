@@ -22,18 +22,18 @@ public class SetTop10Components : MonoBehaviour
 		
 		for(int i = 0; i < globalSettings.Top10Components.length; i++)
 		{
-			GameObject r = (GameObject) RuntimeServices.Coerce(globalSettings.Top10Components[i], typeof(GameObject));
+			GameObject screenObject = (GameObject) RuntimeServices.Coerce(globalSettings.Top10Components[i], typeof(GameObject));
 			// Splits the name on underscores. A second part of "Tab" or "TabLabel" marks a tab or
 			// its label. Names with no underscore are skipped.
-			string[] s = ((UnityEngine.Object) r).name.Split(("_")[0]);
-			if(((Array) s).Length > 1)
+			string[] nameParts = screenObject.name.Split(("_")[0]);
+			if(nameParts.Length > 1)
 			{
-				if(s[1] == "Tab")
+				if(nameParts[1] == "Tab")
 				{
 					globalSettings.Top10TabComponents.Push(globalSettings.Top10Components[i]);
 				}
 				
-				if(s[1] == "TabLabel")
+				if(nameParts[1] == "TabLabel")
 				{
 					globalSettings.Top10TabLables.Push(globalSettings.Top10Components[i]);
 				}
@@ -47,8 +47,8 @@ public class SetTop10Components : MonoBehaviour
 		
 		for(int i = 0; i < globalSettings.Top10TabLables.length; i++)
 		{
-			GameObject v = (GameObject) RuntimeServices.Coerce(globalSettings.Top10TabLables[i], typeof(GameObject));
-			((UILabel) v.GetComponent(typeof(UILabel))).text = GlobalSettings.RaceTitles[i];
+			GameObject tabLabel = (GameObject) RuntimeServices.Coerce(globalSettings.Top10TabLables[i], typeof(GameObject));
+			((UILabel) tabLabel.GetComponent(typeof(UILabel))).text = GlobalSettings.RaceTitles[i];
 		}
 		
 		

@@ -61,13 +61,13 @@ public class SetUpGrades : MonoBehaviour
 	/// </summary>
 	public virtual object GetUpgradeStatus( int upgradeID ){
 		UnityScript.Lang.Array currentStatusData = new UnityScript.Lang.Array();
-		object	lockStatus	= null;
+		object	enabledFlag	= null;
 		object	returnData	= null;
 		
 			currentStatusData = (UnityScript.Lang.Array)(System.Array)GlobalSettings.UpgradeStatus[GlobalSettings.VehicleChoice][upgradeID];
 			for(int i = 0; i < currentStatusData.length; i++ ){
-				if(i == 2)lockStatus 	= currentStatusData[i];
-				if(i == 3)if(lockStatus != null && Convert.ToDouble(lockStatus) == 1){returnData = currentStatusData[i];}else{returnData = 0;}
+				if(i == 2)enabledFlag 	= currentStatusData[i];
+				if(i == 3)if(enabledFlag != null && Convert.ToDouble(enabledFlag) == 1){returnData = currentStatusData[i];}else{returnData = 0;}
 			}
 		return returnData;
 	}
@@ -75,27 +75,27 @@ public class SetUpGrades : MonoBehaviour
 	public virtual object GetUpgradeData( int upgradeID, int settingID ){
 		// The status value picks which data set to use; 0 is used when the upgrade is not
 		// unlocked.
-		int productId			= Convert.ToInt32(GetUpgradeStatus(upgradeID));
+		int level			= Convert.ToInt32(GetUpgradeStatus(upgradeID));
 		
-		UnityScript.Lang.Array dataSetStatus 		= new UnityScript.Lang.Array();
-		UnityScript.Lang.Array positionData  		= new UnityScript.Lang.Array();
+		UnityScript.Lang.Array dataSets 		= new UnityScript.Lang.Array();
+		UnityScript.Lang.Array dataSet  		= new UnityScript.Lang.Array();
 		object	returnData = null;
-			dataSetStatus 				= (UnityScript.Lang.Array)globalSettings.UpgradeData[GlobalSettings.VehicleChoice][upgradeID];
-			for(int i = 0; i < dataSetStatus.length; i++ ){
-				if(i == productId){
-					positionData    = (UnityScript.Lang.Array)dataSetStatus[i];
+			dataSets 				= (UnityScript.Lang.Array)globalSettings.UpgradeData[GlobalSettings.VehicleChoice][upgradeID];
+			for(int i = 0; i < dataSets.length; i++ ){
+				if(i == level){
+					dataSet    = (UnityScript.Lang.Array)dataSets[i];
 					break;
 				}
 			}
-			for(int i = 0; i < positionData.length; i++ ){
+			for(int i = 0; i < dataSet.length; i++ ){
 				// A data set with a single value answers every settingID.
-				if(positionData.length == 1)settingID = 0;
+				if(dataSet.length == 1)settingID = 0;
 				if(i == settingID){
-					returnData = positionData[i];
+					returnData = dataSet[i];
 					break;
 				}
 			}
-		// This is null when productId or settingID is out of range, which makes Convert return 0.
+		// This is null when level or settingID is out of range, which makes Convert return 0.
 		return returnData;
 		
 	}

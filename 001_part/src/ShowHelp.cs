@@ -56,8 +56,8 @@ public class ShowHelp : MonoBehaviour
 	{
 		if(RuntimeServices.ToBool(isDown))
 		{
-			global::UnityScript.Lang.Array Temp = new global::UnityScript.Lang.Array();
-			global::UnityScript.Lang.Array Temp2 = new global::UnityScript.Lang.Array();
+			global::UnityScript.Lang.Array helpTable = new global::UnityScript.Lang.Array();
+			global::UnityScript.Lang.Array helpEntry = new global::UnityScript.Lang.Array();
 			
 			((UIButtonSound) transform.GetComponent(typeof(UIButtonSound))).volume = GlobalSettings.SFX;
 			
@@ -69,32 +69,32 @@ public class ShowHelp : MonoBehaviour
 		
 			if(HelpType == helpType.Vehicle)
 			{
-				Temp = (global::UnityScript.Lang.Array) helpFile.SelectVehcile;
-				Temp2 = (global::UnityScript.Lang.Array) RuntimeServices.Coerce(Temp[HelpID], typeof(global::UnityScript.Lang.Array));
+				helpTable = helpFile.SelectVehcile;
+				helpEntry = (global::UnityScript.Lang.Array) RuntimeServices.Coerce(helpTable[HelpID], typeof(global::UnityScript.Lang.Array));
 			}
 				
 			if(HelpType == helpType.Help_)
 			{
-				Temp = (global::UnityScript.Lang.Array) helpFile.HelpTxt;
-				Temp2 = (global::UnityScript.Lang.Array) RuntimeServices.Coerce(Temp[HelpID], typeof(global::UnityScript.Lang.Array));
+				helpTable = helpFile.HelpTxt;
+				helpEntry = (global::UnityScript.Lang.Array) RuntimeServices.Coerce(helpTable[HelpID], typeof(global::UnityScript.Lang.Array));
 			}
 			
 			if(HelpType == helpType.Difficulty)
 			{
-				Temp = (global::UnityScript.Lang.Array) helpFile.ChangeDifficulty;
-				Temp2 = (global::UnityScript.Lang.Array) RuntimeServices.Coerce(Temp[HelpID], typeof(global::UnityScript.Lang.Array));
+				helpTable = helpFile.ChangeDifficulty;
+				helpEntry = (global::UnityScript.Lang.Array) RuntimeServices.Coerce(helpTable[HelpID], typeof(global::UnityScript.Lang.Array));
 			}
 			
 			if(HelpType == helpType.Settings)
 			{
-				Temp = (global::UnityScript.Lang.Array) helpFile.ChangeSettings;
-				Temp2 = (global::UnityScript.Lang.Array) RuntimeServices.Coerce(Temp[HelpID], typeof(global::UnityScript.Lang.Array));;
+				helpTable = helpFile.ChangeSettings;
+				helpEntry = (global::UnityScript.Lang.Array) RuntimeServices.Coerce(helpTable[HelpID], typeof(global::UnityScript.Lang.Array));
 			}
 			
 			// HelpType must be one of the four handled values and HelpID a valid index. Otherwise
-			// Temp2 has no elements to read.
-			HelpTitleLable.text = (string) RuntimeServices.Coerce(Temp2[0], typeof(string));
-			HelpLable.text = (string) RuntimeServices.Coerce(Temp2[1], typeof(string));
+			// helpEntry has no elements to read.
+			HelpTitleLable.text = (string) RuntimeServices.Coerce(helpEntry[0], typeof(string));
+			HelpLable.text = (string) RuntimeServices.Coerce(helpEntry[1], typeof(string));
 			
 			StartCoroutine("KillScreen");
 		}

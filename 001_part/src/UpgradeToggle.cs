@@ -59,7 +59,7 @@ public class UpgradeToggle : MonoBehaviour
 			// switched on uses UG_2_1.
 			PlayerPrefs.Save();
 						
-			((UISprite) Icon.GetComponent(typeof(UISprite))).spriteName = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("UG_", UpgradeID.ToString()), "_"), GlobalSettings.UpgradeStatus[GlobalSettings.VehicleChoice][UpgradeID][2].ToString());
+			((UISprite) Icon.GetComponent(typeof(UISprite))).spriteName = "UG_" + UpgradeID.ToString() + "_" + GlobalSettings.UpgradeStatus[GlobalSettings.VehicleChoice][UpgradeID][2].ToString();
 			((UISprite) OnOff.GetComponent(typeof(UISprite))).spriteName = toggle;
 			
 			if(FindObjectOfType(typeof(UpgradeVisual)))
