@@ -24,11 +24,11 @@ public class DeathPointEditor: MonoBehaviour {
 			if (PointArray.Count < ChildCount || PointArray.Count > ChildCount || (ChildCount > 0 && transform.GetChild(0).gameObject.name != transform.parent.name)) {
 				PointArray.Clear ();
 				for (var i = 0; i < ChildCount; i++) {
-					var Obj = transform.GetChild (i).gameObject;
+					var PointObj = transform.GetChild (i).gameObject;
 					// Under "RoutesGroup" points are numbered from zero; otherwise numbering
 					// starts at the parent's number, so the parent name must parse as an int.
 					if (transform.parent.name == "RoutesGroup") {
-						Obj.name = i.ToString ();
+						PointObj.name = i.ToString ();
 					} else {
 						var value = i + int.Parse (transform.parent.name);
 						int TrueValue;
@@ -41,9 +41,9 @@ public class DeathPointEditor: MonoBehaviour {
 						} else {
 							TrueValue = value - transform.parent.parent.childCount;
 						}
-						Obj.name = TrueValue.ToString();
+						PointObj.name = TrueValue.ToString();
 					}
-					PointArray.Add (Obj);
+					PointArray.Add (PointObj);
 				}
 
 				for (var i = 0; i < ChildCount; i++) {
@@ -84,17 +84,17 @@ public class DeathPointEditor: MonoBehaviour {
 	/// </summary>
 	public UnityScript.Lang.Array sortArray(UnityScript.Lang.Array data) {
 		
-		int num;
+		int numericName;
 		var dataNum = new UnityScript.Lang.Array();
 		var dataTxt = new UnityScript.Lang.Array();
 		var sortedArray = new UnityScript.Lang.Array();
 		
 		for (var i = 0; i < data.length; i++) {
-			var obj = (GameObject)data[i];
-			if (int.TryParse(obj.name, out num)) {
-				dataNum.Add(num);
+			var point = (GameObject)data[i];
+			if (int.TryParse(point.name, out numericName)) {
+				dataNum.Add(numericName);
 			} else {
-				dataTxt.Add(obj.name);
+				dataTxt.Add(point.name);
 			}
 		}
 		

@@ -23,9 +23,9 @@ public class DrawCameraSpline: MonoBehaviour {
 			if (PointArray.Count < ChildCount || PointArray.Count > ChildCount) {
 				PointArray.Clear ();
 				for (var i = 0; i < ChildCount; i++) {
-					var Obj = transform.GetChild(i).gameObject;
-					Obj.name = i.ToString();
-					PointArray.Add (Obj);
+					var PointObj = transform.GetChild(i).gameObject;
+					PointObj.name = i.ToString();
+					PointArray.Add (PointObj);
 				}
 				for (var i = 0; i < ChildCount; i++) {
 					int NextWayPoint;
@@ -59,17 +59,17 @@ public class DrawCameraSpline: MonoBehaviour {
 
 	public UnityScript.Lang.Array sortArray(UnityScript.Lang.Array data) {
 		
-		int num;
+		int numericName;
 		var dataNum = new UnityScript.Lang.Array();
 		var dataTxt = new UnityScript.Lang.Array();
 		var sortedArray = new UnityScript.Lang.Array();
 		
 		for (var i = 0; i < data.length; i++) {
-			var obj = (GameObject)data[i];
-			if (int.TryParse(obj.name, out num)) {
-				dataNum.Add(num);
+			var point = (GameObject)data[i];
+			if (int.TryParse(point.name, out numericName)) {
+				dataNum.Add(numericName);
 			} else {
-				dataTxt.Add(obj.name);
+				dataTxt.Add(point.name);
 			}
 		}
 		

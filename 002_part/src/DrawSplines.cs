@@ -64,17 +64,17 @@ public class DrawSplines: MonoBehaviour {
 				PointArray.Clear();
 				
 				for (var i = 0; i < ChildCount; i++) {
-					var Obj = transform.GetChild(i).gameObject;
+					var PointObj = transform.GetChild(i).gameObject;
 					// AI and overtake routes must not carry WayPointData, so it is stripped while
 					// the route is renumbered.
-					if ((transform.name == "WayPointsAI" || transform.name == "WayPointsOT_L" || transform.name == "WayPointsOT_R") && Obj.GetComponent<WayPointData>() != null) 
-						DestroyImmediate(Obj.GetComponent<WayPointData>());
+					if ((transform.name == "WayPointsAI" || transform.name == "WayPointsOT_L" || transform.name == "WayPointsOT_R") && PointObj.GetComponent<WayPointData>() != null) 
+						DestroyImmediate(PointObj.GetComponent<WayPointData>());
 
 
-					Obj.name = i.ToString();
+					PointObj.name = i.ToString();
 
 
-					PointArray.Add(Obj);
+					PointArray.Add(PointObj);
 				}
 				
 				for (var i = 0; i < ChildCount; i++) {
@@ -86,12 +86,12 @@ public class DrawSplines: MonoBehaviour {
 						NextWayPoint = 0;
 					}
 					
-					var CurrObj0 = (GameObject)PointArray[i];
-					var NextObj0 = (GameObject)PointArray[NextWayPoint];
+					var CurrPointObj = (GameObject)PointArray[i];
+					var NextPointObj = (GameObject)PointArray[NextWayPoint];
 					
 					// Each waypoint faces the next, and the last faces the first whether or not
 					// the track loops.
-					CurrObj0.transform.LookAt(NextObj0.transform);
+					CurrPointObj.transform.LookAt(NextPointObj.transform);
 				}
 			
 			
@@ -204,17 +204,17 @@ public class DrawSplines: MonoBehaviour {
 
 	public UnityScript.Lang.Array sortArray(UnityScript.Lang.Array data) {
 		
-		int num;
+		int numericName;
 		var dataNum = new UnityScript.Lang.Array();
 		var dataTxt = new UnityScript.Lang.Array();
 		var sortedArray = new UnityScript.Lang.Array();
 		
 		for (var i = 0; i < data.length; i++) {
-			var obj = (GameObject)data[i];
-			if (int.TryParse(obj.name, out num)) {
-				dataNum.Add(num);
+			var point = (GameObject)data[i];
+			if (int.TryParse(point.name, out numericName)) {
+				dataNum.Add(numericName);
 			} else {
-				dataTxt.Add(obj.name);
+				dataTxt.Add(point.name);
 			}
 		}
 		
