@@ -73,7 +73,7 @@ public class Set_AI_Data: MonoBehaviour {
 		// SetLevelInfo must sit on this same object; LevelID and isRace choose the file name.
 		setLevelInfo = this.transform.GetComponent<SetLevelInfo>();
 		
-		AISpeed objScript = null;
+		AISpeed aiSpeed = null;
 		string writeData = null;
 		
 		ChildCount = RouteAI.transform.childCount;
@@ -87,11 +87,11 @@ public class Set_AI_Data: MonoBehaviour {
 
         // Built backward so each group lands in front; every waypoint needs an AISpeed component.
         for (var i = ChildCount; i > 0; i--) {
-			objScript = AI_WayPoints[i-1].transform.GetComponent<AISpeed>();
+			aiSpeed = AI_WayPoints[i-1].transform.GetComponent<AISpeed>();
 			var txtData = string.Empty;
 
-			for (var x = objScript.Speed.Length; x > 0;x-- ) {
-				txtData = objScript.Speed[x-1].ToString() + "~" + txtData;
+			for (var x = aiSpeed.Speed.Length; x > 0;x-- ) {
+				txtData = aiSpeed.Speed[x-1].ToString() + "~" + txtData;
 			}
 			// Drops the trailing "~", e.g. 70~70~…~70 with eight values.
 			txtData = txtData.Substring(0, txtData.Length-1);
@@ -122,7 +122,7 @@ public class Set_AI_Data: MonoBehaviour {
 		setLevelInfo = this.transform.GetComponent<SetLevelInfo>();
 
 
-		AISpeed objScript = null;
+		AISpeed aiSpeed = null;
 
 		var ChildCount = RouteAI.transform.childCount;
 		
@@ -165,17 +165,17 @@ public class Set_AI_Data: MonoBehaviour {
 			}
 			AI_WayPoints = (GameObject[])sortArray(new UnityScript.Lang.Array(AI_WayPoints)).ToBuiltin(typeof(GameObject));
 			
-			var superIndexArray = mainStr.Split("|"[0]);
+			var pointGroups = mainStr.Split("|"[0]);
 
 			// The file needs at least as many groups as waypoints, and each group at most eight
 			// values.
 			for (var i = 0; i < ChildCount; i++) {
-				var currIndexArray = superIndexArray[i].Split("~"[0]);
+				var speedValues = pointGroups[i].Split("~"[0]);
 
-				objScript = AI_WayPoints[i].transform.GetComponent<AISpeed>();
+				aiSpeed = AI_WayPoints[i].transform.GetComponent<AISpeed>();
 
-				for (var j = 0; j < currIndexArray.Length; j++) {
-					objScript.Speed[j] = UnityScript.Lang.UnityBuiltins.parseFloat(currIndexArray[j]);
+				for (var j = 0; j < speedValues.Length; j++) {
+					aiSpeed.Speed[j] = UnityScript.Lang.UnityBuiltins.parseFloat(speedValues[j]);
 				}
 			}
 		}
@@ -184,17 +184,17 @@ public class Set_AI_Data: MonoBehaviour {
 
 	public UnityScript.Lang.Array sortArray(UnityScript.Lang.Array data) {
 		
-		int num;
+		int numericName;
 		var dataNum = new UnityScript.Lang.Array();
 		var dataTxt = new UnityScript.Lang.Array();
 		var sortedArray = new UnityScript.Lang.Array();
 		
 		for (var i = 0; i < data.length; i++) {
-			var obj = (GameObject)data[i];
-			if (int.TryParse(obj.name, out num)) {
-				dataNum.Add(num);
+			var point = (GameObject)data[i];
+			if (int.TryParse(point.name, out numericName)) {
+				dataNum.Add(numericName);
 			} else {
-				dataTxt.Add(obj.name);
+				dataTxt.Add(point.name);
 			}
 		}
 		

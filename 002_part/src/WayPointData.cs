@@ -63,28 +63,28 @@ public class WayPointData : MonoBehaviour
     public bool RockRascal;
 
     private WayPointData updateData;
-    public virtual Vector3 GetCoordiates(GameObject obj)
+    public virtual Vector3 GetCoordiates(GameObject spline)
     {
         var nextpoint = new Vector3();
-        var lastpoint = new Vector3();
+        var thispoint = new Vector3();
         
         // Waypoints are numbered by name, so the point after "7" is the sibling named "8"; a
         // non-numeric name breaks this lookup.
         var point_id = UnityBuiltins.parseInt(transform.name);
 
-        for (var i = 0; i < obj.transform.childCount; ++i)
+        for (var i = 0; i < spline.transform.childCount; ++i)
         {
-            if (obj.transform.GetChild(i).gameObject.name == transform.name)
-                lastpoint = obj.transform.GetChild(i).transform.position;
+            if (spline.transform.GetChild(i).gameObject.name == transform.name)
+                thispoint = spline.transform.GetChild(i).transform.position;
 
-            if (obj.transform.GetChild(i).gameObject.name == (point_id + 1).ToString())
-                nextpoint = obj.transform.GetChild(i).transform.position;
+            if (spline.transform.GetChild(i).gameObject.name == (point_id + 1).ToString())
+                nextpoint = spline.transform.GetChild(i).transform.position;
         }
 
         // Midpoint between this point and the next: positions (0,0,0) and (10,0,4) give (5,0,2). A
         // point with no match keeps the zero vector, so a missing neighbour pulls the result
         // halfway toward the world origin.
-        return Vector3.Lerp(lastpoint, nextpoint, 0.5f);
+        return Vector3.Lerp(thispoint, nextpoint, 0.5f);
     }
 
     /// <summary>
@@ -95,24 +95,24 @@ public class WayPointData : MonoBehaviour
     {
         var prefabAI = GameObject.Find("PointPrefabAI");
         var prefabController = GameObject.Find("PointPrefabCntr");
-        var offTrack = GameObject.Find("PointPrefabOT");
+        var prefabOffTrack = GameObject.Find("PointPrefabOT");
 
         for (var i = 0; i < route.transform.childCount; ++i)
         {
-            var obj = route.transform.GetChild(i).gameObject;
-            if (obj.name == "WayPointsAI")
+            var spline = route.transform.GetChild(i).gameObject;
+            if (spline.name == "WayPointsAI")
             {
                 GameObject newObj;
-                newObj = (GameObject)Instantiate(prefabAI, GetCoordiates(obj), transform.rotation);
+                newObj = (GameObject)Instantiate(prefabAI, GetCoordiates(spline), transform.rotation);
                 newObj.name = transform.name;
-                newObj.transform.parent = obj.transform;
+                newObj.transform.parent = spline.transform;
             }
-            if (obj.name == "WayPointsCntr")
+            if (spline.name == "WayPointsCntr")
             {
                 GameObject newObj;
-                newObj = (GameObject)Instantiate(prefabController, GetCoordiates(obj), transform.rotation);
+                newObj = (GameObject)Instantiate(prefabController, GetCoordiates(spline), transform.rotation);
                 newObj.name = transform.name;
-                newObj.transform.parent = obj.transform;
+                newObj.transform.parent = spline.transform;
 
                 // Only the control point receives the surface, bend, slide, air-time, nitro and
                 // effect settings; AI and off-track points keep the prefab defaults. The replay
@@ -134,19 +134,19 @@ public class WayPointData : MonoBehaviour
                 updateData.SwapEqual = SwapEqual;
             }
 
-            if (obj.name == "WayPointsOT_L")
+            if (spline.name == "WayPointsOT_L")
             {
                 GameObject newObj;
-                newObj = (GameObject)Instantiate(offTrack, GetCoordiates(obj), transform.rotation);
+                newObj = (GameObject)Instantiate(prefabOffTrack, GetCoordiates(spline), transform.rotation);
                 newObj.name = transform.name;
-                newObj.transform.parent = obj.transform;
+                newObj.transform.parent = spline.transform;
             }
-            if (obj.name == "WayPointsOT_R")
+            if (spline.name == "WayPointsOT_R")
             {
                 GameObject newObj;
-                newObj = (GameObject)Instantiate(offTrack, GetCoordiates(obj), transform.rotation);
+                newObj = (GameObject)Instantiate(prefabOffTrack, GetCoordiates(spline), transform.rotation);
                 newObj.name = transform.name;
-                newObj.transform.parent = obj.transform;
+                newObj.transform.parent = spline.transform;
             }
         }
     }
@@ -168,32 +168,32 @@ public class WayPointData : MonoBehaviour
     {
         for (var i = 0; i < route.transform.childCount; ++i)
         {
-            var obj = route.transform.GetChild(i).gameObject;
-            if (obj.name == "WayPointsAI")
-                WayPointsDel(obj);
-            if (obj.name == "WayPointsOT_L")
-                WayPointsDel(obj);
-            if (obj.name == "WayPointsOT_R")
-                WayPointsDel(obj);
+            var spline = route.transform.GetChild(i).gameObject;
+            if (spline.name == "WayPointsAI")
+                WayPointsDel(spline);
+            if (spline.name == "WayPointsOT_L")
+                WayPointsDel(spline);
+            if (spline.name == "WayPointsOT_R")
+                WayPointsDel(spline);
             // The route that holds this waypoint keeps its own control point, because that control
             // point is this object and DeleteWayPoint destroys it separately; other routes lose
             // their matching control point.
             if (route.name != transform.parent.parent.name)
-                if (obj.name == "WayPointsCntr")
-                    WayPointsDel(obj);
+                if (spline.name == "WayPointsCntr")
+                    WayPointsDel(spline);
         }
     }
 
-    public virtual void WayPointsDel(GameObject obj)
+    public virtual void WayPointsDel(GameObject spline)
     {
         // Only the name is matched; if several children share this name, only the last one found
         // is destroyed, and if none match, DestroyImmediate receives null.
         var id = UnityBuiltins.parseInt(transform.name);
         GameObject delWP = null;
 
-        for (var i = 0; i < obj.transform.childCount; ++i)
-            if (obj.transform.GetChild(i).gameObject.name == transform.name)
-                delWP = obj.transform.GetChild(i).gameObject;
+        for (var i = 0; i < spline.transform.childCount; ++i)
+            if (spline.transform.GetChild(i).gameObject.name == transform.name)
+                delWP = spline.transform.GetChild(i).gameObject;
         DestroyImmediate(delWP);
     }
 
@@ -213,16 +213,16 @@ public class WayPointData : MonoBehaviour
         DestroyImmediate(gameObject);
     }
 
-    public virtual void DeathSplineAdd(GameObject obj)
+    public virtual void DeathSplineAdd(GameObject controlSpline)
     {
         GameObject routeWP = null;
         GameObject splineWP = null;
         GameObject deathspline = null;
-        var pos1 = new Vector3();
-        var pos2 = new Vector3();
-        for (var i = 0; i < obj.transform.childCount; ++i)
+        var thisPos = new Vector3();
+        var nextPos = new Vector3();
+        for (var i = 0; i < controlSpline.transform.childCount; ++i)
         {
-            routeWP = obj.transform.GetChild(i).gameObject;
+            routeWP = controlSpline.transform.GetChild(i).gameObject;
             for (var j = 0; j < routeWP.transform.childCount; ++j)
             {
                 splineWP = routeWP.transform.GetChild(j).gameObject;
@@ -231,21 +231,21 @@ public class WayPointData : MonoBehaviour
                     {
                         if (splineWP.transform.GetChild(k).gameObject.name == transform.name)
                         {
-                            pos1 = splineWP.transform.GetChild(k).transform.position;
-                            print(pos1);
+                            thisPos = splineWP.transform.GetChild(k).transform.position;
+                            print(thisPos);
                         }
 
                         // The bound check keeps GetChild(k + 1) inside the child list.
                         if (k + 1 < splineWP.transform.childCount)
                             if (splineWP.transform.GetChild(k).gameObject.name == transform.name)
                             {
-                                pos2 = splineWP.transform.GetChild(k + 1).transform.position;
-                                print(pos2);
+                                nextPos = splineWP.transform.GetChild(k + 1).transform.position;
+                                print(nextPos);
                                 print(splineWP.name);
-                                // pos1 is set just above from the same k, so the hazard point is
+                                // thisPos is set just above from the same k, so the hazard point is
                                 // placed halfway between this point and the next one on the same
                                 // spline.
-                                addDeathPoint(pos2, pos1, splineWP);
+                                addDeathPoint(nextPos, thisPos, splineWP);
                             }
                     }
             }
