@@ -111,36 +111,36 @@ public class SelectSkin : MonoBehaviour
 		i = 0;
 		while (i < this.globalSettings.SkinComponents.length)
 		{
-			object skinEntry = this.globalSettings.SkinComponents[i];
-			if (!(skinEntry is GameObject))
+			object obj = this.globalSettings.SkinComponents[i];
+			if (!(obj is GameObject))
 			{
-				skinEntry = Boo.Lang.Runtime.RuntimeServices.Coerce(skinEntry, typeof(GameObject));
+				obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject));
 			}
-			GameObject skinButton = (GameObject)skinEntry;
+			GameObject gameObject2 = (GameObject)obj;
 			// Index i must match between SkinComponents and SkinLocked. Only locked skins priced
 			// above PlayerStars get the padlock on child 2 and lose their collider. Locked but
 			// affordable skins stay pressable.
-			if (((SelectSkin)skinButton.GetComponent(typeof(SelectSkin))).StarValue > GlobalSettings.PlayerStars && GlobalSettings.SkinLocked[i] == 1)
+			if (((SelectSkin)gameObject2.GetComponent(typeof(SelectSkin))).StarValue > GlobalSettings.PlayerStars && GlobalSettings.SkinLocked[i] == 1)
 			{
-				((UISprite)skinButton.transform.GetChild(2).gameObject.GetComponent(typeof(UISprite))).spriteName = "Padlock";
-				skinButton.collider.enabled = false;
+				((UISprite)gameObject2.transform.GetChild(2).gameObject.GetComponent(typeof(UISprite))).spriteName = "Padlock";
+				gameObject2.collider.enabled = false;
 			}
 			i++;
 		}
 		i = 0;
 		while (i < this.globalSettings.VehicleComponents.length)
 		{
-			object vehicleEntry = this.globalSettings.VehicleComponents[i];
-			if (!(vehicleEntry is GameObject))
+			object obj2 = this.globalSettings.VehicleComponents[i];
+			if (!(obj2 is GameObject))
 			{
-				vehicleEntry = Boo.Lang.Runtime.RuntimeServices.Coerce(vehicleEntry, typeof(GameObject));
+				obj2 = Boo.Lang.Runtime.RuntimeServices.Coerce(obj2, typeof(GameObject));
 			}
-			GameObject vehicleButton = (GameObject)vehicleEntry;
-			((UISprite)vehicleButton.transform.GetChild(0).gameObject.GetComponent(typeof(UISprite))).spriteName = i.ToString() + "_" + GlobalSettings.SkinChoice.ToString();
-			if (((SelectVehicle)vehicleButton.GetComponent(typeof(SelectVehicle))).StarValue > GlobalSettings.PlayerStars && GlobalSettings.VehicleLocked[i] == 1)
+			GameObject gameObject3 = (GameObject)obj2;
+			((UISprite)gameObject3.transform.GetChild(0).gameObject.GetComponent(typeof(UISprite))).spriteName = i.ToString() + "_" + GlobalSettings.SkinChoice.ToString();
+			if (((SelectVehicle)gameObject3.GetComponent(typeof(SelectVehicle))).StarValue > GlobalSettings.PlayerStars && GlobalSettings.VehicleLocked[i] == 1)
 			{
-				((UISprite)vehicleButton.transform.GetChild(2).gameObject.GetComponent(typeof(UISprite))).spriteName = "Padlock";
-				vehicleButton.collider.enabled = false;
+				((UISprite)gameObject3.transform.GetChild(2).gameObject.GetComponent(typeof(UISprite))).spriteName = "Padlock";
+				gameObject3.collider.enabled = false;
 			}
 			i++;
 		}
