@@ -98,7 +98,7 @@ public class GlobalFunctions : MonoBehaviour
 	/// Saves the numbers of the array under key, as text separated by "|". With secure true the
 	/// text is stored with a checksum (see SecureSalt), as for SetSecureInt.
 	/// </summary>
-	public static void SaveArray(string key, UnityScript.Lang.Array array, bool flag)
+	public static void SaveArray(string key, UnityScript.Lang.Array array, bool secure)
 	{
 		StringBuilder text = new StringBuilder();
 		for (int i = 0; i < array.length; i++)
@@ -107,7 +107,7 @@ public class GlobalFunctions : MonoBehaviour
 				text.Append('|');
 			text.Append(NumberToText(array[i]));
 		}
-		if (flag)
+		if (secure)
 			PlayerPrefs.SetString(key, Secure(key, text.ToString()));
 		else
 			PlayerPrefs.SetString(key, text.ToString());
@@ -118,13 +118,13 @@ public class GlobalFunctions : MonoBehaviour
 	/// checksum, the defaults are saved under key and returned (as a new Array).
 	/// Whole numbers come back as int and the others as float; ToBuiltin converts either.
 	/// </summary>
-	public static UnityScript.Lang.Array SetArray(string key, UnityScript.Lang.Array array, bool flag)
+	public static UnityScript.Lang.Array SetArray(string key, UnityScript.Lang.Array array, bool secure)
 	{
 		string text = null;
 		if (PlayerPrefs.HasKey(key))
 		{
 			text = PlayerPrefs.GetString(key);
-			if (flag)
+			if (secure)
 				text = Unsecure(key, text);
 		}
 		UnityScript.Lang.Array result = new UnityScript.Lang.Array();
@@ -150,7 +150,7 @@ public class GlobalFunctions : MonoBehaviour
 		if (array != null)
 			for (int i = 0; i < array.length; i++)
 				result.Add(array[i]);
-		SaveArray(key, result, flag);
+		SaveArray(key, result, secure);
 		return result;
 	}
 
