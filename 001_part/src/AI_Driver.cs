@@ -83,9 +83,9 @@ public class AI_Driver : MonoBehaviour
 		TargetName = string.Empty;
 		float nearest = float.MaxValue;
 		float offset = 0;
-		for (int i = 0; i < inGameVehicleArray.ix.length; i++)
+		for (int i = 0; i < inGameVehicleArray.Vehicles.length; i++)
 		{
-			GameObject car = (GameObject)inGameVehicleArray.ix[i];
+			GameObject car = (GameObject)inGameVehicleArray.Vehicles[i];
 			if (car == gameObject)
 				continue;
 			Vector3 rel = transform.InverseTransformPoint(car.transform.position);
@@ -115,7 +115,7 @@ public class AI_Driver : MonoBehaviour
 	/// <summary>How many waypoints this car is ahead of the player car.</summary>
 	private int Lead()
 	{
-		GameObject player = (GameObject)inGameVehicleArray.ix[0];
+		GameObject player = (GameObject)inGameVehicleArray.Vehicles[0];
 		if (player == gameObject)
 			return 0;
 		int count = processWayPoint.buildSplineData.WayPointCount;

@@ -81,7 +81,7 @@ public class AI_RecordSpeed : MonoBehaviour
 		}
 		// Only the first entry of the vehicle array is recorded; it is coerced because the array
 		// holds untyped objects.
-		object firstVehicle = inGameVehicleArray.ix[0];
+		object firstVehicle = inGameVehicleArray.Vehicles[0];
 		if (!(firstVehicle is GameObject))
 		{
 			firstVehicle = RuntimeServices.Coerce(firstVehicle, typeof(GameObject));

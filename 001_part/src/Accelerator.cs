@@ -51,7 +51,7 @@ public class Accelerator : MonoBehaviour
 		}
 
 		// Element 0 of the in-game vehicle array is the car this button drives.
-		GameObject playerCar = (GameObject) RuntimeServices.Coerce(inGameVehicleArray.ix[0], typeof(GameObject));
+		GameObject playerCar = (GameObject) RuntimeServices.Coerce(inGameVehicleArray.Vehicles[0], typeof(GameObject));
 		
 		vehicleController = (VehicleController) playerCar.transform.GetComponent(typeof(VehicleController));
 		

@@ -39,7 +39,7 @@ public class BackToTrack : MonoBehaviour
         if (UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray))) inGameVehicleArray = (InGameVehicleArray)UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray));
         if (UnityEngine.Object.FindObjectOfType(typeof(ManageDeath))) manageDeath = (ManageDeath)UnityEngine.Object.FindObjectOfType(typeof(ManageDeath));
         if ((typeof(ExtraPoints) != null)) extraPoints = (ExtraPoints)UnityEngine.Object.FindObjectOfType(typeof(ExtraPoints));
-        GameObject PlayerCar = (GameObject)RuntimeServices.Coerce(inGameVehicleArray.ix[0], typeof(GameObject));
+        GameObject PlayerCar = (GameObject)RuntimeServices.Coerce(inGameVehicleArray.Vehicles[0], typeof(GameObject));
         if (UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings))) globalSettings = (GlobalSettings)UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));
         vehicleController = (VehicleController)PlayerCar.GetComponent(typeof(VehicleController));
         processWayPoint = (ProcessWayPoint)PlayerCar.GetComponent(typeof(ProcessWayPoint));
@@ -90,11 +90,11 @@ public class BackToTrack : MonoBehaviour
             GlobalFunctions.AlphaZero(globalSettings.BackOnTrackComponents, 0.2f, 0);
 
             // Slot 0 is the player car; only the rivals from slot 1 on get their motion back.
-            for (int i = 0; i < inGameVehicleArray.ix.length; i++)
+            for (int i = 0; i < inGameVehicleArray.Vehicles.length; i++)
             {
                 if (i > 0)
                 {
-                    GameObject OtherVehicle = (GameObject)RuntimeServices.Coerce(inGameVehicleArray.ix[i], typeof(GameObject));
+                    GameObject OtherVehicle = (GameObject)RuntimeServices.Coerce(inGameVehicleArray.Vehicles[i], typeof(GameObject));
                     OtherVehicle.rigidbody.isKinematic = false;
                     // The death arrays are indexed from the first rival, hence the offset of one
                     // against the vehicle index.

@@ -25,7 +25,7 @@ public class ExitReplay : MonoBehaviour
     public virtual void Start()
     {
         if (UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray))) inGameVehicleArray = (InGameVehicleArray)UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray));
-        GameObject PlayerCar = (GameObject)RuntimeServices.Coerce(inGameVehicleArray.ix[0], typeof(GameObject));
+        GameObject PlayerCar = (GameObject)RuntimeServices.Coerce(inGameVehicleArray.Vehicles[0], typeof(GameObject));
         vehicleController = (VehicleController)PlayerCar.GetComponent(typeof(VehicleController));
     }
 

@@ -94,7 +94,7 @@ public class ExtraPoints : MonoBehaviour
 		}
 		// Start depends on an InGameVehicleArray being present with the player car at index 0;
 		// without one, inGameVehicleArray is null here.
-		Player_0 = (GameObject) inGameVehicleArray.ix[0];
+		Player_0 = (GameObject) inGameVehicleArray.Vehicles[0];
 		vehicleController = (VehicleController) Player_0.transform.GetComponent(typeof(VehicleController));
 
 		processWayPoint = (ProcessWayPoint) Player_0.GetComponent(typeof(ProcessWayPoint));

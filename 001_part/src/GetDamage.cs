@@ -43,7 +43,7 @@ public class GetDamage : MonoBehaviour
             if (UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray)) != null)
             {
                 inGameVehicleArray = ((InGameVehicleArray)UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray)));
-                object playerEntry = inGameVehicleArray.ix[0];
+                object playerEntry = inGameVehicleArray.Vehicles[0];
                 if (!(playerEntry is GameObject))
                 {
                     playerEntry = RuntimeServices.Coerce(playerEntry, typeof(GameObject));

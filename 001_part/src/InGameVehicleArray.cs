@@ -2,9 +2,9 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The race cars of the scene: the root objects "0" (the player) to "3" (rivals), in ix by that
+/// The race cars of the scene: the root objects "0" (the player) to "3" (rivals), in Vehicles by that
 /// number; a rival whose RaceManager.Competitors entry is off is taken out. Each car gets its
-/// PlayerID (its place in ix), vehicleID (the player's VehicleChoice, a rival's
+/// PlayerID (its place in Vehicles), vehicleID (the player's VehicleChoice, a rival's
 /// RaceManager.VehicleType), PlayerCar, its route (RaceManager.DefaultRoute), and its AI driver
 /// switched off on the player car. Filled in Awake, because every consumer reads it in Start; the
 /// camera of the player's CameraChoice becomes GlobalSettings.CameraCurrent. While AI speeds are
@@ -13,7 +13,7 @@ using UnityEngine;
 [Serializable]
 public class InGameVehicleArray : MonoBehaviour
 {
-	public UnityScript.Lang.Array ix = new UnityScript.Lang.Array();
+	public UnityScript.Lang.Array Vehicles = new UnityScript.Lang.Array();
 	private static readonly string[] CameraPaths = { "PlayerFollow", "/0/CamBonnet", "/0/CamwheelLeft", "/ManagePlayer/OverHeadCamera" };
 
 	public virtual void Awake()
@@ -30,12 +30,12 @@ public class InGameVehicleArray : MonoBehaviour
 				continue;
 			}
 			VehicleController vehicleController = (VehicleController)car.GetComponent(typeof(VehicleController));
-			vehicleController.PlayerID = ix.length;
+			vehicleController.PlayerID = Vehicles.length;
 			vehicleController.PlayerCar = i == 0;
 			vehicleController.vehicleID = i == 0 ? GlobalSettings.VehicleChoice : raceManager.VehicleType[i - 1];
 			((ProcessWayPoint)car.GetComponent(typeof(ProcessWayPoint))).Route = raceManager.DefaultRoute[i];
 			((AI_Driver)car.GetComponent(typeof(AI_Driver))).enabled = i > 0;
-			ix.Add(car);
+			Vehicles.Add(car);
 		}
 		GlobalSettings.CameraCurrent = (Camera)GameObject.Find(CameraPaths[GlobalSettings.CameraChoice]).GetComponent(typeof(Camera));
 	}
@@ -43,6 +43,6 @@ public class InGameVehicleArray : MonoBehaviour
 	public virtual void Start()
 	{
 		if (GlobalSettings.Record_AI)
-			((AI_Driver)((GameObject)ix[0]).GetComponent(typeof(AI_Driver))).enabled = true;
+			((AI_Driver)((GameObject)Vehicles[0]).GetComponent(typeof(AI_Driver))).enabled = true;
 	}
 }

@@ -45,7 +45,7 @@ public class ManageDeath : MonoBehaviour
 		inGameVehicleArray = (InGameVehicleArray)FindObjectOfType(typeof(InGameVehicleArray));
 		extraPoints = (ExtraPoints)FindObjectOfType(typeof(ExtraPoints));
 		VehicleHUD = (vehicleHUD)FindObjectOfType(typeof(vehicleHUD));
-		GameObject player = (GameObject)inGameVehicleArray.ix[0];
+		GameObject player = (GameObject)inGameVehicleArray.Vehicles[0];
 		vehicleController = (VehicleController)player.GetComponent(typeof(VehicleController));
 		processWayPoint = (ProcessWayPoint)player.GetComponent(typeof(ProcessWayPoint));
 	}
@@ -89,9 +89,9 @@ public class ManageDeath : MonoBehaviour
 		vehicleController.isDead = true;
 		DirectionalVelocity.Clear();
 		AngularVelocity.Clear();
-		for (int i = 1; i < inGameVehicleArray.ix.length; i++)
+		for (int i = 1; i < inGameVehicleArray.Vehicles.length; i++)
 		{
-			Rigidbody body = ((GameObject)inGameVehicleArray.ix[i]).rigidbody;
+			Rigidbody body = ((GameObject)inGameVehicleArray.Vehicles[i]).rigidbody;
 			DirectionalVelocity.Add(body.velocity);
 			AngularVelocity.Add(body.angularVelocity);
 			body.isKinematic = true;

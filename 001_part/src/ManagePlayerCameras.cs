@@ -22,8 +22,8 @@ public class ManagePlayerCameras : MonoBehaviour
         if (InGameVehicleArray.FindObjectOfType(typeof(InGameVehicleArray)))
             inGameVehicleArray = (InGameVehicleArray)InGameVehicleArray.FindObjectOfType(typeof(InGameVehicleArray));
 
-        // Slot 0 of ix is taken as the player's vehicle.
-        GameObject Vehicle = (GameObject)inGameVehicleArray.ix[0];
+        // Slot 0 of Vehicles is taken as the player's vehicle.
+        GameObject Vehicle = (GameObject)inGameVehicleArray.Vehicles[0];
         vehicleController = (VehicleController)Vehicle.GetComponent(typeof(VehicleController));
 
         // Only slots 0 to 4 are filled. setCamera and OnPress cycle through 0 to 3.

@@ -91,10 +91,10 @@ public class ManageRaceEnd : MonoBehaviour
 		if (UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray)))
 		{
 			inGameVehicleArray = (InGameVehicleArray)UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray));
-			playerNo = inGameVehicleArray.ix.length;
+			playerNo = inGameVehicleArray.Vehicles.length;
 		}
 		// Vehicle index 0 is taken as the player; if no InGameVehicleArray was found this throws.
-		Player_0 = (GameObject)RuntimeServices.Coerce(inGameVehicleArray.ix[0], typeof(GameObject));
+		Player_0 = (GameObject)RuntimeServices.Coerce(inGameVehicleArray.Vehicles[0], typeof(GameObject));
 		vehicleController = (VehicleController)Player_0.GetComponent(typeof(VehicleController));
 		lapManager = (LapManager)Player_0.GetComponent(typeof(LapManager));
 		getRacePosition = (cv)gameObject.transform.GetComponent(typeof(cv));
@@ -123,7 +123,7 @@ public class ManageRaceEnd : MonoBehaviour
 			}
 			// Inverts position-by-vehicle into vehicle-by-position, e.g. vehicle 2 placing first
 			// gives FinishPositions[0] = 2.
-			for (int i = 0; i < inGameVehicleArray.ix.length; i++)
+			for (int i = 0; i < inGameVehicleArray.Vehicles.length; i++)
 			{
 				FinishPositions[getRacePosition.GetRacePosition(i)] = i;
 			}
@@ -217,7 +217,7 @@ public class ManageRaceEnd : MonoBehaviour
 				}
 				// The first entries of RaceEndComponents are treated as leaderboard rows, one per
 				// vehicle, row i showing the driver in place i and that place's prize.
-				if (i < inGameVehicleArray.ix.length)
+				if (i < inGameVehicleArray.Vehicles.length)
 				{
 					for (int j = 0; j < raceEndComponent.transform.childCount; j++)
 					{

@@ -91,11 +91,11 @@ public class ManageReplay : MonoBehaviour
 	public void Start(){
 		if(FindObjectOfType(typeof(InGameVehicleArray))) {
 			inGameVehicleArray = (InGameVehicleArray) FindObjectOfType(typeof(InGameVehicleArray));
-			VehicleAmount = inGameVehicleArray.ix.length;
+			VehicleAmount = inGameVehicleArray.Vehicles.length;
 		}
 		// This assumes an InGameVehicleArray exists. If it is missing, inGameVehicleArray stays
 		// null and this line throws.
-		Player_0 = (GameObject) inGameVehicleArray.ix[0];
+		Player_0 = (GameObject) inGameVehicleArray.Vehicles[0];
 		PlayerVehicleController = (VehicleController) Player_0.GetComponent(typeof(VehicleController));
 		lapManager = (LapManager) Player_0.GetComponent(typeof(LapManager));
 		raceManager = (RaceManager) GetComponent(typeof(RaceManager));
@@ -151,7 +151,7 @@ public class ManageReplay : MonoBehaviour
 					if(incrementCheck != increment) {
 						incrementCheck = increment;
 						for(int j=0; j < VehicleAmount  ; ++j ) {
-							GameObject go = (GameObject) inGameVehicleArray.ix[j];
+							GameObject go = (GameObject) inGameVehicleArray.Vehicles[j];
 							vehicleController = (VehicleController) go.GetComponent(typeof(VehicleController));
 							ReplayVehiclePos[j,increment] = go.transform.position;
 							ReplayVehicleRot[j,increment] = go.transform.rotation;
@@ -195,7 +195,7 @@ public class ManageReplay : MonoBehaviour
 				}
 				if(increment < EndIncrement) {
 					for(int j=0; j < VehicleAmount  ; ++j){
-						GameObject g = (GameObject) inGameVehicleArray.ix[j];
+						GameObject g = (GameObject) inGameVehicleArray.Vehicles[j];
 						vehicleController = (VehicleController) g.GetComponent(typeof(VehicleController));
 						// Physics is turned off so that only the recorded transforms move the
 						// vehicles during playback.
@@ -235,7 +235,7 @@ public class ManageReplay : MonoBehaviour
 					}
 					else {
 						for(int j=0; j < VehicleAmount  ; ++j){
-							GameObject g = (GameObject) inGameVehicleArray.ix[j];
+							GameObject g = (GameObject) inGameVehicleArray.Vehicles[j];
 							// ini is always true here, so this simply re-enables physics on
 							// vehicles that are kinematic.
 							if( g.rigidbody.isKinematic == ini ) g.rigidbody.isKinematic = false;

@@ -22,7 +22,7 @@ public class ManageReplayCameras : MonoBehaviour {
 	public void Start() {
 		Cameras = new Camera[6];
 		if(FindObjectOfType(typeof(InGameVehicleArray))) inGameVehicleArray = (InGameVehicleArray) FindObjectOfType(typeof(InGameVehicleArray));
-		GameObject PlayerCar = (GameObject) inGameVehicleArray.ix[0];
+		GameObject PlayerCar = (GameObject) inGameVehicleArray.Vehicles[0];
 		vehicleController = (VehicleController) PlayerCar.GetComponent(typeof(VehicleController));
 		processWayPoint = (ProcessWayPoint) PlayerCar.GetComponent(typeof(ProcessWayPoint));
 		Cameras[0] = (Camera) GameObject.Find("PlayerFollow").GetComponent(typeof(Camera));

@@ -14,7 +14,7 @@ public class OverHeadCamera : MonoBehaviour
 			inGameVehicleArray = FindObjectOfType(typeof (InGameVehicleArray)) as InGameVehicleArray;
 			
 		// The first vehicle in the array is taken as the player's car to follow.
-		Player = inGameVehicleArray.ix[0] as GameObject;
+		Player = inGameVehicleArray.Vehicles[0] as GameObject;
 		
 		thisCamera = transform.GetComponent (typeof (Camera)) as Camera;
 	}

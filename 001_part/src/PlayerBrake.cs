@@ -17,7 +17,7 @@ public class PlayerBrake : MonoBehaviour
         if (InGameVehicleArray.FindObjectOfType(typeof(InGameVehicleArray)))
             inGameVehicleArray = (InGameVehicleArray)InGameVehicleArray.FindObjectOfType(typeof(InGameVehicleArray));
 
-        GameObject Vehicle = (GameObject)inGameVehicleArray.ix[0];
+        GameObject Vehicle = (GameObject)inGameVehicleArray.Vehicles[0];
         vehicleController = (VehicleController)Vehicle.transform.GetComponent(typeof(VehicleController));
     }
 

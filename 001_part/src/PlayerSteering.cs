@@ -39,7 +39,7 @@ public class PlayerSteering : MonoBehaviour
 		
 		if(FindObjectOfType(typeof (InGameVehicleArray)))
 			inGameVehicleArray = FindObjectOfType(typeof (InGameVehicleArray)) as InGameVehicleArray;
-		var Player = inGameVehicleArray.ix[0] as GameObject;
+		var Player = inGameVehicleArray.Vehicles[0] as GameObject;
 		
 		vehicleController = Player.transform.GetComponent (typeof (VehicleController)) as VehicleController;	
 		

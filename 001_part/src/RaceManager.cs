@@ -112,7 +112,7 @@ public class RaceManager : MonoBehaviour
 		CountDown.SetActive(false);
 		CountDownBG.SetActive(false);	
 
-	                    GameObject 	Player_0	= (GameObject)inGameVehicleArray.ix[0];
+	                    GameObject 	Player_0	= (GameObject)inGameVehicleArray.Vehicles[0];
 
 						((LapManager)Player_0.GetComponent (typeof(LapManager))).HalfLap 	 = false;
 						((LapManager)Player_0.GetComponent (typeof(LapManager))).HalfLapLast  = false;

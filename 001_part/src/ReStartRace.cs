@@ -44,7 +44,7 @@ public class ReStartRace : MonoBehaviour
 	{
 		if (FindObjectOfType(typeof(InGameVehicleArray))) 
 			inGameVehicleArray = (InGameVehicleArray) FindObjectOfType(typeof(InGameVehicleArray));
-		GameObject Vehicle = inGameVehicleArray.ix[0] as GameObject;
+		GameObject Vehicle = inGameVehicleArray.Vehicles[0] as GameObject;
 		if(FindObjectOfType(typeof(GlobalSettings))) 
 			globalSettings = (GlobalSettings) FindObjectOfType(typeof(GlobalSettings));
 		if(typeof(ManageDeath) != null) 

@@ -40,7 +40,7 @@ public class ReStartRaceDeath : MonoBehaviour
 			inGameVehicleArray = (InGameVehicleArray)FindObjectOfType(typeof(InGameVehicleArray));
 		if(FindObjectOfType(typeof(ManageDeath)))
 			manageDeath = (ManageDeath)FindObjectOfType(typeof(ManageDeath));
-		GameObject Vehicle = inGameVehicleArray.ix[0] as GameObject;
+		GameObject Vehicle = inGameVehicleArray.Vehicles[0] as GameObject;
 		if(FindObjectOfType(typeof(GlobalSettings))) 
 			globalSettings = (GlobalSettings) FindObjectOfType(typeof(GlobalSettings));
 		vehicleController = (VehicleController) Vehicle.GetComponent(typeof(VehicleController));

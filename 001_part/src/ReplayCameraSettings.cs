@@ -19,7 +19,7 @@ public class ReplayCameraSettings : MonoBehaviour
 	public new virtual void Start (){
 		thisCamera = (Camera)transform.gameObject.GetComponent(typeof(Camera));
 		if(FindObjectOfType (typeof(InGameVehicleArray)))inGameVehicleArray = (InGameVehicleArray)FindObjectOfType (typeof(InGameVehicleArray));
-		       Player_0	= (GameObject)inGameVehicleArray.ix[0];
+		       Player_0	= (GameObject)inGameVehicleArray.Vehicles[0];
 	}
 
 	public new virtual void LateUpdate (){

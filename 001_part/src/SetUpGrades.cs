@@ -18,7 +18,7 @@ public class SetUpGrades : MonoBehaviour
 		if(FindObjectOfType (typeof(GlobalSettings)))globalSettings = (GlobalSettings)FindObjectOfType (typeof(GlobalSettings));
 		if(FindObjectOfType (typeof(InGameVehicleArray)))inGameVehicleArray = (InGameVehicleArray)FindObjectOfType (typeof(InGameVehicleArray));
 		
-		       Player_0	= (GameObject)inGameVehicleArray.ix[0];
+		       Player_0	= (GameObject)inGameVehicleArray.Vehicles[0];
 
 		vehicleController = (VehicleController)Player_0.transform.GetComponent(typeof (VehicleController));
 		surfaceManger     = (SurfaceManger)Player_0.transform.GetComponent(typeof (SurfaceManger));

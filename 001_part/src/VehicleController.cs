@@ -473,15 +473,15 @@ public class VehicleController : MonoBehaviour
 		if ((InGameVehicleArray) FindObjectOfType(typeof(InGameVehicleArray)))
 			inGameVehicleArray = (InGameVehicleArray) FindObjectOfType(typeof(InGameVehicleArray));
 		
-		Player_0 = (GameObject) inGameVehicleArray.ix[0];
+		Player_0 = (GameObject) inGameVehicleArray.Vehicles[0];
 		PlayerWayPoint = (ProcessWayPoint) Player_0.GetComponent(typeof(ProcessWayPoint));
 		ai_Driver = (AI_Driver) transform.GetComponent(typeof(AI_Driver));
 
 		// The car finds its own slot by exact position match. Two cars spawned at the same point
 		// would both get the later index.
-		for (int i = 0; i < inGameVehicleArray.ix.length; i++)
+		for (int i = 0; i < inGameVehicleArray.Vehicles.length; i++)
 		{
-			GameObject vehicle = (GameObject) inGameVehicleArray.ix[i];
+			GameObject vehicle = (GameObject) inGameVehicleArray.Vehicles[i];
 			
 			if (vehicle.transform.position == transform.position)
 				ArrayID = i;
@@ -1068,17 +1068,17 @@ public class VehicleController : MonoBehaviour
 			float ownZ = processWayPoint.OT_ZLocalC;
 			bool keepGhost = false;
 			
-			for (int i = 0; i < inGameVehicleArray.ix.length; i++)
+			for (int i = 0; i < inGameVehicleArray.Vehicles.length; i++)
 			if (i != PlayerID)
 			{
-				GameObject vehicle = (GameObject) inGameVehicleArray.ix[i];
+				GameObject vehicle = (GameObject) inGameVehicleArray.Vehicles[i];
 				TargetProcessWayPoint = (ProcessWayPoint) vehicle.GetComponent(typeof(ProcessWayPoint));
 				TargetAI_Driver = (AI_Driver) vehicle.GetComponent(typeof(AI_Driver));
 				otherZ = TargetProcessWayPoint.OT_ZLocalC;
 				
 				// A car whose AI is targeting this one keeps the ghost on.
 				if (TargetAI_Driver.TargetName == PlayerID.ToString()) keepGhost = true;
-				if (inRange(15, 35, (GameObject) inGameVehicleArray.ix[i]))
+				if (inRange(15, 35, (GameObject) inGameVehicleArray.Vehicles[i]))
 				if (otherZ >= ownZ)
 				{
 					// The ghost stays on while a nearby car's track position overlaps this car's,

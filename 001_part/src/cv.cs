@@ -50,7 +50,7 @@ public class cv : MonoBehaviour
         {
             inGameVehicleArray = ((InGameVehicleArray)UnityEngine.Object.FindObjectOfType(typeof(InGameVehicleArray)));
         }
-        carCount = inGameVehicleArray.ix.length;
+        carCount = inGameVehicleArray.Vehicles.length;
         DisplayPos = ((UILabel)PositionDisplay.GetComponent(typeof(UILabel)));
         DisplayPosT = ((UILabel)PositionDisplayT.GetComponent(typeof(UILabel)));
     }
@@ -67,7 +67,7 @@ public class cv : MonoBehaviour
         }
         for (int i = 0; i < carCount; i++)
         {
-            object entry = inGameVehicleArray.ix[i];
+            object entry = inGameVehicleArray.Vehicles[i];
             if (!(entry is GameObject))
             {
                 entry = RuntimeServices.Coerce(entry, typeof(GameObject));
@@ -109,7 +109,7 @@ public class cv : MonoBehaviour
     /// </summary>
     public virtual int GetRacePosition(int id)
     {
-        object entry = inGameVehicleArray.ix[id];
+        object entry = inGameVehicleArray.Vehicles[id];
         if (!(entry is GameObject))
         {
             entry = RuntimeServices.Coerce(entry, typeof(GameObject));
@@ -120,13 +120,13 @@ public class cv : MonoBehaviour
         GameObject otherVehicle = null;
         LapManager otherLapManager = null;
         ProcessWayPoint otherWayPoint = null;
-        int vehicleCount = inGameVehicleArray.ix.length;
+        int vehicleCount = inGameVehicleArray.Vehicles.length;
         int carsAhead = 0;
         for (int i = 0; i < vehicleCount; i++)
         {
             if (i != id)
             {
-                object otherEntry = inGameVehicleArray.ix[i];
+                object otherEntry = inGameVehicleArray.Vehicles[i];
                 if (!(otherEntry is GameObject))
                 {
                     otherEntry = RuntimeServices.Coerce(otherEntry, typeof(GameObject));

@@ -44,7 +44,7 @@ public class vehicleHUD : MonoBehaviour
 			PauseButtonComponents.Add(pauseButton);
 
 		InGameVehicleArray inGameVehicleArray = (InGameVehicleArray)FindObjectOfType(typeof(InGameVehicleArray));
-		GameObject player = (GameObject)inGameVehicleArray.ix[0];
+		GameObject player = (GameObject)inGameVehicleArray.Vehicles[0];
 		vehicleController = (VehicleController)player.GetComponent(typeof(VehicleController));
 		lapManager = (LapManager)player.GetComponent(typeof(LapManager));
 		raceManager = (RaceManager)GetComponent(typeof(RaceManager));
