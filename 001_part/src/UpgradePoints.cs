@@ -17,6 +17,6 @@ public class UpgradePoints : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		((UILabel) GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition( "$" , (object) global::GlobalSettings.PlayerPoints );
+		((UILabel) GetComponent(typeof(UILabel))).text = "$" + global::GlobalSettings.PlayerPoints;
 	}
 }

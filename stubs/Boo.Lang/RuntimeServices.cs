@@ -1,6 +1,6 @@
 // Stands in for the Boo runtime (Boo.Lang.dll) that UnityScript code runs on: the namespace Boo.Lang
 // (imported by the converted scripts) and Boo.Lang.Runtime.RuntimeServices, the late-bound helpers the
-// UnityScript compiler emitted (Coerce, ToBool, unboxing, string +).
+// UnityScript compiler emitted (Coerce, ToBool, unboxing).
 using System;
 using System.Collections;
 using System.Globalization;
@@ -54,16 +54,6 @@ namespace Boo.Lang.Runtime
 		public static float UnboxSingle(object value)
 		{
 			return Convert.ToSingle(value, CultureInfo.InvariantCulture);
-		}
-
-		public static string op_Addition(string lhs, string rhs)
-		{
-			return (lhs ?? "") + (rhs ?? "");
-		}
-
-		public static string op_Addition(string lhs, object rhs)
-		{
-			return (lhs ?? "") + (rhs == null ? "" : rhs.ToString());
 		}
 
 		static bool IsNumber(object value)
