@@ -14,11 +14,11 @@ public class CancelSlowConnect : MonoBehaviour
 	public virtual void Awake()
 	{
 		Disable = GameObject.Find("Disable");
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GoToTop10)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(GoToTop10)))
 		{
 			goToTop10 = (GoToTop10) UnityEngine.Object.FindObjectOfType(typeof(GoToTop10));
 		}
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
 		{
 			globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));
 		}

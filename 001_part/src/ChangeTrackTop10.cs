@@ -12,11 +12,11 @@ public class ChangeTrackTop10 : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GoToTop10)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(GoToTop10)))
 		{
 			goToTop10 = (GoToTop10) UnityEngine.Object.FindObjectOfType(typeof(GoToTop10));
 		}
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
 		{
 			globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));
 		}

@@ -22,7 +22,7 @@ public class CloseHelp : MonoBehaviour
 	{
 		Disable = GameObject.Find("Disable");
 		HelpScreen = GameObject.Find("HelpScreen");
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
 		{
 			globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));
 		}

@@ -19,7 +19,7 @@ public class CloseTop10 : MonoBehaviour
 	public virtual void Awake()
 	{
 		Top10 = GameObject.Find("Top10");
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
 		{
 			globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));
 		}

@@ -88,7 +88,7 @@ public class ExtraPoints : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if ((bool) FindObjectOfType(typeof(InGameVehicleArray)))
+		if (FindObjectOfType(typeof(InGameVehicleArray)))
 		{
 			inGameVehicleArray = (InGameVehicleArray) FindObjectOfType(typeof(InGameVehicleArray));
 		}

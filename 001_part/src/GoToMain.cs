@@ -29,11 +29,11 @@ public class GoToMain : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings)))
 		{
 			globalSettings = (GlobalSettings) UnityEngine.Object.FindObjectOfType(typeof(GlobalSettings));
 		}
-		if ((bool) UnityEngine.Object.FindObjectOfType(typeof(SetSplash)))
+		if (UnityEngine.Object.FindObjectOfType(typeof(SetSplash)))
 		{
 			setSplash = (SetSplash) UnityEngine.Object.FindObjectOfType(typeof(SetSplash));
 		}
