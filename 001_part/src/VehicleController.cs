@@ -408,10 +408,10 @@ public class VehicleController : MonoBehaviour
 		if (GlobalSettings.Replay)
 			PlayerCar = false;
 		
-		if ((GlobalSettings) FindObjectOfType(typeof(GlobalSettings)))
+		if (FindObjectOfType(typeof(GlobalSettings)))
 			globalSettings = (GlobalSettings) FindObjectOfType(typeof(GlobalSettings));
 		
-		if ((AI_RecordSpeed) FindObjectOfType(typeof(AI_RecordSpeed)))
+		if (FindObjectOfType(typeof(AI_RecordSpeed)))
 		{
 			ai_RecordSpeed = (AI_RecordSpeed) FindObjectOfType(typeof(AI_RecordSpeed));
 			
@@ -470,7 +470,7 @@ public class VehicleController : MonoBehaviour
 		if (Physics.Raycast(ray, out hit, 20, (int) TrackLayers))
 			DefVehicleHieght = hit.distance;
 		
-		if ((InGameVehicleArray) FindObjectOfType(typeof(InGameVehicleArray)))
+		if (FindObjectOfType(typeof(InGameVehicleArray)))
 			inGameVehicleArray = (InGameVehicleArray) FindObjectOfType(typeof(InGameVehicleArray));
 		
 		Player_0 = (GameObject) inGameVehicleArray.Vehicles[0];
