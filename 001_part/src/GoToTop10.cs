@@ -73,16 +73,18 @@ public class GoToTop10 : MonoBehaviour
 			yield break;
 		}
 		
+		// Answered or failed: when the overlay is already showing, it fades out before it is
+		// hidden; otherwise the pending timer is cancelled.
+		if (!slowConnect.activeSelf) StopCoroutine("SlowConnectINI");
+		else {
+			GlobalFunctions.AlphaZero(globalSettings.SlowConnectComponents, .2f, 0);
+			StartCoroutine("KillConnectINI");
+		}
+		
 		if (!string.IsNullOrEmpty(www.error))
         {
 			Top10.SetActive(true);
 			Disable.SetActive(false);
-			// As on success: a showing overlay fades out and is hidden, else the timer is cancelled.
-			if (!slowConnect.activeSelf) StopCoroutine("SlowConnectINI");
-			else {
-				GlobalFunctions.AlphaZero(globalSettings.SlowConnectComponents, .2f, 0);
-				StartCoroutine("KillConnectINI");
-			}
 			Status.text = "working off-line";
 			Status.color = new Color(1, 0, 0, 1);
 			// Offline, the table comes from the last successful response kept in PlayerPrefs, or
@@ -101,14 +103,6 @@ public class GoToTop10 : MonoBehaviour
 			parseTop10(PlayerPrefs.GetString("Top10"));
 			writeTop10Data(TrackID);
 			GlobalFunctions.AlphaZero(globalSettings.Top10Components, .3f, 1);
-			
-			// When the overlay is already showing, it fades out before it is hidden; otherwise the
-			// pending timer is cancelled.
-			if (!slowConnect.activeSelf) StopCoroutine("SlowConnectINI");
-			else {
-				GlobalFunctions.AlphaZero(globalSettings.SlowConnectComponents, .2f, 0);
-				StartCoroutine("KillConnectINI");
-			}
 			
 			Disable.SetActive(false);
 		}
