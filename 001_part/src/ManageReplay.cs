@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using System.Globalization;
-using System.Text.RegularExpressions;
 using UnityScript.Lang;
 
 /// <summary>
@@ -346,12 +345,9 @@ public class ManageReplay : MonoBehaviour
 		string ValuesT = null;
 		for (int j=0; j < VehicleAmount; ++j ) {
 			for (int i=0; i < EndIncrement; ++i ) {
-				// Vector2.ToString's form, in the invariant culture so a decimal comma never
-				// meets the field separator.
-				ValuesT = string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", RePlayData[j,i].x, RePlayData[j,i].y);
-				// Removes the parentheses and spaces from Vector2.ToString, so "(1.0, 2.0)"
-				// becomes "1.0,2.0".
-				ValuesT = Regex.Replace(ValuesT, "[() ]", string.Empty);
+				// One decimal, as Vector2.ToString gives, written "1.0,2.0" with a decimal point
+				// whatever the device's locale, so a decimal comma never meets the field separator.
+				ValuesT = RePlayData[j,i].x.ToString("F1", CultureInfo.InvariantCulture) + "," + RePlayData[j,i].y.ToString("F1", CultureInfo.InvariantCulture);
 				Values = ValuesT +	"~" + Values;
 			}
 			Values = Values.Substring(0,Values.Length - 1);
