@@ -98,16 +98,12 @@ public class Accelerator : MonoBehaviour
 			}
 			else
 			{
-				Vector2 fullOffset;
-				Vector2 drainOffset;
-				Vector2 rechargeOffset;
-				
 				// A restart refills the tank and gauge and drops any boost.
 				if(GlobalSettings.ReStartRace)
 				{
 					BoostTimer = BoostDuration;
 					
-					fullOffset = Nitro.renderer.material.mainTextureOffset;
+					Vector2 fullOffset = Nitro.renderer.material.mainTextureOffset;
 					fullOffset.x = 0.5f;
 					Nitro.renderer.material.mainTextureOffset = fullOffset;
 					
@@ -127,7 +123,7 @@ public class Accelerator : MonoBehaviour
 						BoostTimer -= Time.deltaTime;
 					
 						// The offset is half the fraction left, so 2 of 4 seconds gives 0.25.
-						drainOffset = Nitro.renderer.material.mainTextureOffset;
+						Vector2 drainOffset = Nitro.renderer.material.mainTextureOffset;
 						drainOffset.x = BoostTimer / BoostDuration * 0.5f;
 						Nitro.renderer.material.mainTextureOffset = drainOffset;
 						
@@ -162,7 +158,7 @@ public class Accelerator : MonoBehaviour
 						// Recharge runs at a third of drain speed, so a 4 second tank refills in
 						// 12 seconds.
 						BoostTimer += Time.deltaTime / 3;
-						rechargeOffset = Nitro.renderer.material.mainTextureOffset;
+						Vector2 rechargeOffset = Nitro.renderer.material.mainTextureOffset;
 						rechargeOffset.x = BoostTimer / BoostDuration * 0.5f;
 						Nitro.renderer.material.mainTextureOffset = rechargeOffset;
 						
